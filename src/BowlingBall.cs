@@ -957,3 +957,11 @@ public class BowlingBall : MonoBehaviour
 
     
 }
+
+public enum BallFXType {
+    Flame,
+    Sparkle,
+    Sparkle2,
+    Boost,
+    Spore
+}

@@ -106,3 +106,13 @@ public class BowlingBallScriptableObject : ScriptableObject
     public float BouyancyMult { get { return bouyancyMult; } }
     public float AimVariance { get { return aimVariance; } }
 }
+
+public enum BallAbilityType {
+    None,
+    Jump,
+    Boost,
+    Explode,
+    Grow,
+    Gravity,
+    JumpBlast
+}

@@ -69,6 +69,7 @@ public class ExplosionAnimEvents : MonoBehaviour
 
     public void SetRandomRot()
     {
+        transform.rotation = Quaternion.Euler(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f));
     }
 
     public void PlayParticles()

@@ -28,13 +28,27 @@ public enum GameState {
     FrameOver,
     GameOver,
     Tutorial_Ball,
-    Transition
+    Transition,
+    Aim,
+    BallPower,
+    ResetReady,
+    EndReached,
+    Nursery,
+    Menu,
+    Intro,
+    Positioning
 }
 [Serializable]
 public enum GameType {
     Super10,
     Mix10,
-    Custom
+    Custom,
+    Regular,
+    Super100,
+    Mega3,
+    MAIN_GAME,
+    BowlTen,
+    LeaguePlay
 }
 [Serializable]
 public enum GravityDirection {
@@ -43,6 +57,7 @@ public enum GravityDirection {
     Up,
     Right
 }
+namespace PublicEnums { }
 
 #region Game Manager
 [Serializable]
@@ -761,12 +776,12 @@ public class GameManager : MonoBehaviour {
     }
 
     public void ActivateCurrentPlayerFrames() {
-        uiFramesList[currentPlayer].GetComponent<UI_ButtonMove>().ActivateMove(largeMove: 0.5f);
+        uiFramesList[currentPlayer].GetComponent<UI_ButtonMove>().ActivateMove(time: 0.5f);
     }
 
     public void DeactivatePlayerFrames() {
         foreach (UI_Frames uiFrame in uiFramesList) {
-            uiFrame.GetComponent<UI_ButtonMove>().DeactivateMove(largeMove: 0.5f);
+            uiFrame.GetComponent<UI_ButtonMove>().DeactivateMove(time: 0.5f);
         }
     }
 
@@ -1062,7 +1077,7 @@ public class GameManager : MonoBehaviour {
         laneMessageManager.DisplayLaneMessage(name);
     }
     public void DisplayTextMessage(string name) {
-
+        laneMessageManager.DisplayTextMessage(name);
     }
 
 

@@ -436,6 +436,7 @@ public class MenuScript : MonoBehaviour
 
     public void SetSelectorTarget(Transform t)
     {
+        selector.position = t.position;
     }
 
     public void SelectNextLane()

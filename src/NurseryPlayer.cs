@@ -157,3 +157,8 @@ public class NurseryPlayer : MonoBehaviour
     }
 
 }
+
+public enum NurseryMode {
+    CameraMove,
+    BallInspect
+}

@@ -130,7 +130,7 @@ public class PinSet : MonoBehaviour
     {
         bool split = false;
 
-        if (gm.CurrentGameType != LaneManager.GameType.LeaguePlay)
+        if (gm.CurrentGameType != GameType.LeaguePlay)
         {
             return false;
         }

@@ -80,9 +80,9 @@ public class UI_AchievementBox : MonoBehaviour
 
         group.alpha = defaultAlpha;
 
-        // Earned state is read from the "Slot1" save, not gm.saveName; a missing key counts as not
-        // earned and shows red.
-        if (ES3.Load<bool>(achievement.AchievementName, "Slot1", false))
+        // Earned state is read from the game manager's save, where UnlockManager keeps it; a missing
+        // key counts as not earned and shows red.
+        if (ES3.Load<bool>(achievement.AchievementName, GameManager.Instance.saveName, false))
         {
             unlockImage.color = Color.green;
         } else

@@ -73,7 +73,7 @@ public class UI_BallInfoManager : MonoBehaviour
         }
 
         // No ball or no ability shows the first light texture and skips the state tracking below.
-        if (!bowlingBall || bowlingBall.ballData.AbilityType == AbilityType.None)
+        if (!bowlingBall || bowlingBall.ballData.AbilityType == BallAbilityType.None)
         {
             abilityLight.texture = lightTex[0];
             return;

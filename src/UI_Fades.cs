@@ -2,6 +2,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
+public enum FadeType {
+    BlackIn,
+    BlackOut,
+    WhiteIn,
+    WhiteOut,
+    TileIn,
+    TileOut,
+    WaterIn,
+    WaterOut
+}
+
 /// <summary>
 /// Runs full-screen fades of several kinds (solid colour, tiled animation, water overlay) and
 /// reports whether one is running.
