@@ -1,0 +1,193 @@
+// Small working replacement for DOTween's shortcut extensions (ShortcutExtensions and the UI/audio
+// ones): the Transform, Rigidbody, AudioSource, CanvasGroup and UI Graphic tweens the game's
+// scripts call. Each tween's target is the component, so DOKill / DOTween.Kill / IsTweening find
+// it; start values are read on the tween's first update.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening {
+    public static class ShortcutExtensions {
+        // ---- Transform ----
+
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) {
+            return new Tweener(target, duration, () => {
+                float s = target.position.y;
+                return e => {
+                    Vector3 p = target.position;
+                    target.position = new Vector3(p.x, Snap(Lerp(s, endValue, e), snapping), p.z);
+                };
+            });
+        }
+
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) {
+            return new Tweener(target, duration, () => {
+                Vector3 s = target.localPosition;
+                return e => target.localPosition = Snap(LerpVector(s, endValue, e), snapping);
+            });
+        }
+
+        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false) {
+            return new Tweener(target, duration, () => {
+                float s = target.localPosition.z;
+                return e => {
+                    Vector3 p = target.localPosition;
+                    target.localPosition = new Vector3(p.x, p.y, Snap(Lerp(s, endValue, e), snapping));
+                };
+            });
+        }
+
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
+            return new Tweener(target, duration, Rotation(() => target.rotation, () => target.eulerAngles,
+                q => target.rotation = q, endValue, mode));
+        }
+
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
+            return new Tweener(target, duration, Rotation(() => target.localRotation, () => target.localEulerAngles,
+                q => target.localRotation = q, endValue, mode));
+        }
+
+        public static Tweener DORotateQuaternion(this Transform target, Quaternion endValue, float duration) {
+            return new Tweener(target, duration, () => {
+                Quaternion s = target.rotation;
+                return e => target.rotation = Quaternion.SlerpUnclamped(s, endValue, e);
+            });
+        }
+
+        // Turns the transform to look at the world point towards.
+        public static Tweener DOLookAt(this Transform target, Vector3 towards, float duration) {
+            return new Tweener(target, duration, () => {
+                Quaternion s = target.rotation;
+                Vector3 dir = towards - target.position;
+                Quaternion end = dir == Vector3.zero ? s : Quaternion.LookRotation(dir);
+                return e => target.rotation = Quaternion.SlerpUnclamped(s, end, e);
+            });
+        }
+
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) {
+            return new Tweener(target, duration, () => {
+                Vector3 s = target.localScale;
+                return e => target.localScale = LerpVector(s, endValue, e);
+            });
+        }
+
+        public static Tweener DOScale(this Transform target, float endValue, float duration) {
+            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
+        }
+
+        public static Tweener DOScaleX(this Transform target, float endValue, float duration) {
+            return new Tweener(target, duration, () => {
+                float s = target.localScale.x;
+                return e => {
+                    Vector3 c = target.localScale;
+                    target.localScale = new Vector3(Lerp(s, endValue, e), c.y, c.z);
+                };
+            });
+        }
+
+        public static Tweener DOScaleZ(this Transform target, float endValue, float duration) {
+            return new Tweener(target, duration, () => {
+                float s = target.localScale.z;
+                return e => {
+                    Vector3 c = target.localScale;
+                    target.localScale = new Vector3(c.x, c.y, Lerp(s, endValue, e));
+                };
+            });
+        }
+
+        // Kills the tweens whose target is this component (a Transform, CanvasGroup, ...).
+        public static int DOKill(this Component target, bool complete = false) {
+            return DOTween.Kill(target, complete);
+        }
+
+        // ---- Rigidbody ----
+
+        public static Tweener DOMove(this Rigidbody target, Vector3 endValue, float duration, bool snapping = false) {
+            return new Tweener(target, duration, () => {
+                Vector3 s = target.position;
+                return e => target.position = Snap(LerpVector(s, endValue, e), snapping);
+            });
+        }
+
+        public static Tweener DORotate(this Rigidbody target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
+            return new Tweener(target, duration, Rotation(() => target.transform.rotation, () => target.transform.eulerAngles,
+                q => target.MoveRotation(q), endValue, mode));
+        }
+
+        // ---- Audio and UI ----
+
+        public static Tweener DOFade(this AudioSource target, float endValue, float duration) {
+            endValue = Math.Min(Math.Max(endValue, 0f), 1f);
+            return new Tweener(target, duration, () => {
+                float s = target.volume;
+                return e => target.volume = Lerp(s, endValue, e);
+            });
+        }
+
+        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) {
+            return new Tweener(target, duration, () => {
+                float s = target.alpha;
+                return e => target.alpha = Lerp(s, endValue, e);
+            });
+        }
+
+        public static Tweener DOColor(this Graphic target, Color endValue, float duration) {
+            return new Tweener(target, duration, () => {
+                Color s = target.color;
+                return e => target.color = LerpColor(s, endValue, e);
+            });
+        }
+
+        // ---- helpers ----
+
+        // Unclamped (eases like OutBack overshoot) and exact at t = 0 and t = 1.
+        internal static float Lerp(float a, float b, float t) {
+            return t == 1f ? b : a + (b - a) * t;
+        }
+
+        internal static Vector3 LerpVector(Vector3 a, Vector3 b, float t) {
+            return new Vector3(Lerp(a.x, b.x, t), Lerp(a.y, b.y, t), Lerp(a.z, b.z, t));
+        }
+
+        internal static Color LerpColor(Color a, Color b, float t) {
+            return new Color(Lerp(a.r, b.r, t), Lerp(a.g, b.g, t), Lerp(a.b, b.b, t), Lerp(a.a, b.a, t));
+        }
+
+        static float Snap(float v, bool snapping) {
+            return snapping ? (float)Math.Round(v) : v;
+        }
+
+        static Vector3 Snap(Vector3 v, bool snapping) {
+            return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
+        }
+
+        // Fast turns each Euler axis the short way (within 180 degrees); FastBeyond360 goes straight
+        // to the given angles; the AxisAdd modes add endValue as a rotation in world or local axes.
+        static Func<Action<float>> Rotation(Func<Quaternion> get, Func<Vector3> getEuler, Action<Quaternion> set,
+                Vector3 endValue, RotateMode mode) {
+            return () => {
+                if (mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd) {
+                    Quaternion s = get();
+                    bool world = mode == RotateMode.WorldAxisAdd;
+                    return e => {
+                        Quaternion add = Quaternion.Euler(endValue.x * e, endValue.y * e, endValue.z * e);
+                        set(world ? add * s : s * add);
+                    };
+                }
+                Vector3 from = getEuler();
+                Vector3 change = new Vector3(endValue.x - from.x, endValue.y - from.y, endValue.z - from.z);
+                if (mode == RotateMode.Fast) {
+                    change = new Vector3(ShortAngle(change.x), ShortAngle(change.y), ShortAngle(change.z));
+                }
+                return e => set(Quaternion.Euler(from.x + change.x * e, from.y + change.y * e, from.z + change.z * e));
+            };
+        }
+
+        static float ShortAngle(float a) {
+            a %= 360f;
+            if (a > 180f) a -= 360f;
+            else if (a <= -180f) a += 360f;
+            return a;
+        }
+    }
+}

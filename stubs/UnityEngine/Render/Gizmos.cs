@@ -1,0 +1,10 @@
+// Stand-in for Unity's Gizmos: editor drawing, so the Draw calls do nothing; the colour is kept.
+namespace UnityEngine {
+    public static class Gizmos {
+        public static Color color = Color.white;
+
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+    }
+}
