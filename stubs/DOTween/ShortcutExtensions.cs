@@ -161,33 +161,28 @@ namespace DG.Tweening {
             return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
         }
 
-        // Fast turns each Euler axis the short way (within 180 degrees); FastBeyond360 goes straight
-        // to the given angles; the AxisAdd modes add endValue as a rotation in world or local axes.
+        // Fast turns the short way from the start rotation to the end one; FastBeyond360 turns each
+        // Euler axis by the full difference of angles; the AxisAdd modes add endValue as a rotation
+        // in world or local axes.
         static Func<Action<float>> Rotation(Func<Quaternion> get, Func<Vector3> getEuler, Action<Quaternion> set,
                 Vector3 endValue, RotateMode mode) {
             return () => {
-                if (mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd) {
-                    Quaternion s = get();
-                    bool world = mode == RotateMode.WorldAxisAdd;
-                    return e => {
-                        Quaternion add = Quaternion.Euler(endValue.x * e, endValue.y * e, endValue.z * e);
-                        set(world ? add * s : s * add);
-                    };
+                Quaternion s = get();
+                switch (mode) {
+                    case RotateMode.WorldAxisAdd:
+                        return e => set(Quaternion.Euler(endValue.x * e, endValue.y * e, endValue.z * e) * s);
+                    case RotateMode.LocalAxisAdd:
+                        return e => set(s * Quaternion.Euler(endValue.x * e, endValue.y * e, endValue.z * e));
+                    case RotateMode.FastBeyond360: {
+                        Vector3 from = getEuler();
+                        return e => set(Quaternion.Euler(Lerp(from.x, endValue.x, e), Lerp(from.y, endValue.y, e), Lerp(from.z, endValue.z, e)));
+                    }
+                    default: {
+                        Quaternion end = Quaternion.Euler(endValue);
+                        return e => set(Quaternion.SlerpUnclamped(s, end, e));
+                    }
                 }
-                Vector3 from = getEuler();
-                Vector3 change = new Vector3(endValue.x - from.x, endValue.y - from.y, endValue.z - from.z);
-                if (mode == RotateMode.Fast) {
-                    change = new Vector3(ShortAngle(change.x), ShortAngle(change.y), ShortAngle(change.z));
-                }
-                return e => set(Quaternion.Euler(from.x + change.x * e, from.y + change.y * e, from.z + change.z * e));
             };
-        }
-
-        static float ShortAngle(float a) {
-            a %= 360f;
-            if (a > 180f) a -= 360f;
-            else if (a <= -180f) a += 360f;
-            return a;
         }
     }
 }

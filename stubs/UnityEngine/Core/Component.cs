@@ -81,6 +81,7 @@ namespace UnityEngine {
 
         public static ScriptableObject CreateInstance(Type type) {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Engine.SerializedDefaults(so, 0);
             Engine.CallMessage(so, "Awake");
             Engine.CallMessage(so, "OnEnable");
             return so;

@@ -378,6 +378,26 @@ namespace UnityEngine {
             return s_keep;
         }
 
+        // Unity's serializer leaves no serialized string, list, array, event or [Serializable] class
+        // field null on a new component or asset: each gets an empty one.
+        internal static void SerializedDefaults(object o, int depth) {
+            foreach (FieldInfo f in Fields(o.GetType())) {
+                Type t = f.FieldType;
+                if (f.GetValue(o) is not null || f.IsInitOnly || f.IsNotSerialized) continue;
+                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                object v = null;
+                if (t == typeof(string)) v = "";
+                else if (t.IsArray && t.GetArrayRank() == 1) v = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
+                else if (depth < 7 && !t.IsAbstract && !t.IsGenericTypeDefinition && !typeof(Object).IsAssignableFrom(t) &&
+                         (IsSerializableClass(t) || t.Namespace == "UnityEngine.Events")) {
+                    v = Activator.CreateInstance(t, true);
+                    SerializedDefaults(v, depth + 1);
+                }
+                if (v is not null) f.SetValue(o, v);
+            }
+        }
+
         static object Element(object v, Dictionary<object, object> map) {
             object c = CopyValue(v, map);
             return ReferenceEquals(c, s_keep) ? v : c;

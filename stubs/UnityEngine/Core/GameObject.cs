@@ -65,6 +65,7 @@ namespace UnityEngine {
             }
             if (typeof(Transform).IsAssignableFrom(componentType)) return ReplaceTransform(componentType);
             var c = (Component)Activator.CreateInstance(componentType, true);
+            Engine.SerializedDefaults(c, 0);
             Engine.Attach(this, c);
             if (c is MonoBehaviour mb && activeInHierarchy) Engine.AwakeAndEnable(mb);
             return c;
