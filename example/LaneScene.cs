@@ -47,13 +47,15 @@ namespace Example {
             gm.audioManager.snapshots = new[] { new UnityEngine.Audio.AudioMixerSnapshot(gm.audioManager.mixer, "Normal"),
                 new UnityEngine.Audio.AudioMixerSnapshot(gm.audioManager.mixer, "Underwater") };
             gm.fadeManager = Make<UI_Fades>(t);
-            gm.turnFlowFSM = Make<PlayMakerFSM>(t, "TurnFlow");
+            // The turn-flow graph sits on the game manager's own object, where FallOutTrigger looks for it.
+            gm.turnFlowFSM = root.AddComponent<PlayMakerFSM>();
 
             var canvas = new GameObject("Canvas");
             canvas.AddComponent<RectTransform>();
             canvas.transform.SetParent(t, false);
             gm.uiMenuManager = Make<UI_Manager>(canvas.transform);
             Transform ui = gm.uiMenuManager.transform;
+            Fill(gm.uiMenuManager.uiMenu.AddComponent<MenuScript>());
             gm.renderTexImage = Make<UnityEngine.UI.RawImage>(canvas.transform, "RenderTex");
             Fill(gm.renderTexImage.gameObject.AddComponent<RenderTexWobble>());
             gm.uiMenuManager.uiGame.AddComponent<CanvasGroup>();
@@ -180,6 +182,7 @@ namespace Example {
             rack.pinSet = rack.transform;
             rack.pinRows = 4;
             PinScript pin = Make<PinScript>(parent, "Pin");
+            pin.tag = "Pin";
             pin.gameObject.AddComponent<Rigidbody>();
             pin.gameObject.AddComponent<AudioSource>();
             pin._constantForce = pin.gameObject.AddComponent<ConstantForce>();
@@ -199,9 +202,9 @@ namespace Example {
         static GameObject Ball(Transform parent) {
             var go = new GameObject("Ball") { tag = "Ball" };
             go.transform.SetParent(parent, false);
-            go.AddComponent<Rigidbody>();
-            go.AddComponent<SphereCollider>();
             BowlingBall ball = go.AddComponent<BowlingBall>();
+            Set(ball, "rb", go.AddComponent<Rigidbody>());
+            Set(ball, "ballCollider", go.AddComponent<SphereCollider>());
             ball.gravityForce = go.AddComponent<ConstantForce>();
             Fill(ball);
             ball.shadowScript = Make<ShadowScript>(go.transform, "Shadow");

@@ -46,7 +46,9 @@ namespace Example {
             for (Type t = target.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType) {
                 foreach (FieldInfo f in t.GetFields(Fields | BindingFlags.DeclaredOnly)) {
                     Type ft = f.FieldType;
-                    if (f.IsInitOnly || f.IsDefined(typeof(HideInInspector)) || !typeof(UnityEngine.Object).IsAssignableFrom(ft) || ft.Assembly != typeof(GameObject).Assembly) continue;
+                    // Only what the inspector shows: public or [SerializeField], not hidden, of an engine type.
+                    if (f.IsInitOnly || f.IsDefined(typeof(HideInInspector)) || !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+                    if (!typeof(UnityEngine.Object).IsAssignableFrom(ft) || ft.Assembly != typeof(GameObject).Assembly) continue;
                     if (f.GetValue(target) as UnityEngine.Object != null) continue;
                     object v = null;
                     if (ft == typeof(GameObject) && owner != null) v = Child(owner, f.Name).gameObject;

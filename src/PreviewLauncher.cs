@@ -86,6 +86,7 @@ public class PreviewLauncher : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
+        gm = GameManager.Instance;
         LaunchBall();
     }
 }

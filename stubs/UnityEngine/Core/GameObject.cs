@@ -111,12 +111,12 @@ namespace UnityEngine {
             return list.ToArray();
         }
 
+        // The object itself is always searched; below it, inactive objects are skipped unless includeInactive.
         public Component GetComponentInChildren(Type type, bool includeInactive = false) {
-            if (!includeInactive && !activeInHierarchy) return null;
             Component c = GetComponent(type);
             if (c is not null) return c;
             foreach (Transform child in m_transform.m_children.ToArray()) {
-                if (child.m_destroyed) continue;
+                if (child.m_destroyed || !includeInactive && !child.m_gameObject.m_activeSelf) continue;
                 c = child.m_gameObject.GetComponentInChildren(type, includeInactive);
                 if (c is not null) return c;
             }
@@ -133,10 +133,9 @@ namespace UnityEngine {
         }
 
         static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list) {
-            if (!includeInactive && !go.activeInHierarchy) return;
             list.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.m_transform.m_children.ToArray()) {
-                if (!child.m_destroyed) CollectInChildren(child.m_gameObject, includeInactive, list);
+                if (!child.m_destroyed && (includeInactive || child.m_gameObject.m_activeSelf)) CollectInChildren(child.m_gameObject, includeInactive, list);
             }
         }
 

@@ -28,6 +28,7 @@ namespace UnityEngine {
         }
     }
 
+    [System.Serializable]
     public class AnimationCurve {
         Keyframe[] m_Keys;
 

@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+public class J09_LaunchBall : GameTest {
+    // |ThrowPower| of a ball asset left at its defaults, (0, 2, 18).
+    static readonly float FullForce = Mathf.Sqrt(2 * 2 + 18 * 18);
+
+    [Fact]
+    public void TheSelectedLineupBallLeavesAlongTheAimWithPowerScaledForceAndOneUseIsCounted() {
+        GameManager gm = Lane();
+        gm.ballLauncher.transform.localEulerAngles = new Vector3(0, 30, 0);
+        gm.powerMeter.fillPercentPower = 0.5f;
+        gm.BallNext();
+        BowlingBallScriptableObject heavy = gm.ballLineup[1];
+
+        gm.LaunchBall();
+        Engine.Step(1 / 60f);
+
+        GameObject ball = gm.laneManager.currentBall;
+        Assert.Same(heavy, ball.GetComponent<BowlingBall>().ballData);
+        Vector3 expected = Quaternion.Euler(0, 30, 0) * Vector3.forward * (FullForce * 0.5f);
+        Assert.True(Vector3.Distance(expected, ball.GetComponent<Rigidbody>().velocity) < 1e-3f);
+        Assert.Equal(1, gm.ballDictionary[heavy]);
+        Assert.Equal(0, gm.ballIndex);
+    }
+
+    [Theory]
+    [InlineData(0.1f, 5f)]
+    [InlineData(1f, 18.1108f)]
+    public void LaunchSpeedIsPowerTimesThrowPowerButNeverBelowMinForce(float power, float speed) {
+        GameManager gm = Lane();
+        gm.powerMeter.fillPercentPower = power;
+        gm.LaunchBall();
+        Engine.Step(1 / 60f);
+        Assert.Equal(speed, gm.laneManager.currentBall.GetComponent<Rigidbody>().velocity.z, 3);
+    }
+}

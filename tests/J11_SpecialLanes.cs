@@ -1,0 +1,87 @@
+using UnityEngine;
+using Xunit;
+
+public class J11_SpecialLanes : GameTest {
+    static BowlingBall Thrown(GameManager gm) {
+        gm.powerMeter.fillPercentPower = 0.5f;
+        gm.LaunchBall();
+        gm.currentState = GameState.BallThrown;
+        Engine.Step(1 / 60f);
+        return gm.laneManager.currentBall.GetComponent<BowlingBall>();
+    }
+
+    static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"{expected} != {actual}");
+
+    [Fact]
+    public void OnAMagnetLaneGravityPointsIntoTheSurfaceAndReturnsDownAfterLeavingIt() {
+        GameManager gm = Lane();
+        // The ball prefab's shadow casts from the ball along its down axis.
+        ShadowScript prefabShadow = gm.ballLauncher.ball.GetComponent<BowlingBall>().shadowScript;
+        prefabShadow.ballShadow = true;
+        prefabShadow.rayOrigin = gm.ballLauncher.ball.transform;
+        var magnet = new GameObject("Magnet Lane") { layer = Example.LaneScene.FloorLayer, tag = "LaneMagnet" };
+        magnet.AddComponent<BoxCollider>().size = new Vector3(2, 0.2f, 2);
+        magnet.AddComponent<Lane_Magnet>().magnetStrength = 20;
+        magnet.transform.position = new Vector3(0, 0.2f, 0);
+        magnet.transform.rotation = Quaternion.Euler(0, 0, 20);
+
+        BowlingBall ball = Thrown(gm);
+        Run(0.7f);
+        float mass = ball.GetComponent<Rigidbody>().mass;
+        Near(-magnet.transform.up, gm.currentBallGravityVec);
+        Near(-magnet.transform.up * 20 * mass, ball.gravityForce.force);
+        Near(magnet.transform.up, ball.ballGravityRot.up);
+        Assert.True(ball.magnetSFX.isPlaying);
+
+        magnet.SetActive(false);
+        Run(0.1f);
+        Near(Vector3.down, gm.currentBallGravityVec);
+        Near(Vector3.down * 20 * mass, ball.gravityForce.force);
+        Assert.False(ball.magnetSFX.isPlaying);
+    }
+
+    [Fact]
+    public void AGravitySwitchTurnsGravityToItsUpAxis() {
+        GameManager gm = Lane();
+        BowlingBall ball = Thrown(gm);
+        var gravitySwitch = Make<GravitySwitch>("Gravity Switch");
+        gravitySwitch.transform.rotation = Quaternion.Euler(0, 0, 90);
+        Engine.Step(1 / 60f);
+
+        gravitySwitch.SendMessage("OnTriggerEnter", ball.GetComponent<SphereCollider>());
+        Run(0.6f);
+        Vector3 up = gravitySwitch.transform.up;
+        Near(up, gm.currentBallGravityVec);
+        Near(up * ball.gravityMult * ball.GetComponent<Rigidbody>().mass, ball.gravityForce.force);
+        Near(-up, ball.ballGravityRot.up);
+    }
+
+    [Fact]
+    public void WaterFloatsTheBallAlongItsCurrentAndTurnsOnUnderwaterEffectsUntilItLeaves() {
+        GameManager gm = Lane();
+        // The screen wobble's curve, scene data the example leaves blank.
+        gm.renderTexImage.GetComponent<RenderTexWobble>().curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)) { postWrapMode = WrapMode.PingPong };
+        BowlingBall ball = Thrown(gm);
+        Rigidbody rb = ball.GetComponent<Rigidbody>();
+        rb.velocity = Vector3.zero;
+        var water = Make<WaterVolume>("Water");
+        water.transform.position = new Vector3(0, 1, 0);
+        water.flowStrength = 4;
+        Engine.Step(1 / 60f);
+
+        water.SendMessage("OnTriggerEnter", ball.GetComponent<SphereCollider>());
+        Run(0.3f);
+        Assert.Equal(1f, ball.waterLevel);
+        Assert.True(rb.velocity.z > 0);
+        Assert.True(Vector3.Dot(rb.velocity, ball.gravityForce.force) < 0);
+        Assert.True(gm.camUnderwater);
+        Assert.True(gm.renderTexImage.GetComponent<RenderTexWobble>().startWobble);
+        Assert.True(gm.audioManager.underwaterLoop.isPlaying);
+
+        water.SendMessage("OnTriggerExit", ball.GetComponent<SphereCollider>());
+        Run(0.5f);
+        Assert.False(gm.camUnderwater);
+        Assert.False(gm.renderTexImage.GetComponent<RenderTexWobble>().startWobble);
+        Assert.False(gm.audioManager.underwaterLoop.isPlaying);
+    }
+}

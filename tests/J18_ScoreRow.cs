@@ -1,0 +1,32 @@
+using System.Linq;
+using Example;
+using Xunit;
+
+public class J18_ScoreRow : GameTest {
+    static int Stat(GameManager gm, string name) => ES3.Load(name, gm.saveName, 0);
+
+    [Fact]
+    public void TheRowShowsMarksAndTotalsAndTheBannersShowStrikesAndSpares() {
+        GameManager gm = Lane();
+        FrameResultsDisplay banners = gm.uiMenuManager.frameResultsDisplay;
+        banners.strike.SetActive(false);
+        banners.spare.SetActive(false);
+        foreach (int pins in new[] { 10, 7, 3, 9, 0 }) Throw(gm, pins);
+        Assert.StartsWith("X . [20] | 7 / [39] | 9 0 [48] | . . [] |", LaneScene.RowText(gm.uiFrames));
+        Assert.True(banners.strike.activeSelf);
+        Assert.True(banners.spare.activeSelf);
+        Assert.Equal((1, 1), (Stat(gm, "s_Strikes"), Stat(gm, "s_Spares")));
+    }
+
+    [Theory]
+    [InlineData(new[] { 10, 10, 10 }, "X X X [60]", 3, 0)]
+    [InlineData(new[] { 6, 4, 5 }, "6 / 5 [19]", 0, 1)]
+    [InlineData(new[] { 10, 4, 6 }, "X 4 / [24]", 1, 1)]
+    [InlineData(new[] { 3, 4 }, "3 4 . [7]", 0, 0)]
+    public void TheFinalFrameMarksEachStrikeAndSpareOnce(int[] finalThrows, string finalBox, int strikes, int spares) {
+        GameManager gm = Lane();
+        foreach (int pins in Enumerable.Repeat(0, 10).Concat(finalThrows)) Throw(gm, pins);
+        Assert.EndsWith("| " + finalBox, LaneScene.RowText(gm.uiFrames));
+        Assert.Equal((strikes, spares), (Stat(gm, "s_Strikes"), Stat(gm, "s_Spares")));
+    }
+}

@@ -1,0 +1,42 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Example.SceneKit;
+
+public class J27_LaneMessages : GameTest {
+    static bool Played(GameManager gm, AudioClip clip) => gm.audioManager.sources.Any(s => s.lastPlayedClip == clip);
+
+    [Fact]
+    public void ALaneMessageSlidesInWithItsSoundAndAnEmptyNameHidesItWithItsClosingSound() {
+        GameManager gm = Game();
+        UI_ButtonMove strike = Make<UI_ButtonMove>("Strike", gm.laneMessageManager.transform);
+        UI_ButtonMove spare = Make<UI_ButtonMove>("Spare", gm.laneMessageManager.transform);
+        Set(strike, "activePos", new Vector3(0, 100, 0));
+        gm.laneMessageManager.messages = new[] { strike, spare };
+
+        gm.DisplayLaneMessage("Strike");
+        Run(0.6f);
+        Assert.True(strike.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0, 100, 0), strike.transform.localPosition);
+        Assert.Equal(1f, strike.GetComponent<CanvasGroup>().alpha);
+        Assert.True(Played(gm, strike.clip));
+        Assert.False(spare.gameObject.activeSelf);
+
+        gm.DisplayLaneMessage("");
+        Assert.True(Played(gm, strike.clip2));
+        Run(0.6f);
+        Assert.False(strike.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DisplayTextMessageShowsOnlyTheNamedTextMessage() {
+        GameManager gm = Game();
+        GameObject gutter = Make<RectTransform>("Gutter", gm.laneMessageManager.transform).gameObject;
+        GameObject split = Make<RectTransform>("Split", gm.laneMessageManager.transform).gameObject;
+        gm.laneMessageManager.textMessages = new[] { gutter, split };
+
+        gm.DisplayTextMessage("Split");
+        Assert.True(split.activeSelf);
+        Assert.False(gutter.activeSelf);
+    }
+}

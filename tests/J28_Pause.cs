@@ -1,0 +1,64 @@
+using UnityEngine;
+using Xunit;
+
+public class J28_Pause : GameTest {
+    // The pause menu's first page is a submenu reporting to the UI's menu script, as in the scene.
+    static GameManager PausableLane(GameState state) {
+        GameManager gm = Lane();
+        GameObject page = gm.pauseMenuManager.menuList[0];
+        UI_Submenu submenu = page.AddComponent<UI_Submenu>();
+        submenu.ButtonList = new UI_ButtonMove[0];
+        var menus = new GameObject("Menu Script");
+        menus.SetActive(false);
+        submenu.menuScript = menus.AddComponent<MenuScript>();
+        submenu.menuScript.selector = new GameObject("Selector").transform;
+        gm.pauseMenuManager.mainPauseMenu = submenu;
+        gm.currentState = state;
+        return gm;
+    }
+
+    static void PressPause() {
+        Input.PressKey(KeyCode.Escape);
+        Engine.Step(1 / 60f);
+        Input.ReleaseKey(KeyCode.Escape);
+        Engine.Step(1 / 60f);
+    }
+
+    [Fact]
+    public void ThePauseKeyStopsTimeAndOpensTheMenuAndUnpauseResumes() {
+        GameManager gm = PausableLane(GameState.BallThrown);
+        gm.audioManager.ambienceSource.volume = 0.6f;
+        CanvasGroup hud = gm.uiMenuManager.uiGame.GetComponent<CanvasGroup>();
+
+        PressPause();
+        Run(0.6f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(gm.uiMenuManager.pauseMenu.activeSelf);
+        Assert.Equal(0f, hud.alpha);
+        Assert.Equal(0.3f, gm.audioManager.ambienceSource.volume, 3);
+
+        gm.pauseMenuManager.Unpause();
+        Run(0.5f);
+        Assert.Equal(0f, Time.timeScale);
+        Run(0.7f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(gm.uiMenuManager.pauseMenu.activeSelf);
+        Assert.Equal(1f, hud.alpha);
+        Assert.Equal(0.6f, gm.audioManager.ambienceSource.volume, 3);
+    }
+
+    [Theory]
+    [InlineData(GameState.PreGame, true)]
+    [InlineData(GameState.BallThrown, true)]
+    [InlineData(GameState.Aim, false)]
+    [InlineData(GameState.BallPower, false)]
+    [InlineData(GameState.Transition, false)]
+    [InlineData(GameState.GameOver, false)]
+    public void PauseTogglesOnlyBeforeTheGameOrWhileTheBallRolls(GameState state, bool pauses) {
+        GameManager gm = PausableLane(state);
+        PressPause();
+        Assert.Equal(pauses, gm.paused);
+        Assert.Equal(pauses ? 0f : 1f, Time.timeScale);
+        Assert.Equal(pauses, gm.uiMenuManager.pauseMenu.activeSelf);
+    }
+}

@@ -1,0 +1,99 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+
+public class J30_Audio : GameTest {
+    static GameObject Ball(Vector3 position) {
+        var ball = new GameObject("Ball") { tag = "Ball" };
+        ball.AddComponent<Rigidbody>();
+        ball.AddComponent<SphereCollider>();
+        ball.transform.position = position;
+        return ball;
+    }
+
+    static AudioSource Playing(AudioSource[] pool, AudioClip clip) => pool.Single(s => s.clip == clip && s.isPlaying);
+
+    [Theory]
+    [InlineData(true, 1)]
+    [InlineData(false, 2)]
+    public void AClipPlaysOnAPooledSourceAndARepeatRestartsItOnlyAsASingleInstance(bool single, int sources) {
+        GameManager gm = Game();
+        gm.audioManager.singleClipInstance = single;
+        var fsmAudio = Make<AudioManager_PlaymakerInterface>("FSM Audio");
+        var clip = new AudioClip();
+
+        fsmAudio.PlayLocal(clip, 0.5f, 1.2f);
+        fsmAudio.PlayLocal(clip, 0.5f, 1.2f);
+
+        AudioSource[] playing = gm.audioManager.sources.Where(s => s.clip == clip && s.isPlaying).ToArray();
+        Assert.Equal(sources, playing.Length);
+        Assert.Equal(2, playing.Sum(s => s.playCount));
+        Assert.All(playing, s => Assert.Equal((0.5f, 1.2f), (s.volume, s.pitch)));
+    }
+
+    [Fact]
+    public void TheLanesMusicIsPickedFromTheWorldsTrackList() {
+        GameManager gm = Game();
+        AudioClip[] tracks = { new AudioClip { name = "Track1" }, new AudioClip { name = "Track2" } };
+        SceneKit.Set(gm.currentWorld, "trackList", tracks);
+        gm.audioManager.midiScript = Make<MidiLoadFromGameFolder>("MIDI", gm.audioManager.transform);
+        PlayBGM bgm = Make<PlayBGM>("BGM");
+
+        Run(1f);
+
+        AudioSource music = gm.audioManager.ambienceSource;
+        Assert.Same(bgm, gm.laneManager.currentBGMScript);
+        Assert.Contains(music.clip, tracks);
+        Assert.True(music.isPlaying);
+        Assert.Equal(1f, music.volume, 3);
+    }
+
+    [Fact]
+    public void LaneSoundsPlayWhereTheBallOrTheirEmitterIs() {
+        GameManager gm = Game();
+        var bush = Make<Obstacle_SFXTrigger>("Bush");
+        bush.clip = new AudioClip();
+        var ring = Make<RingAudioTrigger>("Ring");
+        ring.clip = new AudioClip();
+        ring.transform.position = new Vector3(0, 2, 5);
+        var line = Make<Audio_PositionOnLine>("Lane Hum");
+        line.pointStart.position = new Vector3(-5, 0, 10);
+        line.pointEnd.position = new Vector3(5, 0, 10);
+        Camera.main.transform.position = new Vector3(3, 1, 0);
+        Engine.Step(1 / 60f);
+
+        GameObject ball = Ball(new Vector3(1, 0, 3));
+        bush.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
+        ring.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
+        Engine.Step(1 / 60f);
+
+        AudioSource[] pool = gm.audioManager.positionedSources;
+        Assert.Equal(new Vector3(1, 0, 3), Playing(pool, bush.clip).transform.position);
+        Assert.Equal(new Vector3(0, 2, 5), Playing(pool, ring.clip).transform.position);
+        Assert.Equal(new Vector3(3, 0, 10), line.source.position);
+    }
+
+    [Theory]
+    [InlineData(2f, 0f)]
+    [InlineData(12.5f, 0.5f)]
+    [InlineData(40f, 1f)]
+    public void AnImpactIsAsLoudAsTheBallsSpeedWithinTheImpactRange(float speed, float volume) {
+        GameManager gm = Game();
+        var crate = Make<RigidbodyImpactSFX>("Crate");
+        crate.clip = new AudioClip();
+        Engine.Step(1 / 60f);
+        var hit = new Vector3(0, 1, 4);
+
+        crate.SendMessage("OnCollisionEnter", new Collision {
+            rigidbody = Ball(hit).GetComponent<Rigidbody>(),
+            relativeVelocity = new Vector3(0, 0, speed),
+            contacts = new[] { new ContactPoint { point = hit } }
+        });
+
+        AudioSource source = Playing(gm.audioManager.positionedSources, crate.clip);
+        Assert.Equal(volume, source.volume, 3);
+        Assert.Equal(hit, source.transform.position);
+        Assert.InRange(source.pitch, 0.9f, 1.1f);
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using Example;
+using MidiPlayerTK;
+using UnityEngine;
+using Xunit;
+
+public class J31_CustomMidi : GameTest {
+    /// <summary>An object built inactive, its fields filled and set, then woken.</summary>
+    static T Build<T>(Action<T> set = null) where T : Component {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        T c = go.AddComponent<T>();
+        SceneKit.Fill(c);
+        set?.Invoke(c);
+        go.SetActive(true);
+        return c;
+    }
+
+    /// <summary>The game with its MIDI player reading a folder of the given files (content: one byte, the file's number).</summary>
+    MidiLoadFromGameFolder MidiFolder(GameManager gm, int files) {
+        string dir = Path.Combine(SaveDir, "MIDI");
+        Directory.CreateDirectory(dir);
+        for (int i = 0; i < files; i++) File.WriteAllBytes(Path.Combine(dir, "song" + i + ".mid"), new[] { (byte)i });
+        File.WriteAllText(Path.Combine(dir, "readme.txt"), "not a song");
+        MidiLoadFromGameFolder midi = Make<MidiLoadFromGameFolder>("MIDI", gm.audioManager.transform);
+        midi.filePath = "/" + Path.GetRelativePath(Directory.GetCurrentDirectory(), dir);
+        gm.audioManager.midiScript = midi;
+        Engine.Step(1 / 60f);
+        return midi;
+    }
+
+    static byte[] FileOf(MidiLoadFromGameFolder midi) => File.ReadAllBytes(midi.fileNames[midi.currentIndex]);
+
+    [Fact]
+    public void CustomMidiReplacesTheMusicWithTheFolderSongsUntilTurnedOff() {
+        GameManager gm = Game();
+        SceneKit.Set(gm.currentWorld, "trackList", new[] { new AudioClip() });
+        MidiLoadFromGameFolder midi = MidiFolder(gm, 3);
+        MidiExternalPlayer player = midi.externalPlayer;
+        Make<PlayBGM>("BGM");
+        MenuScript menu = Build<MenuScript>();
+        Run(0.5f);
+
+        menu.ToggleCustomMIDI(true);
+
+        Assert.False(gm.audioManager.ambienceSource.isPlaying);
+        Assert.True(player.MPTK_IsPlaying);
+        Assert.Equal(FileOf(midi), player.MidiBytes);
+        Assert.True(Build<MIDITransport>().uiTransport.activeSelf);
+        MIDISongName songName = Build<MIDISongName>();
+        Assert.Equal("song" + player.MidiBytes[0] + ".mid", Path.GetFileName(songName.text.text));
+
+        midi.PlayNext();
+        songName.UpdateName();
+        Assert.Equal(FileOf(midi), player.MidiBytes);
+        Assert.Equal("song" + player.MidiBytes[0] + ".mid", Path.GetFileName(songName.text.text));
+
+        gm.audioManager.ShuffleMidi();
+        Assert.Equal(0, midi.currentIndex);
+        Assert.Equal(FileOf(midi), player.MidiBytes);
+        Assert.Equal(midi.fileNames.Select(Path.GetFileName), midi.cleanNames.Select(Path.GetFileName));
+
+        menu.ToggleCustomMIDI(false);
+        Assert.False(player.MPTK_IsPlaying);
+        Assert.True(gm.audioManager.ambienceSource.isPlaying);
+        Assert.False(Build<MIDITransport>().uiTransport.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(0, "", 0)]
+    [InlineData(3, "", 0)]
+    [InlineData(3, "n", 1)]
+    [InlineData(3, "nnn", 0)]
+    [InlineData(3, "p", 2)]
+    [InlineData(3, "pn", 0)]
+    public void OnlyMidiFilesAreListedAndNextAndPreviousWrapAround(int files, string moves, int index) {
+        GameManager gm = Game();
+        MidiLoadFromGameFolder midi = MidiFolder(gm, files);
+
+        foreach (char move in moves) {
+            if (move == 'n') midi.PlayNext();
+            else midi.PlayPrevious();
+        }
+
+        Assert.Equal(index, midi.currentIndex);
+        Assert.Equal(Math.Max(files, 1), midi.cleanNames.Count);
+        if (files == 0) {
+            Assert.Equal("MIDI Folder Empty!", midi.GetCurrentSongName());
+        } else {
+            Assert.All(midi.fileNames, f => Assert.EndsWith(".mid", f));
+            Assert.Equal(Path.GetFileName(midi.fileNames[index]), Path.GetFileName(midi.GetCurrentSongName()));
+            if (moves != "") Assert.Equal(FileOf(midi), midi.externalPlayer.MidiBytes);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using Example;
+using Steamworks;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class J32_Achievements : GameTest {
+    static UnlockScriptableObject Achievement(string steamId, string name) =>
+        SceneKit.Asset<UnlockScriptableObject>(steamId, ("achievementName", name),
+            ("skinUnlocks", new SkinScriptableObject[0]), ("worldUnlocks", new WorldDataScriptableObject[0]));
+
+    static bool OnSteam(string steamId) {
+        SteamUserStats.GetAchievement(steamId, out bool achieved);
+        return achieved;
+    }
+
+    [Fact]
+    public void AnAchievementUnlockedOnAwakeIsSavedQueuedMirroredToSteamAndOpensItsGameMode() {
+        GameManager gm = Game();
+        UnlockScriptableObject strike = Achievement("ACH_STRIKE", "First Strike");
+        Make<UnlockAchievementOnAwake>("Unlock").unlockData = new[] { strike };
+        Engine.Step(1 / 60f);
+
+        var mode = new GameObject("Mode");
+        mode.SetActive(false);
+        var check = mode.AddComponent<GamemodeAchievementCheck>();
+        SceneKit.Fill(check);
+        check.achName = "First Strike";
+        mode.SetActive(true);
+
+        Assert.Equal(new[] { strike }, gm.unlockManager.unlockQueue);
+        Assert.True(gm.unlockManager.unlockWaiting);
+        Assert.True(ES3.Load("First Strike", gm.saveName, false));
+        Assert.True(OnSteam("ACH_STRIKE"));
+        Assert.True(check.GetComponentInChildren<Button>().interactable);
+        Assert.Same(check.imUnlocked, check.GetComponentInChildren<Image>().sprite);
+    }
+
+    [Theory]
+    [InlineData(false, 1)]
+    [InlineData(true, 0)]
+    public void AnAchievementIsSavedAndQueuedOnceAndNotAtAllWhileCheatsAreOn(bool cheats, int queued) {
+        GameManager gm = Game();
+        gm.cheatsActive = cheats;
+        UnlockScriptableObject spare = Achievement("ACH_SPARE", "First Spare");
+
+        gm.unlockManager.AddToQueue(spare);
+        gm.unlockManager.AddToQueue(spare);
+
+        Assert.Equal(queued, gm.unlockManager.unlockQueue.Count);
+        Assert.Equal(!cheats, ES3.Load("First Spare", gm.saveName, false));
+        Assert.Equal(!cheats, OnSteam("ACH_SPARE"));
+    }
+
+    [Theory]
+    [InlineData("s_Strikes", false, 7)]
+    [InlineData("s_Strikes", true, 0)]
+    [InlineData("s_Typo", false, -1)]
+    public void StatsAddUpOnlyForListedNamesAndNotWhileCheatsAreOn(string stat, bool cheats, int total) {
+        GameManager gm = Game();
+        gm.cheatsActive = cheats;
+
+        gm.unlockManager.SaveStat(stat, 3);
+        gm.unlockManager.SaveStat(stat, 4);
+
+        Assert.Equal(total, gm.unlockManager.LoadStat(stat));
+    }
+}
