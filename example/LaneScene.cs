@@ -34,7 +34,8 @@ namespace Example {
             var lane = Asset<LaneDataScriptableObject>(SceneName, ("sceneName", SceneName),
                 ("ballLoadout", new[] { heavy, heavy }));
             gm.defaultBall = ball;
-            gm.currentWorld = Asset<WorldDataScriptableObject>("World1", ("lanes", new[] { lane }));
+            gm.currentWorld = Asset<WorldDataScriptableObject>("World1", ("lanes", new[] { lane }),
+                ("trackList", new[] { new AudioClip { name = "Track1" }, new AudioClip { name = "Track2" } }));
             gm.worldList = new[] { gm.currentWorld };
             gm.currentLane = lane;
             gm.SetWorld();
@@ -46,6 +47,8 @@ namespace Example {
             gm.audioManager.positionedSources = Sources(gm.audioManager.transform, 4);
             gm.audioManager.snapshots = new[] { new UnityEngine.Audio.AudioMixerSnapshot(gm.audioManager.mixer, "Normal"),
                 new UnityEngine.Audio.AudioMixerSnapshot(gm.audioManager.mixer, "Underwater") };
+            // Custom MIDI songs are read from a folder under the working directory (the game's own folder).
+            gm.audioManager.midiScript = Make<MidiLoadFromGameFolder>(gm.audioManager.transform, "MIDI");
             gm.fadeManager = Make<UI_Fades>(t);
             // The turn-flow graph sits on the game manager's own object, where FallOutTrigger looks for it.
             gm.turnFlowFSM = root.AddComponent<PlayMakerFSM>();
@@ -64,6 +67,7 @@ namespace Example {
             gm.uiMenuManager.pinDisplayManager = Make<PinDisplayManager>(ui);
             gm.uiMenuManager.pinDisplayManager.pinsActive = Objects(gm.uiMenuManager.pinDisplayManager.transform, "Pin", 10);
             gm.laneMessageManager = Make<LaneMessageManager>(ui);
+            gm.timerManager = Make<TimerManager>(ui);
             gm.uiMenuManager.tutorialManager = Make<TutorialManager>(ui);
             gm.uiMenuManager.tutorialManager.gameObject.SetActive(false);
             UI_ResultsDisplay results = Make<UI_ResultsDisplay>(ui);
@@ -88,6 +92,9 @@ namespace Example {
 
             gm.laneManager = Make<LaneManager>(t);
             gm.laneManager.pinSet = PinRack(prefabs.transform);
+
+            gm.poolExplosion = Pool(t, "Explosion", 3);
+            gm.poolShockwave = Pool(t, "Shockwave", 2);
 
             gm.ballLauncher = Make<BallLaunchScript>(t, "Launcher");
             gm.ballLauncher.ball = Ball(prefabs.transform);
@@ -117,11 +124,16 @@ namespace Example {
             foreach (GameObject pin in gm.laneManager.pinSetScript.pins) {
                 if (knocked == count) break;
                 if (!pin.activeSelf || !pin.GetComponent<PinDetection>().DetectPin()) continue;
-                pin.transform.Rotate(90, 0, 0);
-                pin.transform.position += new Vector3(0, 0.1f, 0);
+                Tip(pin);
                 knocked++;
             }
             return knocked;
+        }
+
+        /// <summary>Lays a pin on its side, a little above the floor, as a knocked-over pin lies.</summary>
+        public static void Tip(GameObject pin) {
+            pin.transform.Rotate(90, 0, 0);
+            pin.transform.position += new Vector3(0, 0.1f, 0);
         }
 
         /// <summary>Steps frames for the given seconds of game time.</summary>
@@ -145,6 +157,19 @@ namespace Example {
             return string.Join(" | ", parts);
         }
 
+        /// <summary>What the results graph and its animation events call once a game is finished, in order.</summary>
+        public static UI_ResultsDisplay ShowResults(GameManager gm) {
+            UI_ResultsDisplay results = gm.GetComponentInChildren<UI_ResultsDisplay>(true);
+            results.gameObject.SetActive(true);
+            Run(0.1f);
+            results.ShowPrevScore();
+            results.ShowCurrentScore();
+            results.DisplayRecordText();
+            results.CheckTrophiesPost();
+            Run(1f);
+            return results;
+        }
+
         static AudioSource[] Sources(Transform parent, int n) {
             var list = new AudioSource[n];
             for (int i = 0; i < n; i++) list[i] = Make<AudioSource>(parent, "Source" + i);
@@ -158,6 +183,20 @@ namespace Example {
                 list[i].transform.SetParent(parent, false);
             }
             return list;
+        }
+
+        // An effect pool: inactive effect objects the game places and activates, whose animation events
+        // swap emission maps, play particles and sound, and hide the object again.
+        static ObjectPool Pool(Transform parent, string name, int n) {
+            ObjectPool pool = Make<ObjectPool>(parent, name + " Pool");
+            pool.objectPool = Objects(pool.transform, name, n);
+            foreach (GameObject item in pool.objectPool) {
+                item.SetActive(false);
+                var fx = item.AddComponent<ExplosionAnimEvents>();
+                Fill(fx);
+                fx.emissionMaps = new Texture[] { new Texture2D(), new Texture2D(), new Texture2D() };
+            }
+            return pool;
         }
 
         static UI_Frames ScoreRow(Transform parent, GameManager gm) {

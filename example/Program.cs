@@ -43,14 +43,7 @@ namespace Example {
             }
 
             if (gm.frameManager.isGameFinished) {
-                UI_ResultsDisplay results = gm.GetComponentInChildren<UI_ResultsDisplay>(true);
-                results.gameObject.SetActive(true);
-                LaneScene.Run(0.1f);
-                results.ShowPrevScore();
-                results.ShowCurrentScore();
-                results.DisplayRecordText();
-                results.CheckTrophiesPost();
-                LaneScene.Run(1f);
+                UI_ResultsDisplay results = LaneScene.ShowResults(gm);
                 Console.WriteLine("Final score: " + results.scoreCurrent.text);
                 Console.WriteLine("Best score before this game: " + results.scoreBest.text);
             }

@@ -19,6 +19,23 @@ namespace Example {
             return c;
         }
 
+        /// <summary>
+        /// A child object built as a scene holds it: made inactive with the given engine components first,
+        /// then the component, filled and set, so its Awake and OnEnable see the set values when it wakes.
+        /// </summary>
+        public static T Make<T>(Transform parent, string name, Action<T> set, params Type[] with) where T : Component {
+            var go = new GameObject(name ?? typeof(T).Name);
+            go.SetActive(false);
+            if (parent is RectTransform) go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent, false);
+            foreach (Type t in with) if (go.GetComponent(t) == null) go.AddComponent(t);
+            T c = go.GetComponent<T>() ?? go.AddComponent<T>();
+            Fill(c);
+            set?.Invoke(c);
+            go.SetActive(true);
+            return c;
+        }
+
         /// <summary>A game asset (ScriptableObject) with the given private fields set and blank art.</summary>
         public static T Asset<T>(string name, params (string field, object value)[] values) where T : ScriptableObject {
             T so = ScriptableObject.CreateInstance<T>();

@@ -13,7 +13,8 @@ public class LoadSlider : MonoBehaviour
         slider = GetComponent<Slider>();
 
         // Sets the value without firing onValueChanged, so loading does not save again or run
-        // listeners; uses defaultVal when the key is absent.
-        slider.SetValueWithoutNotify(ES3.Load<float>(variableName, defaultVal));
+        // listeners; reads the game's save, where the options are kept, and uses defaultVal when
+        // the key is absent.
+        slider.SetValueWithoutNotify(ES3.Load<float>(variableName, GameManager.Instance.saveName, defaultVal));
     }
 }

@@ -10,15 +10,12 @@ public class J01_Intro : GameTest {
         bool menuBuilt = false;
         Engine.Scenes["MainMenu"] = () => menuBuilt = true;
 
-        // Built inactive so LogoScript.Awake sees its letters.
-        var logoObj = new GameObject("Logo");
-        logoObj.SetActive(false);
-        LogoScript logo = logoObj.AddComponent<LogoScript>();
-        Example.SceneKit.Fill(logo);
-        logo.text1 = Letters(logoObj.transform, "A", 3);
-        logo.text2 = Letters(logoObj.transform, "B", 2);
-        MeshRenderer rend = logo.text1[0].gameObject.AddComponent<MeshRenderer>();
-        logoObj.SetActive(true);
+        MeshRenderer rend = null;
+        LogoScript logo = Make<LogoScript>(l => {
+            l.text1 = Letters(l.transform, "A", 3);
+            l.text2 = Letters(l.transform, "B", 2);
+            rend = l.text1[0].gameObject.AddComponent<MeshRenderer>();
+        }, "Logo");
         IntroSceneManager intro = Make<IntroSceneManager>("Intro");
         Engine.Step(1 / 60f);
         Transform[] letters = logo.text1.Concat(logo.text2).ToArray();
@@ -34,13 +31,10 @@ public class J01_Intro : GameTest {
             Assert.True(t.gameObject.activeSelf);
             Assert.Equal(2f, t.localPosition.z, 3);
         });
-        var block = new MaterialPropertyBlock();
-        rend.GetPropertyBlock(block);
-        Assert.Equal(new Color(1, 196f / 255f, 0, 1), block.GetColor("_MainColor"));
+        Assert.Equal(new Color(1, 196f / 255f, 0, 1), Block(rend).GetColor("_MainColor"));
         Assert.DoesNotContain("_InputAdvance", intro.fsm.SentEvents);
 
-        Input.PressKey(KeyCode.Return);
-        Engine.Step(1 / 60f);
+        Hold(KeyCode.Return);
         Assert.Contains("_InputAdvance", intro.fsm.SentEvents);
 
         intro.LoadMenuScene();

@@ -45,7 +45,7 @@ public class J03_SceneLoads : GameTest {
         gm.currentState = GameState.Menu;
         var lane1 = Asset<LaneDataScriptableObject>("L1", ("sceneName", "Lane1"));
         var lane2 = Asset<LaneDataScriptableObject>("L2", ("sceneName", "Lane2"));
-        gm.currentWorld = Asset<WorldDataScriptableObject>("W", ("lanes", new[] { lane1, lane2 }));
+        gm.currentWorld = World("W", lane1, lane2);
         gm.SetWorld();
         gm.laneIndex = laneIndex;
         gm.currentLane = gm.laneList[laneIndex];

@@ -45,8 +45,7 @@ public class J04_MenuNavigation : GameTest {
         menu.SetSelectorTarget(button.transform);
         Assert.Equal(button.transform.position, menu.selector.position);
 
-        Input.PressKey(KeyCode.Backspace);
-        Engine.Step(1 / 60f);
+        Hold(KeyCode.Backspace);
         Assert.Equal(new[] { "Menu_Open", "Menu_Swap", "Menu_Swap" }, menu.menuSwapFSM.SentEvents);
         Assert.Same(menu.defaultMenu, Target(menu));
     }
@@ -70,8 +69,4 @@ public class J04_MenuNavigation : GameTest {
         Assert.Equal(new[] { swapEvent }, menu.menuSwapFSM.SentEvents);
         Assert.Same(a, Target(menu));
     }
-
-    static GameObject Target(MenuScript menu) => menu.menuSwapFSM.FsmVariables.FindFsmGameObject("menuTarget").Value;
-
-    static MenuScript Menu(GameManager gm) => gm.uiMenuManager.uiMenu.GetComponent<MenuScript>();
 }

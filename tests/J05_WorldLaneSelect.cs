@@ -15,13 +15,14 @@ public class J05_WorldLaneSelect : GameTest {
         ES3.Save("L1_star", true, gm.saveName);
         MenuScript menu = Menu(gm);
 
-        UI_WorldDisplay display = Inactive<UI_WorldDisplay>(menu.transform, "Worlds");
-        display.defaultPos = new Vector3(100, 0, 0);
-        display.posOffset = new Vector3(300, 0, 0);
-        UI_WorldSelectButton open = Card(display.transform, World("Park", lane1, lane2), "A_Open");
-        UI_WorldSelectButton locked = Card(display.transform, World("Moon", lane1), "A_Moon");
-        display.worldButtons = new[] { (RectTransform)open.transform, (RectTransform)locked.transform };
-        display.gameObject.SetActive(true);
+        UI_WorldSelectButton open = null, locked = null;
+        UI_WorldDisplay display = Make<UI_WorldDisplay>(d => {
+            d.defaultPos = new Vector3(100, 0, 0);
+            d.posOffset = new Vector3(300, 0, 0);
+            open = Card(d.transform, World("Park", lane1, lane2), "A_Open");
+            locked = Card(d.transform, World("Moon", lane1), "A_Moon");
+            d.worldButtons = new[] { (RectTransform)open.transform, (RectTransform)locked.transform };
+        }, "Worlds", menu.transform);
         Run(0.5f);
         Assert.Equal("Park", Text(open, "text"));
         Assert.Equal("2/6", Text(open, "medalText"));
@@ -42,11 +43,9 @@ public class J05_WorldLaneSelect : GameTest {
         Assert.Same(open.worldData, gm.currentWorld);
         Assert.Same(lane1, gm.currentLane);
         Assert.Equal(new[] { "Menu_Swap" }, menu.menuSwapFSM.SentEvents);
-        Assert.Same(display.laneMenu, menu.menuSwapFSM.FsmVariables.FindFsmGameObject("menuTarget").Value);
+        Assert.Same(display.laneMenu, Target(menu));
 
-        Menu_LaneDisplay lanes = Inactive<Menu_LaneDisplay>(menu.transform, "Lane Display");
-        menu.currentLaneDisplay = lanes;
-        lanes.gameObject.SetActive(true);
+        Menu_LaneDisplay lanes = Make<Menu_LaneDisplay>(l => menu.currentLaneDisplay = l, "Lane Display", menu.transform);
         Run(2.5f);
         Assert.Equal("First", lanes.textName.text);
         Assert.Equal("120", lanes.scoreBest.text);
@@ -84,44 +83,29 @@ public class J05_WorldLaneSelect : GameTest {
     public void ALockedTutorialWorldStillOpens() {
         GameManager gm = Game();
         MenuScript menu = Menu(gm);
-        UI_WorldDisplay display = Inactive<UI_WorldDisplay>(menu.transform, "Worlds");
-        UI_WorldSelectButton card = Card(display.transform, World("Tutorial", Asset<LaneDataScriptableObject>("T1")), "A_Tut");
-        display.worldButtons = new[] { (RectTransform)card.transform };
-        display.gameObject.SetActive(true);
+        UI_WorldSelectButton card = null;
+        UI_WorldDisplay display = Make<UI_WorldDisplay>(d => {
+            card = Card(d.transform, World("Tutorial", Asset<LaneDataScriptableObject>("T1")), "A_Tut");
+            d.worldButtons = new[] { (RectTransform)card.transform };
+        }, "Worlds", menu.transform);
         Engine.Step(1 / 60f);
         Assert.False(card.worldUnlocked);
         display.SetWorld();
         Assert.Same(card.worldData, gm.currentWorld);
     }
 
-    static WorldDataScriptableObject World(string name, params LaneDataScriptableObject[] lanes) =>
-        Asset<WorldDataScriptableObject>(name, ("worldName", name), ("lanes", lanes));
-
     // A world card as the prefab holds it: the medal and star texts each sit on their own panel.
-    static UI_WorldSelectButton Card(Transform parent, WorldDataScriptableObject world, string achievement) {
-        UI_WorldSelectButton card = Inactive<UI_WorldSelectButton>(parent, world.name);
-        card.worldData = world;
-        card.checkifLocked = true;
-        Set(card, "unlockData", Asset<UnlockScriptableObject>("U", ("achievementName", achievement)));
-        Set(card, "medalText", Make<RectTransform>("Medals", card.transform).gameObject.AddComponent<TextMeshProUGUI>());
-        Set(card, "starText", Make<RectTransform>("Stars", card.transform).gameObject.AddComponent<TextMeshProUGUI>());
-        Fill(card);
-        card.gameObject.SetActive(true);
-        return card;
-    }
-
-    static T Inactive<T>(Transform parent, string name) where T : Component {
-        GameObject go = Make<RectTransform>(name, parent).gameObject;
-        go.SetActive(false);
-        T c = go.AddComponent<T>();
-        Fill(c);
-        return c;
-    }
+    static UI_WorldSelectButton Card(Transform parent, WorldDataScriptableObject world, string achievement) =>
+        Make<UI_WorldSelectButton>(card => {
+            card.worldData = world;
+            card.checkifLocked = true;
+            Set(card, "unlockData", Achievement(achievement));
+            Set(card, "medalText", Make<TextMeshProUGUI>("Medals", card.transform));
+            Set(card, "starText", Make<TextMeshProUGUI>("Stars", card.transform));
+        }, world.name, parent);
 
     static T Get<T>(object o, string field) =>
         (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
 
     static string Text(UI_WorldSelectButton card, string field) => Get<TextMeshProUGUI>(card, field).text;
-
-    static MenuScript Menu(GameManager gm) => gm.uiMenuManager.uiMenu.GetComponent<MenuScript>();
 }

@@ -20,14 +20,12 @@ public class J06_LanePreview : GameTest {
         LanePreviewCam rig = null;
         Engine.Scenes[LaneScene.SceneName] = () => {
             LaneScene.BuildLane();
-            var go = new GameObject("Preview Rig");
-            go.SetActive(false);
-            rig = go.AddComponent<LanePreviewCam>();
-            rig.waitTime = 1;
-            rig.cams = new[] { Make<CinemachineVirtualCamera>("Cam0", go.transform), Make<CinemachineVirtualCamera>("Cam1", go.transform),
-                Make<CinemachineVirtualCamera>("Cam2", go.transform) };
-            rig.cams[1].gameObject.AddComponent<PreviewCamSettings>().cameraTime = 2;
-            go.SetActive(true);
+            rig = Make<LanePreviewCam>(r => {
+                r.waitTime = 1;
+                r.cams = new[] { Make<CinemachineVirtualCamera>("Cam0", r.transform), Make<CinemachineVirtualCamera>("Cam1", r.transform),
+                    Make<CinemachineVirtualCamera>("Cam2", r.transform) };
+                r.cams[1].gameObject.AddComponent<PreviewCamSettings>().cameraTime = 2;
+            }, "Preview Rig");
             // The turn graph enters PreGame on the lane's PreGame event, before the preview rig starts.
             gm.currentState = GameState.PreGame;
         };
@@ -53,8 +51,7 @@ public class J06_LanePreview : GameTest {
         Run(1.05f);
         Assert.Same(rig.cams[0], rig.currentCam);
 
-        Input.PressKey(KeyCode.Return);
-        Engine.Step(1 / 60f);
+        Hold(KeyCode.Return);
         Assert.Equal("BallReady", LastEvent(gm));
         Run(0.3f);
         Assert.Equal(10, gm.laneManager.pinSetScript.pins.Count);
@@ -81,6 +78,4 @@ public class J06_LanePreview : GameTest {
         Assert.False(ui.uiDebug.activeSelf);
         Assert.False(ui.uiPreview.activeSelf);
     }
-
-    static MenuScript Menu(GameManager gm) => gm.uiMenuManager.uiMenu.GetComponent<MenuScript>();
 }

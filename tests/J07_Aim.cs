@@ -67,11 +67,4 @@ public class J07_Aim : GameTest {
         launcher.groundLayerMask = 1 << LaneScene.FloorLayer;
         return launcher;
     }
-
-    static void Hold(KeyCode key, float seconds) {
-        Input.PressKey(key);
-        Run(seconds);
-        Input.ReleaseKey(key);
-        Engine.Step(1 / 60f);
-    }
 }

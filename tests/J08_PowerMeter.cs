@@ -12,13 +12,11 @@ public class J08_PowerMeter : GameTest {
         UI_PowerMeter pm = gm.powerMeter;
         pm.topTex = new Texture[3];
         pm.botTex = new Texture[3];
-        SceneKit.Set(gm.defaultBall, "powerCurve", new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1)));
+        SceneKit.Set(gm.defaultBall, "powerCurve", Linear());
         gm.laneMessageManager.textMessages = Grades.Select(g => new GameObject(g)).ToArray();
         gm.unlockManager.statList = new[] { "s_BallsThrown", "s_ThrowPerfect", "s_ThrowAmazing", "s_ThrowNice", "s_ThrowOk", "s_ThrowMiss" };
         return pm;
     }
-
-    static int Stat(GameManager gm, string name) => ES3.Load<int>(name, gm.saveName, 0);
 
     [Fact]
     public void PowerIsPushedUpAndAStopInTheTopBandOnTheWayUpIsPerfect() {
@@ -26,10 +24,7 @@ public class J08_PowerMeter : GameTest {
         UI_PowerMeter pm = Meter(gm);
 
         pm.SetPower();
-        Input.PressKey(KeyCode.LeftArrow);
-        Run(0.2f);
-        Input.ReleaseKey(KeyCode.LeftArrow);
-        Engine.Step(1 / 60f);
+        Hold(KeyCode.LeftArrow, 0.2f);
         Assert.InRange(pm.fillPercentPower, 0.65f, 0.75f);
         Assert.Equal(pm.fillPercentPower, pm.powerBar.fillAmount);
         pm.FinishPower();

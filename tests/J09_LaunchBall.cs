@@ -19,7 +19,7 @@ public class J09_LaunchBall : GameTest {
         GameObject ball = gm.laneManager.currentBall;
         Assert.Same(heavy, ball.GetComponent<BowlingBall>().ballData);
         Vector3 expected = Quaternion.Euler(0, 30, 0) * Vector3.forward * (FullForce * 0.5f);
-        Assert.True(Vector3.Distance(expected, ball.GetComponent<Rigidbody>().velocity) < 1e-3f);
+        AssertNear(expected, ball.GetComponent<Rigidbody>().velocity);
         Assert.Equal(1, gm.ballDictionary[heavy]);
         Assert.Equal(0, gm.ballIndex);
     }

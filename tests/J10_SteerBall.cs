@@ -2,14 +2,6 @@ using UnityEngine;
 using Xunit;
 
 public class J10_SteerBall : GameTest {
-    static BowlingBall Thrown(GameManager gm) {
-        gm.powerMeter.fillPercentPower = 0.5f;
-        gm.LaunchBall();
-        gm.currentState = GameState.BallThrown;
-        Engine.Step(1 / 60f);
-        return gm.laneManager.currentBall.GetComponent<BowlingBall>();
-    }
-
     static Pickup_RefreshMove Pickup(int collectTimes) {
         var pickup = Make<Pickup_RefreshMove>("Refresh Pickup");
         pickup.collectTimes = collectTimes;
@@ -24,9 +16,7 @@ public class J10_SteerBall : GameTest {
         BowlingBall ball = Thrown(gm);
         Rigidbody rb = ball.GetComponent<Rigidbody>();
 
-        Input.PressKey(KeyCode.RightArrow);
-        Run(0.5f);
-        Input.ReleaseKey(KeyCode.RightArrow);
+        Hold(KeyCode.RightArrow, 0.5f);
         Assert.True(rb.velocity.x > 0);
         Assert.InRange(ball.moveAmount, 80f, 95f);
         Assert.Equal(ball.moveAmount * 0.5f, bar.bar.rectTransform.sizeDelta.x);

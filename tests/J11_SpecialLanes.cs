@@ -2,16 +2,6 @@ using UnityEngine;
 using Xunit;
 
 public class J11_SpecialLanes : GameTest {
-    static BowlingBall Thrown(GameManager gm) {
-        gm.powerMeter.fillPercentPower = 0.5f;
-        gm.LaunchBall();
-        gm.currentState = GameState.BallThrown;
-        Engine.Step(1 / 60f);
-        return gm.laneManager.currentBall.GetComponent<BowlingBall>();
-    }
-
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"{expected} != {actual}");
-
     [Fact]
     public void OnAMagnetLaneGravityPointsIntoTheSurfaceAndReturnsDownAfterLeavingIt() {
         GameManager gm = Lane();
@@ -28,15 +18,15 @@ public class J11_SpecialLanes : GameTest {
         BowlingBall ball = Thrown(gm);
         Run(0.7f);
         float mass = ball.GetComponent<Rigidbody>().mass;
-        Near(-magnet.transform.up, gm.currentBallGravityVec);
-        Near(-magnet.transform.up * 20 * mass, ball.gravityForce.force);
-        Near(magnet.transform.up, ball.ballGravityRot.up);
+        AssertNear(-magnet.transform.up, gm.currentBallGravityVec);
+        AssertNear(-magnet.transform.up * 20 * mass, ball.gravityForce.force);
+        AssertNear(magnet.transform.up, ball.ballGravityRot.up);
         Assert.True(ball.magnetSFX.isPlaying);
 
         magnet.SetActive(false);
         Run(0.1f);
-        Near(Vector3.down, gm.currentBallGravityVec);
-        Near(Vector3.down * 20 * mass, ball.gravityForce.force);
+        AssertNear(Vector3.down, gm.currentBallGravityVec);
+        AssertNear(Vector3.down * 20 * mass, ball.gravityForce.force);
         Assert.False(ball.magnetSFX.isPlaying);
     }
 
@@ -51,16 +41,14 @@ public class J11_SpecialLanes : GameTest {
         gravitySwitch.SendMessage("OnTriggerEnter", ball.GetComponent<SphereCollider>());
         Run(0.6f);
         Vector3 up = gravitySwitch.transform.up;
-        Near(up, gm.currentBallGravityVec);
-        Near(up * ball.gravityMult * ball.GetComponent<Rigidbody>().mass, ball.gravityForce.force);
-        Near(-up, ball.ballGravityRot.up);
+        AssertNear(up, gm.currentBallGravityVec);
+        AssertNear(up * ball.gravityMult * ball.GetComponent<Rigidbody>().mass, ball.gravityForce.force);
+        AssertNear(-up, ball.ballGravityRot.up);
     }
 
     [Fact]
     public void WaterFloatsTheBallAlongItsCurrentAndTurnsOnUnderwaterEffectsUntilItLeaves() {
         GameManager gm = Lane();
-        // The screen wobble's curve, scene data the example leaves blank.
-        gm.renderTexImage.GetComponent<RenderTexWobble>().curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)) { postWrapMode = WrapMode.PingPong };
         BowlingBall ball = Thrown(gm);
         Rigidbody rb = ball.GetComponent<Rigidbody>();
         rb.velocity = Vector3.zero;

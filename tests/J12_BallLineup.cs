@@ -35,9 +35,7 @@ public class J12_BallLineup : GameTest {
         Assert.Same(heavy.BallModel, display.ballDisplay.GetComponent<MeshFilter>().mesh);
         Assert.Same(heavy.BallMaterial, preview.GetComponentInChildren<MeshRenderer>().sharedMaterial);
 
-        var ball = Make<SphereCollider>("Ball");
-        ball.tag = "Ball";
-        pickup.SendMessage("OnTriggerEnter", ball);
+        pickup.SendMessage("OnTriggerEnter", StandInBall().GetComponent<Collider>());
         Engine.Step(1 / 60f);
         Assert.Equal("3", info.ballCount.text);
         Assert.Equal("Heavy", gm.laneMessageManager.customText[0].text);

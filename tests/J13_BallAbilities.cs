@@ -3,39 +3,9 @@ using UnityEngine;
 using Xunit;
 
 public class J13_BallAbilities : GameTest {
-    static ObjectPool Pool(string name) {
-        ObjectPool pool = Make<ObjectPool>(name);
-        pool.objectPool = new[] { new GameObject(name + " Item") };
-        pool.objectPool[0].SetActive(false);
-        return pool;
-    }
-
-    // Launches the selected ball and unlocks its ability, as the turn flow does once the ball is thrown.
-    static BowlingBall Thrown(GameManager gm, BowlingBallScriptableObject data = null) {
-        gm.poolExplosion = Pool("Explosions");
-        gm.poolShockwave = Pool("Shockwaves");
-        if (data != null) {
-            gm.AddBall(data);
-            gm.ballIndex = gm.ballLineup.IndexOf(data);
-        }
-        gm.powerMeter.fillPercentPower = 0.5f;
-        gm.LaunchBall();
-        gm.currentState = GameState.BallThrown;
-        Engine.Step(1 / 60f);
-        BowlingBall ball = gm.laneManager.currentBall.GetComponent<BowlingBall>();
-        ball.abilityActivated = false;
-        return ball;
-    }
-
     static BowlingBallScriptableObject Data(BallAbilityType type, float power, bool singleUse = true) =>
         SceneKit.Asset<BowlingBallScriptableObject>(type.ToString(), ("ballName", type.ToString()), ("abilityType", type),
             ("abilityPower", power), ("abilitySingleUse", singleUse), ("abilityCooldown", 0.1f));
-
-    static void PressAbility() {
-        Input.PressKey(KeyCode.Space);
-        Engine.Step(1 / 60f);
-        Input.ReleaseKey(KeyCode.Space);
-    }
 
     [Fact]
     public void TheLaneHeavyBallExplodesAfterItsFuseBlastingThePinsAndEndingTheRoll() {
@@ -44,7 +14,7 @@ public class J13_BallAbilities : GameTest {
         BowlingBall ball = Thrown(gm);
         Assert.Equal(BallAbilityType.Explode, ball.ballData.AbilityType);
 
-        PressAbility();
+        Hold(KeyCode.Space);
         Run(1.5f);
         Assert.DoesNotContain("EndReached", gm.turnFlowFSM.SentEvents);
         Run(0.7f);
@@ -69,8 +39,8 @@ public class J13_BallAbilities : GameTest {
         ball.transform.position = new Vector3(0, 0.3f, 18.1f);
         Vector3 before = rb.velocity;
 
-        PressAbility();
-        Assert.True(Vector3.Distance(new Vector3(dx, dy, dz), rb.velocity - before) < 1e-3f);
+        Hold(KeyCode.Space);
+        AssertNear(new Vector3(dx, dy, dz), rb.velocity - before);
 
         var pins = gm.laneManager.pinSetScript.pins;
         var hit = new GameObject("Hit") { tag = hitTag };
@@ -92,11 +62,11 @@ public class J13_BallAbilities : GameTest {
         Rigidbody rb = ball.GetComponent<Rigidbody>();
         Vector3 before = rb.velocity;
 
-        PressAbility();
+        Hold(KeyCode.Space);
         Run(0.3f);
         Assert.True(Vector3.Dot(rb.velocity - before, ball.gravityForce.force) < 0);
 
-        PressAbility();
+        Hold(KeyCode.Space);
         Vector3 off = rb.velocity;
         Run(0.3f);
         Assert.Equal(off, rb.velocity);

@@ -5,11 +5,8 @@ public class J14_SpawnPins : GameTest {
     [Fact]
     public void ResetLaneRacksTenPinsWithTheLaneGravityAndResetsThePinDisplay() {
         GameManager gm = Lane();
-        // The lane scene's gravity setter: built inactive so its Awake sees the set value.
-        var gravityGo = new GameObject("Pin Gravity");
-        gravityGo.SetActive(false);
-        gravityGo.AddComponent<SetPinGravity>().gravity = new Vector3(0, 5, 0);
-        gravityGo.SetActive(true);
+        // The lane scene's gravity setter.
+        Make<SetPinGravity>(g => g.gravity = new Vector3(0, 5, 0), "Pin Gravity");
         PinSet oldRack = gm.laneManager.pinSetScript;
         PinDisplayManager hud = gm.uiMenuManager.pinDisplayManager;
         hud.DeactivatePin(0);

@@ -3,12 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class J15_CountPins : GameTest {
-    // Laid on its side, as LaneScene.KnockPins does.
-    static void Tip(GameObject pin) {
-        pin.transform.Rotate(90, 0, 0);
-        pin.transform.position += new Vector3(0, 0.1f, 0);
-    }
-
     [Fact]
     public void EachThrowCountsOnlyThePinsThatFellSinceTheLastCount() {
         GameManager gm = Lane();
@@ -31,10 +25,10 @@ public class J15_CountPins : GameTest {
         Run(0.2f);
         var pins = gm.laneManager.pinSetScript.pins;
         for (int i = 0; i < pins.Count; i++)
-            if (!standing.Contains(i)) Tip(pins[i]);
+            if (!standing.Contains(i)) Example.LaneScene.Tip(pins[i]);
         gm.DetectPins();
         Assert.Equal(split, gm.uiFrames.frames[0].split.activeSelf);
-        Assert.Equal(split ? 1 : 0, ES3.Load("s_Split", gm.saveName, 0));
+        Assert.Equal(split ? 1 : 0, Stat(gm, "s_Split"));
         Assert.Equal(new[] { 10 - standing.Length }, gm.frameManager.throwSummary);
     }
 

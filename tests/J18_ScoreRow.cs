@@ -3,8 +3,6 @@ using Example;
 using Xunit;
 
 public class J18_ScoreRow : GameTest {
-    static int Stat(GameManager gm, string name) => ES3.Load(name, gm.saveName, 0);
-
     [Fact]
     public void TheRowShowsMarksAndTotalsAndTheBannersShowStrikesAndSpares() {
         GameManager gm = Lane();

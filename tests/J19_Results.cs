@@ -5,19 +5,6 @@ using UnityEngine.UI;
 using Xunit;
 
 public class J19_Results : GameTest {
-    // What the results graph and its animation events call, in order.
-    static UI_ResultsDisplay ShowResults(GameManager gm) {
-        UI_ResultsDisplay results = gm.GetComponentInChildren<UI_ResultsDisplay>(true);
-        results.gameObject.SetActive(true);
-        Run(0.1f);
-        results.ShowPrevScore();
-        results.ShowCurrentScore();
-        results.DisplayRecordText();
-        results.CheckTrophiesPost();
-        Run(1f);
-        return results;
-    }
-
     static string Key(GameManager gm) => gm.currentLane.name + "_score";
 
     static void Play(GameManager gm) {
@@ -34,7 +21,7 @@ public class J19_Results : GameTest {
         SceneKit.Fill(results.medalBronze.AddComponent<MedalAppear>());
         gm.uiMenuManager.frameResultsDisplay.newRecord.SetActive(false);
         Play(gm);
-        ShowResults(gm);
+        LaneScene.ShowResults(gm);
         Assert.Equal(("0", "42"), (results.scoreBest.text, results.scoreCurrent.text));
         Assert.Equal(42, ES3.Load(Key(gm), gm.saveName, 0));
         Assert.True(gm.uiMenuManager.frameResultsDisplay.newRecord.activeSelf);
@@ -54,7 +41,7 @@ public class J19_Results : GameTest {
         ES3.Save(Key(gm), best, gm.saveName);
         gm.uiMenuManager.frameResultsDisplay.newRecord.SetActive(false);
         gm.frameManager.finalScore = score;
-        UI_ResultsDisplay results = ShowResults(gm);
+        UI_ResultsDisplay results = LaneScene.ShowResults(gm);
         Assert.Equal(best.ToString(), results.scoreBest.text);
         Assert.Equal(saved, ES3.Load(Key(gm), gm.saveName, 0));
         Assert.Equal(record, gm.uiMenuManager.frameResultsDisplay.newRecord.activeSelf);
@@ -68,7 +55,7 @@ public class J19_Results : GameTest {
         GameManager gm = Lane();
         ES3.Save(gm.currentLane.name + "_star", star, gm.saveName);
         gm.frameManager.finalScore = score;
-        UI_ResultsDisplay results = ShowResults(gm);
+        UI_ResultsDisplay results = LaneScene.ShowResults(gm);
         Assert.Equal(shown, new[] { results.medalBronze, results.medalSilver, results.medalGold, results.medalStar }.Select(m => m.activeSelf));
     }
 
@@ -78,11 +65,11 @@ public class J19_Results : GameTest {
     [InlineData(GameType.BowlTen, 179, false)]
     public void APerfectGameIsOnly180InBowlTen(GameType type, int score, bool perfect) {
         GameManager gm = Lane();
-        var perfectGame = SceneKit.Asset<UnlockScriptableObject>("Perfect", ("achievementName", "Perfect Game"));
+        var perfectGame = Achievement("Perfect Game");
         gm.unlockManager.achievementList.Add(perfectGame);
         gm.CurrentGameType = type;
         gm.frameManager.finalScore = score;
-        ShowResults(gm);
+        LaneScene.ShowResults(gm);
         Assert.Equal(perfect, gm.unlockManager.unlockQueue.Contains(perfectGame));
         Assert.Equal(perfect, ES3.Load("Perfect Game", gm.saveName, false));
     }
@@ -93,11 +80,7 @@ public class J19_Results : GameTest {
         Play(gm);
         gm.SaveCurrentScore();
         gm.EndTutorial();
-        var holder = new GameObject("Lane Menu");
-        holder.SetActive(false);
-        SceneKit.Fill(holder.AddComponent<MenuScript>());
-        Menu_LaneDisplay menu = SceneKit.Make<Menu_LaneDisplay>(holder.transform);
-        holder.SetActive(true);
+        Menu_LaneDisplay menu = Make<Menu_LaneDisplay>(null, "Lane Menu", Menu(gm).transform);
         Run(0.1f);
         Assert.Equal("42", menu.scoreBest.text);
         gm.ClearSave();

@@ -46,10 +46,7 @@ public class J20_HotSeatPlayers : GameTest {
     [InlineData(-2, 1)]
     public void ThePlayerCountStaysWithinOneToEightAndEachPlayerGetsARow(int presses, int players) {
         GameManager gm = Game();
-        var menu = new GameObject("Player Menu");
-        menu.SetActive(false);
-        TextPlayerCount label = Make<TextPlayerCount>("Count", menu.transform);
-        menu.SetActive(true);
+        TextPlayerCount label = Make<TextPlayerCount>(null, "Count");
         Run(0.1f);
         for (int i = 0; i < System.Math.Abs(presses); i++) {
             if (presses > 0) gm.IncrementPlayerCount(); else gm.DecrementPlayerCount();
@@ -83,8 +80,7 @@ public class J20_HotSeatPlayers : GameTest {
         gm.multiplayerSkins = new SkinScriptableObject[8];
         Make<MultiplayerSkinSelector>();
         Run(0.1f);
-        Input.PressKey(KeyCode.Alpha3);
-        Engine.Step(1 / 60f);
+        Hold(KeyCode.Alpha3);
         Assert.NotNull(gm.defaultSkin);
         Assert.Equal(new[] { 2 }, Enumerable.Range(0, 8).Where(i => gm.multiplayerSkins[i] == gm.defaultSkin));
     }

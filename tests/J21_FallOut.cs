@@ -10,9 +10,7 @@ public class J21_FallOut : GameTest {
         var camHolder = new GameObject("Fall Out Cam");
         camHolder.SetActive(false);
         FallOutCam cam = Make<FallOutCam>("Cam", camHolder.transform);
-        gm.LaunchBall();
-        Run(0.2f);
-        GameObject ball = gm.laneManager.currentBall;
+        GameObject ball = Thrown(gm).gameObject;
         Assert.Same(pit, gm.fallOutTrigger);
 
         trigger.SendMessage("OnTriggerEnter", gm.laneManager.pinSetScript.pins[0].GetComponent<Collider>());

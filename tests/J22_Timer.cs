@@ -6,10 +6,8 @@ public class J22_Timer : GameTest {
     public void TheLaneTimeLimitCountsDownTheLastTenSecondsThenSendsTimeOut() {
         GameManager gm = Game();
         gm.currentLane.timeLimit = 12;
-        gm.timerManager = Make<TimerManager>();
         int ended = 0;
         gm.timerManager.timerEnd.AddListener(() => ended++);
-        Engine.Step(1 / 60f);
 
         gm.timerManager.StartTimer();
         Run(1.5f);

@@ -5,21 +5,16 @@ public class J23_BonusStar : GameTest {
     [Fact]
     public void TheBallCollectsTheStarSavesItStopsTheTimerAndBlowsUpThePins() {
         GameManager gm = Lane();
-        gm.timerManager = Make<TimerManager>();
-        gm.poolExplosion = Make<ObjectPool>();
-        gm.poolExplosion.objectPool = new[] { new GameObject("Explosion") };
-        gm.poolExplosion.objectPool[0].SetActive(false);
         UI_ButtonMove message = Make<UI_ButtonMove>("Pin PIP", gm.laneMessageManager.transform);
         gm.laneMessageManager.messagesNoEx = new[] { message };
         message.gameObject.SetActive(false);
         BonusStar star = Make<BonusStar>();
         star.gameObject.AddComponent<SphereCollider>().isTrigger = true;
-        gm.LaunchBall();
-        Engine.Step(1 / 60f);
+        BowlingBall ball = Thrown(gm);
         gm.timerManager.StartTimer(2);
         Assert.Equal("2", gm.timerManager.text.Text);
 
-        star.SendMessage("OnTriggerEnter", gm.laneManager.currentBall.GetComponent<Collider>());
+        star.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
         Assert.True(ES3.Load<bool>(gm.currentLane.name + "_star", gm.saveName, false));
         Assert.Equal("", gm.timerManager.text.Text);
         Assert.True(message.gameObject.activeSelf);

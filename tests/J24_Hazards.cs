@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,12 +8,7 @@ public class J24_Hazards : GameTest {
 
     void RollingBall() {
         gm = Lane();
-        gm.poolExplosion = Make<ObjectPool>();
-        gm.poolExplosion.objectPool = new[] { new GameObject("Explosion") };
-        gm.poolExplosion.objectPool[0].SetActive(false);
-        gm.LaunchBall();
-        Run(0.1f);
-        ball = gm.laneManager.currentBall;
+        ball = Thrown(gm).gameObject;
         rb = ball.GetComponent<Rigidbody>();
         rb.velocity = new Vector3(0, 0, 10);
     }
@@ -23,8 +17,6 @@ public class J24_Hazards : GameTest {
         collider = ball.GetComponent<Collider>(), relativeVelocity = -rb.velocity,
         contacts = new[] { new ContactPoint { point = ball.transform.position, normal = normal } }
     };
-
-    bool Played(AudioClip clip) => gm.audioManager.positionedSources.Any(s => s.lastPlayedClip == clip);
 
     [Fact]
     public void EachHazardActsOnTheBallThatTouchesIt() {
@@ -45,9 +37,7 @@ public class J24_Hazards : GameTest {
         Obstacle_Breakable crate = Make<Obstacle_Breakable>();
         crate.gameObject.AddComponent<BoxCollider>();
         CarBreakable car = Make<CarBreakable>();
-        var prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        car.destroyedPrefab = Make<Rigidbody>("Wreck", prefabs.transform).gameObject;
+        car.destroyedPrefab = Prefab<Rigidbody>("Wreck").gameObject;
         car.destroyedPrefab.tag = "Wreck";
         UnityEventTrigger gate = Make<UnityEventTrigger>();
         gate.tagArray = new[] { "Ball" };
@@ -64,14 +54,14 @@ public class J24_Hazards : GameTest {
         zone.SendMessage("OnTriggerEnter", col);
         Assert.Equal(new Vector3(0, 0, 20), rb.velocity);
         Assert.True(ball.transform.Find("particlesBoost").GetComponent<ParticleSystem>().isPlaying);
-        Assert.True(Played(zone.clip));
+        Assert.True(Played(gm.audioManager.positionedSources, zone.clip));
 
         vent.SendMessage("OnTriggerStay", col);
         Assert.Equal(new Vector3(0, 1, 20), rb.velocity);
 
         bush.SendMessage("OnTriggerEnter", col);
         Assert.Equal(new Vector3(0, 0.5f, 10), rb.velocity);
-        Assert.True(Played(bush.clip));
+        Assert.True(Played(gm.audioManager.positionedSources, bush.clip));
         Run(4 * bush.rustleTime + 0.1f);
         Assert.InRange(Quaternion.Angle(Quaternion.Euler(-90, 0, 0), bush.child.rotation), 0f, 1f);
 

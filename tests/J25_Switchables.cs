@@ -2,11 +2,7 @@ using UnityEngine;
 using Xunit;
 
 public class J25_Switchables : GameTest {
-    static Color BaseColor(Obstacle_Bollard bollard) {
-        var block = new MaterialPropertyBlock();
-        bollard.baseObjectRend.GetPropertyBlock(block, 1);
-        return block.GetColor("_MainColor");
-    }
+    static Color BaseColor(Obstacle_Bollard bollard) => Block(bollard.baseObjectRend, 1).GetColor("_MainColor");
 
     [Fact]
     public void TheBallPressingTheOnButtonSwitchesTheObstacleGroups() {
@@ -36,8 +32,7 @@ public class J25_Switchables : GameTest {
         Assert.Equal(-15f, Mathf.DeltaAngle(0, gate.targetRB.rotation.eulerAngles.y), 2);
         Assert.False(switcher.buttonOff.triggerCol.enabled);
 
-        var ball = new GameObject("Ball") { tag = "Ball" };
-        switcher.buttonOn.SendMessage("OnTriggerEnter", ball.AddComponent<SphereCollider>());
+        switcher.buttonOn.SendMessage("OnTriggerEnter", StandInBall().GetComponent<Collider>());
         Run(1.2f);
         Assert.False(switcher.buttonOn.triggerCol.enabled);
         Assert.Equal(0.05f, switcher.buttonOn.scaleObj.localScale.z, 3);
@@ -59,12 +54,10 @@ public class J25_Switchables : GameTest {
         lift.points[1].position = new Vector3(0, 0, 4);
         lift.move = true;
         Rigidbody_Rotate swing = Make<Rigidbody_Rotate>();
-        swing.curve = new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
+        swing.curve = Linear();
         swing.speed = 1;
         Obstacle_CarDisplaySpawner spawner = Make<Obstacle_CarDisplaySpawner>();
-        var prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        MeshRenderer body = Make<MeshRenderer>("Car", prefabs.transform);
+        MeshRenderer body = Prefab<MeshRenderer>("Car");
         body.sharedMaterials = new Material[2];
         spawner.carPrefabs = new[] { body.gameObject };
         spawner.carMats = new[] { new Material() };

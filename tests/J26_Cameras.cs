@@ -6,10 +6,8 @@ public class J26_Cameras : GameTest {
     [Fact]
     public void CameraTriggersAndFollowersTrackTheRollingBall() {
         GameManager gm = Lane();
-        gm.LaunchBall();
-        Run(0.1f);
-        GameObject ball = gm.laneManager.currentBall;
-        BowlingBall ballScript = gm.laneManager.currentBallScript;
+        BowlingBall ballScript = Thrown(gm);
+        GameObject ball = ballScript.gameObject;
         Collider ballCol = ball.GetComponent<Collider>();
         ball.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
 
@@ -30,14 +28,12 @@ public class J26_Cameras : GameTest {
         BallCamPos anchor = Make<BallCamPos>("Anchor", ball.transform);
         anchor.yObj.localPosition = new Vector3(0, 2, 0);
         anchor.zObj.localPosition = new Vector3(0, 0, -5);
-        var cinematicObj = new GameObject("Cinematic");
-        cinematicObj.SetActive(false);
-        Camera_Cinematic cinematic = cinematicObj.AddComponent<Camera_Cinematic>();
-        cinematic.rb = ball.GetComponent<Rigidbody>();
-        cinematic.vCam = Make<CinemachineVirtualCamera>("Cinematic Cam");
-        cinematic.distanceOffset = 4;
-        cinematic.offsetVec = new Vector3(1, 2, 0);
-        cinematicObj.SetActive(true);
+        Camera_Cinematic cinematic = Make<Camera_Cinematic>(c => {
+            c.rb = ball.GetComponent<Rigidbody>();
+            c.vCam = Make<CinemachineVirtualCamera>("Cinematic Cam");
+            c.distanceOffset = 4;
+            c.offsetVec = new Vector3(1, 2, 0);
+        }, "Cinematic");
         Engine.Step(1 / 60f);
 
         ballCamZone.SendMessage("OnTriggerEnter", ballCol);

@@ -1,11 +1,8 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Example.SceneKit;
 
 public class J27_LaneMessages : GameTest {
-    static bool Played(GameManager gm, AudioClip clip) => gm.audioManager.sources.Any(s => s.lastPlayedClip == clip);
-
     [Fact]
     public void ALaneMessageSlidesInWithItsSoundAndAnEmptyNameHidesItWithItsClosingSound() {
         GameManager gm = Game();
@@ -19,11 +16,11 @@ public class J27_LaneMessages : GameTest {
         Assert.True(strike.gameObject.activeSelf);
         Assert.Equal(new Vector3(0, 100, 0), strike.transform.localPosition);
         Assert.Equal(1f, strike.GetComponent<CanvasGroup>().alpha);
-        Assert.True(Played(gm, strike.clip));
+        Assert.True(Played(gm.audioManager.sources, strike.clip));
         Assert.False(spare.gameObject.activeSelf);
 
         gm.DisplayLaneMessage("");
-        Assert.True(Played(gm, strike.clip2));
+        Assert.True(Played(gm.audioManager.sources, strike.clip2));
         Run(0.6f);
         Assert.False(strike.gameObject.activeSelf);
     }

@@ -8,20 +8,10 @@ public class J28_Pause : GameTest {
         GameObject page = gm.pauseMenuManager.menuList[0];
         UI_Submenu submenu = page.AddComponent<UI_Submenu>();
         submenu.ButtonList = new UI_ButtonMove[0];
-        var menus = new GameObject("Menu Script");
-        menus.SetActive(false);
-        submenu.menuScript = menus.AddComponent<MenuScript>();
-        submenu.menuScript.selector = new GameObject("Selector").transform;
+        submenu.menuScript = Menu(gm);
         gm.pauseMenuManager.mainPauseMenu = submenu;
         gm.currentState = state;
         return gm;
-    }
-
-    static void PressPause() {
-        Input.PressKey(KeyCode.Escape);
-        Engine.Step(1 / 60f);
-        Input.ReleaseKey(KeyCode.Escape);
-        Engine.Step(1 / 60f);
     }
 
     [Fact]
@@ -30,7 +20,7 @@ public class J28_Pause : GameTest {
         gm.audioManager.ambienceSource.volume = 0.6f;
         CanvasGroup hud = gm.uiMenuManager.uiGame.GetComponent<CanvasGroup>();
 
-        PressPause();
+        Hold(KeyCode.Escape);
         Run(0.6f);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(gm.uiMenuManager.pauseMenu.activeSelf);
@@ -56,7 +46,7 @@ public class J28_Pause : GameTest {
     [InlineData(GameState.GameOver, false)]
     public void PauseTogglesOnlyBeforeTheGameOrWhileTheBallRolls(GameState state, bool pauses) {
         GameManager gm = PausableLane(state);
-        PressPause();
+        Hold(KeyCode.Escape);
         Assert.Equal(pauses, gm.paused);
         Assert.Equal(pauses ? 0f : 1f, Time.timeScale);
         Assert.Equal(pauses, gm.uiMenuManager.pauseMenu.activeSelf);

@@ -1,23 +1,17 @@
 using System;
-using Example;
 using HauntedPSX.RenderPipelines.PSX.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class J29_Options : GameTest {
-    static MenuScript Menu() {
-        var go = new GameObject("Menu");
-        go.SetActive(false);
-        MenuScript menu = go.AddComponent<MenuScript>();
-        SceneKit.Fill(menu);
+    // A menu script of its own, which loads the saved options when it wakes; its volumes hold the camera and CRT overrides.
+    static MenuScript NewMenu() => Make<MenuScript>(menu => {
         menu.v.profile.Add<CameraVolume>();
         menu.v.profile.Add<CathodeRayTubeVolume>();
         menu.renderTexVolume.profile.Add<CameraVolume>();
         menu.renderTexVolume.profile.Add<CathodeRayTubeVolume>();
-        go.SetActive(true);
-        return menu;
-    }
+    }, "Menu");
 
     static float Db(GameManager gm, string name) {
         Assert.True(gm.audioManager.mixer.GetFloat(name, out float db));
@@ -27,7 +21,7 @@ public class J29_Options : GameTest {
     [Fact]
     public void OptionsSetInTheMenuAreAppliedAgainByTheMenuAfterARestart() {
         Game();
-        MenuScript menu = Menu();
+        MenuScript menu = NewMenu();
         Run(0.2f);
         menu.SetVolumeMain(0.5f);
         menu.SetVolumeSFX(0.25f);
@@ -41,7 +35,7 @@ public class J29_Options : GameTest {
 
         Engine.Reset(); // a restart: objects, mixer and screen are new, the save folder stays
         GameManager gm = Game();
-        menu = Menu();
+        menu = NewMenu();
         Run(0.2f);
 
         Assert.Equal(20 * Math.Log10(0.5), Db(gm, "VolMain"), 3);
@@ -63,7 +57,7 @@ public class J29_Options : GameTest {
     [Fact]
     public void OptionWidgetsShowTheSavedValuesWithoutFiringTheirCallbacks() {
         GameManager gm = Game();
-        MenuScript menu = Menu();
+        MenuScript menu = NewMenu();
         Run(0.2f);
         menu.SetVolumeBGM(0.1f);
         menu.ToggleRumble(false);
@@ -79,9 +73,12 @@ public class J29_Options : GameTest {
         toggleOption.toggleObj.SetIsOnWithoutNotify(true);
         toggleOption.toggleObj.onValueChanged.AddListener(_ => callbacks++);
         toggleOption.markScript = Make<Image>("Check").gameObject.AddComponent<ToggleCheckMark>();
+        Slider loadSlider = Make<Slider>("Volume Slider");
+        loadSlider.gameObject.AddComponent<LoadSlider>().variableName = "o_VolumeBGM";
         Engine.Step(1 / 60f);
 
         Assert.Equal(0.1f, sliderOption.sliderObj.value, 4);
+        Assert.Equal(0.1f, loadSlider.value, 4);
         Assert.False(toggleOption.toggleObj.isOn);
         Assert.Equal(Color.gray, toggleOption.markScript.GetComponent<Image>().color);
         Assert.Equal(0, callbacks);
@@ -93,8 +90,8 @@ public class J29_Options : GameTest {
     [InlineData(4, 0, "Off")]
     public void TheFrameLimitButtonStepsOnFromTheSavedLimitAndWrapsToOff(int saved, int next, string shown) {
         GameManager gm = Game();
-        Menu().SetFrameLimit(saved);
-        MenuScript menu = Menu();
+        NewMenu().SetFrameLimit(saved);
+        MenuScript menu = NewMenu();
 
         menu.ToggleFrameLimit();
 

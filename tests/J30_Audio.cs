@@ -1,19 +1,8 @@
 using System.Linq;
-using Example;
 using UnityEngine;
 using Xunit;
 
 public class J30_Audio : GameTest {
-    static GameObject Ball(Vector3 position) {
-        var ball = new GameObject("Ball") { tag = "Ball" };
-        ball.AddComponent<Rigidbody>();
-        ball.AddComponent<SphereCollider>();
-        ball.transform.position = position;
-        return ball;
-    }
-
-    static AudioSource Playing(AudioSource[] pool, AudioClip clip) => pool.Single(s => s.clip == clip && s.isPlaying);
-
     [Theory]
     [InlineData(true, 1)]
     [InlineData(false, 2)]
@@ -35,16 +24,13 @@ public class J30_Audio : GameTest {
     [Fact]
     public void TheLanesMusicIsPickedFromTheWorldsTrackList() {
         GameManager gm = Game();
-        AudioClip[] tracks = { new AudioClip { name = "Track1" }, new AudioClip { name = "Track2" } };
-        SceneKit.Set(gm.currentWorld, "trackList", tracks);
-        gm.audioManager.midiScript = Make<MidiLoadFromGameFolder>("MIDI", gm.audioManager.transform);
         PlayBGM bgm = Make<PlayBGM>("BGM");
 
         Run(1f);
 
         AudioSource music = gm.audioManager.ambienceSource;
         Assert.Same(bgm, gm.laneManager.currentBGMScript);
-        Assert.Contains(music.clip, tracks);
+        Assert.Contains(music.clip, gm.currentWorld.TrackList);
         Assert.True(music.isPlaying);
         Assert.Equal(1f, music.volume, 3);
     }
@@ -63,14 +49,14 @@ public class J30_Audio : GameTest {
         Camera.main.transform.position = new Vector3(3, 1, 0);
         Engine.Step(1 / 60f);
 
-        GameObject ball = Ball(new Vector3(1, 0, 3));
+        GameObject ball = StandInBall(new Vector3(1, 0, 3));
         bush.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
         ring.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
         Engine.Step(1 / 60f);
 
         AudioSource[] pool = gm.audioManager.positionedSources;
-        Assert.Equal(new Vector3(1, 0, 3), Playing(pool, bush.clip).transform.position);
-        Assert.Equal(new Vector3(0, 2, 5), Playing(pool, ring.clip).transform.position);
+        Assert.Equal(new Vector3(1, 0, 3), Playing(pool, bush.clip).Single().transform.position);
+        Assert.Equal(new Vector3(0, 2, 5), Playing(pool, ring.clip).Single().transform.position);
         Assert.Equal(new Vector3(3, 0, 10), line.source.position);
     }
 
@@ -86,12 +72,12 @@ public class J30_Audio : GameTest {
         var hit = new Vector3(0, 1, 4);
 
         crate.SendMessage("OnCollisionEnter", new Collision {
-            rigidbody = Ball(hit).GetComponent<Rigidbody>(),
+            rigidbody = StandInBall(hit).GetComponent<Rigidbody>(),
             relativeVelocity = new Vector3(0, 0, speed),
             contacts = new[] { new ContactPoint { point = hit } }
         });
 
-        AudioSource source = Playing(gm.audioManager.positionedSources, crate.clip);
+        AudioSource source = Playing(gm.audioManager.positionedSources, crate.clip).Single();
         Assert.Equal(volume, source.volume, 3);
         Assert.Equal(hit, source.transform.position);
         Assert.InRange(source.pitch, 0.9f, 1.1f);

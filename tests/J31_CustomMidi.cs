@@ -1,23 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using Example;
 using MidiPlayerTK;
 using UnityEngine;
 using Xunit;
 
 public class J31_CustomMidi : GameTest {
-    /// <summary>An object built inactive, its fields filled and set, then woken.</summary>
-    static T Build<T>(Action<T> set = null) where T : Component {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T c = go.AddComponent<T>();
-        SceneKit.Fill(c);
-        set?.Invoke(c);
-        go.SetActive(true);
-        return c;
-    }
-
     /// <summary>The game with its MIDI player reading a folder of the given files (content: one byte, the file's number).</summary>
     MidiLoadFromGameFolder MidiFolder(GameManager gm, int files) {
         string dir = Path.Combine(SaveDir, "MIDI");
@@ -36,11 +24,10 @@ public class J31_CustomMidi : GameTest {
     [Fact]
     public void CustomMidiReplacesTheMusicWithTheFolderSongsUntilTurnedOff() {
         GameManager gm = Game();
-        SceneKit.Set(gm.currentWorld, "trackList", new[] { new AudioClip() });
         MidiLoadFromGameFolder midi = MidiFolder(gm, 3);
         MidiExternalPlayer player = midi.externalPlayer;
         Make<PlayBGM>("BGM");
-        MenuScript menu = Build<MenuScript>();
+        MenuScript menu = Menu(gm);
         Run(0.5f);
 
         menu.ToggleCustomMIDI(true);
@@ -48,8 +35,8 @@ public class J31_CustomMidi : GameTest {
         Assert.False(gm.audioManager.ambienceSource.isPlaying);
         Assert.True(player.MPTK_IsPlaying);
         Assert.Equal(FileOf(midi), player.MidiBytes);
-        Assert.True(Build<MIDITransport>().uiTransport.activeSelf);
-        MIDISongName songName = Build<MIDISongName>();
+        Assert.True(Make<MIDITransport>(null, "Transport").uiTransport.activeSelf);
+        MIDISongName songName = Make<MIDISongName>(null, "Song Name");
         Assert.Equal("song" + player.MidiBytes[0] + ".mid", Path.GetFileName(songName.text.text));
 
         midi.PlayNext();
@@ -65,7 +52,7 @@ public class J31_CustomMidi : GameTest {
         menu.ToggleCustomMIDI(false);
         Assert.False(player.MPTK_IsPlaying);
         Assert.True(gm.audioManager.ambienceSource.isPlaying);
-        Assert.False(Build<MIDITransport>().uiTransport.activeSelf);
+        Assert.False(Make<MIDITransport>(null, "Transport").uiTransport.activeSelf);
     }
 
     [Theory]

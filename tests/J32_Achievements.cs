@@ -1,15 +1,9 @@
-using System;
-using Example;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class J32_Achievements : GameTest {
-    static UnlockScriptableObject Achievement(string steamId, string name) =>
-        SceneKit.Asset<UnlockScriptableObject>(steamId, ("achievementName", name),
-            ("skinUnlocks", new SkinScriptableObject[0]), ("worldUnlocks", new WorldDataScriptableObject[0]));
-
     static bool OnSteam(string steamId) {
         SteamUserStats.GetAchievement(steamId, out bool achieved);
         return achieved;
@@ -18,16 +12,11 @@ public class J32_Achievements : GameTest {
     [Fact]
     public void AnAchievementUnlockedOnAwakeIsSavedQueuedMirroredToSteamAndOpensItsGameMode() {
         GameManager gm = Game();
-        UnlockScriptableObject strike = Achievement("ACH_STRIKE", "First Strike");
+        UnlockScriptableObject strike = Achievement("First Strike", "ACH_STRIKE");
         Make<UnlockAchievementOnAwake>("Unlock").unlockData = new[] { strike };
         Engine.Step(1 / 60f);
 
-        var mode = new GameObject("Mode");
-        mode.SetActive(false);
-        var check = mode.AddComponent<GamemodeAchievementCheck>();
-        SceneKit.Fill(check);
-        check.achName = "First Strike";
-        mode.SetActive(true);
+        var check = Make<GamemodeAchievementCheck>(c => c.achName = "First Strike", "Mode");
 
         Assert.Equal(new[] { strike }, gm.unlockManager.unlockQueue);
         Assert.True(gm.unlockManager.unlockWaiting);
@@ -43,7 +32,7 @@ public class J32_Achievements : GameTest {
     public void AnAchievementIsSavedAndQueuedOnceAndNotAtAllWhileCheatsAreOn(bool cheats, int queued) {
         GameManager gm = Game();
         gm.cheatsActive = cheats;
-        UnlockScriptableObject spare = Achievement("ACH_SPARE", "First Spare");
+        UnlockScriptableObject spare = Achievement("First Spare", "ACH_SPARE");
 
         gm.unlockManager.AddToQueue(spare);
         gm.unlockManager.AddToQueue(spare);

@@ -4,31 +4,18 @@ using UnityEngine;
 using Xunit;
 
 public class J33_UnlockReveal : GameTest {
-    static SkinScriptableObject Skin(string name, string shownAs) => SceneKit.Asset<SkinScriptableObject>(name, ("nameOverride", shownAs));
-
-    static Texture Shown(GameObject display) {
-        var block = new MaterialPropertyBlock();
-        display.GetComponentInChildren<Renderer>().GetPropertyBlock(block, 0);
-        return block.GetTexture("_MainTex");
-    }
-
     [Fact]
     public void QueuedWorldsThenSkinsAreShownOneByOneAndTheSkinsAreSaved() {
         GameManager gm = Game();
         UnlockManager unlocks = gm.unlockManager;
         unlocks.unlockText.gameObject.AddComponent<PlayMakerFSM>();
-        var menuObj = new GameObject("Menu");
-        menuObj.SetActive(false);
-        MenuScript menu = menuObj.AddComponent<MenuScript>();
-        SceneKit.Fill(menu);
-        menuObj.SetActive(true);
+        MenuScript menu = Menu(gm);
         unlocks.unlockMenu = Make<UI_Submenu>("Unlock Menu", menu.transform);
 
         var world = SceneKit.Asset<WorldDataScriptableObject>("World2", ("worldName", "Viridis"));
         SkinScriptableObject plain = Skin("Plain", ""), gold = Skin("Gold", "Golden");
         gm.BallSkinManager.allSkins.AddRange(new[] { plain, gold });
-        unlocks.AddToQueue(SceneKit.Asset<UnlockScriptableObject>("ACH_WORLD", ("achievementName", "Viridis Open"),
-            ("worldUnlocks", new[] { world }), ("skinUnlocks", new[] { plain, gold })));
+        unlocks.AddToQueue(Achievement("Viridis Open", "ACH_WORLD", new[] { plain, gold }, new[] { world }));
 
         UnlockDisplayManager reveal = Make<UnlockDisplayManager>("Reveal");
         reveal.worldDisplayObject.AddComponent<MeshRenderer>();
@@ -41,7 +28,7 @@ public class J33_UnlockReveal : GameTest {
         Assert.Equal("Viridis", text.Text);
         Assert.Equal("New World Unlocked", unlocks.unlockText.text);
         Assert.True(reveal.worldDisplayObject.activeSelf);
-        Assert.Same(world.PreviewTexture, Shown(reveal.worldDisplayObject));
+        Assert.Same(world.PreviewTexture, Block(reveal.worldDisplayObject.GetComponentInChildren<Renderer>(), 0).GetTexture("_MainTex"));
         Assert.Empty(unlocks.unlockQueue);
         Assert.True(ES3.Load("SkinUnlocked_Plain", gm.saveName, false));
         Assert.True(ES3.Load("SkinUnlocked_Gold", gm.saveName, false));
@@ -62,6 +49,6 @@ public class J33_UnlockReveal : GameTest {
         Assert.False(unlocks.unlockWaiting);
         Run(1.1f);
         Assert.Equal("Menu_Swap", menu.menuSwapFSM.SentEvents[^1]);
-        Assert.Same(unlocks.unlockMenu.returnMenu, menu.menuSwapFSM.FsmVariables.FindFsmGameObject("menuTarget").Value);
+        Assert.Same(unlocks.unlockMenu.returnMenu, Target(menu));
     }
 }

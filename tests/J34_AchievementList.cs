@@ -5,27 +5,21 @@ using UnityEngine;
 using Xunit;
 
 public class J34_AchievementList : GameTest {
-    static UnlockScriptableObject Achievement(string name, SkinScriptableObject[] skins, WorldDataScriptableObject[] worlds) =>
-        SceneKit.Asset<UnlockScriptableObject>("ACH " + name, ("achievementName", name), ("skinUnlocks", skins), ("worldUnlocks", worlds));
-
     [Fact]
     public void TheListMarksAnAchievementEarnedThroughTheQueueAndShowsItsRewards() {
         GameManager gm = Game();
-        var gold = SceneKit.Asset<SkinScriptableObject>("Gold", ("nameOverride", "Golden"));
+        var gold = Skin("Gold", "Golden");
         var world = SceneKit.Asset<WorldDataScriptableObject>("World2", ("worldName", "Viridis"));
-        UnlockScriptableObject strike = Achievement("First Strike", new[] { gold }, new[] { world });
-        gm.unlockManager.achievementList = new() { strike, Achievement("First Spare", new SkinScriptableObject[0], new WorldDataScriptableObject[0]) };
+        UnlockScriptableObject strike = Achievement("First Strike", skins: new[] { gold }, worlds: new[] { world });
+        gm.unlockManager.achievementList = new() { strike, Achievement("First Spare") };
         gm.unlockManager.AddToQueue(strike);
 
         var canvas = new GameObject("Canvas").AddComponent<RectTransform>();
-        var listObj = new GameObject("Unlock List");
-        listObj.SetActive(false);
-        UI_UnlockList list = listObj.AddComponent<UI_UnlockList>();
-        SceneKit.Fill(list);
-        list.unlockImageButtonMove = Make<UI_ButtonMove>("Unlock Info", canvas);
-        list.unlockImages = new[] { new GameObject("Earned"), new GameObject("Locked") };
-        list.slots = Enumerable.Range(0, 5).Select(i => Make<UI_AchievementBox>("Box" + i)).ToList();
-        listObj.SetActive(true);
+        UI_UnlockList list = Make<UI_UnlockList>(l => {
+            l.unlockImageButtonMove = Make<UI_ButtonMove>("Unlock Info", canvas);
+            l.unlockImages = new[] { new GameObject("Earned"), new GameObject("Locked") };
+            l.slots = Enumerable.Range(0, 5).Select(i => Make<UI_AchievementBox>("Box" + i)).ToList();
+        }, "Unlock List");
         Engine.Step(1 / 60f);
 
         Assert.All(list.slots.Take(3), box => Assert.False(box.achievementBox.activeSelf));
@@ -36,9 +30,7 @@ public class J34_AchievementList : GameTest {
         Assert.Equal("SKINS<br>\tGolden<br>WORLD<br>\tViridis", list.unlockText.text);
         Assert.True(ES3.Load("SkinUnlocked_Gold", gm.saveName, false));
 
-        Input.PressKey(KeyCode.DownArrow);
-        Engine.Step(1 / 60f);
-        Input.ReleaseKey(KeyCode.DownArrow);
+        Hold(KeyCode.DownArrow);
         Run(0.5f);
 
         Assert.Equal(1, list.currentIndex);
@@ -51,22 +43,16 @@ public class J34_AchievementList : GameTest {
     public void TheRingNamesOneBoxPerAchievementAndTheStatsScreenListsTheSavedStats() {
         GameManager gm = Game();
         gm.unlockManager.achievementList = new[] { "A", "B", "C", "D" }
-            .Select(n => Achievement(n, new SkinScriptableObject[0], new WorldDataScriptableObject[0])).ToList();
-        var prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
+            .Select(n => Achievement(n)).ToList();
         AchievementRing ring = Make<AchievementRing>("Ring");
         ring.radius = 2;
-        ring.boxPrefab = Make<UI_AchievementBox>("Box", prefabs.transform).gameObject;
+        ring.boxPrefab = Prefab<UI_AchievementBox>("Box").gameObject;
         gm.unlockManager.SaveStat("s_Strikes", 3);
         gm.unlockManager.SaveStat("s_Strikes", 2);
         gm.unlockManager.SaveStat("s_PinsKnocked", 40);
-        var statsObj = new GameObject("Stats");
-        statsObj.SetActive(false);
-        UI_StatsScreen stats = statsObj.AddComponent<UI_StatsScreen>();
-        stats.statText = Enumerable.Range(0, 3).Select(i => Make<TextMeshProUGUI>("Stat" + i, statsObj.transform)).ToArray();
-
         Engine.Step(1 / 60f);
-        statsObj.SetActive(true);
+        UI_StatsScreen stats = Make<UI_StatsScreen>(s =>
+            s.statText = Enumerable.Range(0, 3).Select(i => Make<TextMeshProUGUI>("Stat" + i, s.transform)).ToArray(), "Stats");
 
         UI_AchievementBox[] boxes = ring.parentObj.GetComponentsInChildren<UI_AchievementBox>();
         Assert.Equal(new[] { "A", "B", "C", "D" }, boxes.Select(b => b.nameText.text));

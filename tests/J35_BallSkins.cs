@@ -1,19 +1,13 @@
-using Example;
 using UnityEngine;
 using Xunit;
 
 public class J35_BallSkins : GameTest {
-    static SkinScriptableObject Skin(string name) => SceneKit.Asset<SkinScriptableObject>(name, ("nameOverride", ""));
-
     /// <summary>The skin menu's preview launcher, throwing the lane's ball prefab.</summary>
     static PreviewLauncher Preview(GameManager gm) {
-        var go = new GameObject("Preview Launcher");
-        go.SetActive(false);
-        PreviewLauncher preview = go.AddComponent<PreviewLauncher>();
-        SceneKit.Fill(preview);
-        preview.ball = gm.ballLauncher.ball;
-        preview.ballData = gm.defaultBall;
-        go.SetActive(true);
+        PreviewLauncher preview = Make<PreviewLauncher>(p => {
+            p.ball = gm.ballLauncher.ball;
+            p.ballData = gm.defaultBall;
+        }, "Preview Launcher");
         Engine.Step(1 / 60f);
         return preview;
     }

@@ -14,11 +14,7 @@ public class J36_CheatWheel : GameTest {
         gm.unlockManager.wheelIncrement = new Vector3(0, 10, 0);
         Engine.Step(1 / 60f);
         gm.unlockManager.cheatUnlockedText.SetActive(false);
-        var go = new GameObject("Cheat Wheel");
-        go.SetActive(false);
-        wheel = go.AddComponent<TextWheelManager>();
-        SceneKit.Fill(wheel);
-        go.SetActive(true);
+        wheel = Make<TextWheelManager>(null, "Cheat Wheel");
         Run(0.1f);
     }
 
@@ -36,7 +32,7 @@ public class J36_CheatWheel : GameTest {
         Run(0.5f);
     }
 
-    bool Played(AudioClip clip) => gm.audioManager.sources.Any(s => s.isPlaying && s.clip == clip);
+    bool PlayingNow(AudioClip clip) => Playing(gm.audioManager.sources, clip).Any();
 
     [Fact]
     public void TheTypedCodeIsAcceptedAndTheWheelTurnsAndResets() {
@@ -46,7 +42,7 @@ public class J36_CheatWheel : GameTest {
         Assert.Equal("BAD", wheel.cheatText3D.Text);
         Assert.Equal(6.923f + 30, wheel.textWheel.transform.localEulerAngles.y, 2);
         Assert.True(gm.unlockManager.cheatUnlockedText.activeSelf);
-        Assert.True(Played(gm.unlockManager.cheatCorrect));
+        Assert.True(PlayingNow(gm.unlockManager.cheatCorrect));
 
         wheel.gameObject.SetActive(false);
         wheel.gameObject.SetActive(true);
@@ -62,7 +58,7 @@ public class J36_CheatWheel : GameTest {
         gm.unlockManager.EnterCheat();
         Assert.Equal(shown, wheel.cheatText3D.Text);
         Assert.False(gm.unlockManager.cheatUnlockedText.activeSelf);
-        Assert.True(Played(gm.unlockManager.cheatWrong));
-        Assert.False(Played(gm.unlockManager.cheatCorrect));
+        Assert.True(PlayingNow(gm.unlockManager.cheatWrong));
+        Assert.False(PlayingNow(gm.unlockManager.cheatCorrect));
     }
 }

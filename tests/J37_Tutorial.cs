@@ -19,9 +19,7 @@ public class J37_Tutorial : GameTest {
         Engine.Step(1 / 60f);
         Assert.True(manager.gameObject.activeSelf);
         manager.DisplayText(SceneKit.Asset<TextScriptableObject>("Step1", ("textMain", "Aim the ball"), ("textShadow", "Aim")));
-        Input.PressKey(KeyCode.Space);
-        Run(2.1f);
-        Input.ReleaseKey(KeyCode.Space);
+        Hold(KeyCode.Space, 2.1f);
         Assert.Equal("Aim the ball", manager.tutorialText.text);
         Assert.Equal(1f, manager.uiCanvasGroups[4].alpha);
         Assert.Contains("_InputAdvance", script.tutorialFSM.SentEvents);

@@ -11,7 +11,7 @@ public class J38_Nursery : GameTest {
     // Nursery balls are clones of the game's ball with the nursery script, each given a random skin.
     void Build(params SkinScriptableObject[] skins) {
         gm = Game();
-        gm.defaultSkin = SceneKit.Asset<SkinScriptableObject>("Default Skin");
+        gm.defaultSkin = Skin("Default Skin");
         nursery = Make<NurseryManager>("Nursery");
         nursery.balls = new BowlingBallNursery[4];
         for (int i = 0; i < nursery.balls.Length; i++) {
@@ -21,49 +21,33 @@ public class J38_Nursery : GameTest {
             b.ballScript.ballData = gm.defaultBall;
             b.skins = skins;
         }
-        var floor = new GameObject("Floor") { layer = LaneScene.FloorLayer }.AddComponent<BoxCollider>();
-        floor.size = new Vector3(40, 1, 40);
-        floor.center = new Vector3(0, -0.5f, 0);
+        Floor(40);
     }
 
-    NurseryPlayer Player() {
-        var go = new GameObject("Nursery Player");
-        go.SetActive(false);
-        NurseryPlayer p = go.AddComponent<NurseryPlayer>();
-        SceneKit.Fill(p);
+    NurseryPlayer Player() => Make<NurseryPlayer>(p => {
         p.nurseryManager = nursery;
         p.mask = 1 << LaneScene.FloorLayer;
         p.vCams = new[] { Make<CinemachineVirtualCamera>("Cam A"), Make<CinemachineVirtualCamera>("Cam B") };
         p.transform.position = new Vector3(0, 1, 0);
-        go.SetActive(true);
-        return p;
-    }
-
-    static void Hold(KeyCode key, float seconds) {
-        Input.PressKey(key);
-        Run(seconds);
-        Input.ReleaseKey(key);
-        Engine.Step(1 / 60f);
-    }
+    }, "Nursery Player");
 
     [Fact]
     public void NurseryBallsGetARandomSkinAtThreeTimesTheirScale() {
         Random.InitState(3);
-        SkinScriptableObject[] skins = { SceneKit.Asset<SkinScriptableObject>("Red"), SceneKit.Asset<SkinScriptableObject>("Blue") };
+        SkinScriptableObject[] skins = { Skin("Red"), Skin("Blue") };
         Build(skins);
         Engine.Step(1 / 60f);
-        var block = new MaterialPropertyBlock();
         var used = nursery.balls.Select(b => {
             Assert.Equal(Vector3.one * 3, b.transform.localScale);
-            b.transform.Find("ballRend").GetComponent<Renderer>().GetPropertyBlock(block, 0);
-            return skins.Single(s => s.BallTexture == block.GetTexture("_MainTex"));
+            Texture shown = Block(b.transform.Find("ballRend").GetComponent<Renderer>(), 0).GetTexture("_MainTex");
+            return skins.Single(s => s.BallTexture == shown);
         });
         Assert.Equal(2, used.Distinct().Count());
     }
 
     [Fact]
     public void TheCursorWalksTheGroundAndTheInspectCameraOrbitsTheChosenBall() {
-        Build(SceneKit.Asset<SkinScriptableObject>("Red"));
+        Build(Skin("Red"));
         NurseryPlayer player = Player();
         Engine.Step(1 / 60f);
         Assert.Contains("Nursery", gm.turnFlowFSM.SentEvents);

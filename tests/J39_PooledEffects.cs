@@ -1,29 +1,10 @@
-using System.Linq;
-using Example;
 using UnityEngine;
 using Xunit;
 
 public class J39_PooledEffects : GameTest {
-    static ObjectPool Pool(string name, int count) {
-        ObjectPool pool = Make<ObjectPool>(name);
-        pool.objectPool = new GameObject[count];
-        for (int i = 0; i < count; i++) {
-            var go = new GameObject(name + i);
-            go.SetActive(false);
-            go.transform.SetParent(pool.transform, false);
-            ExplosionAnimEvents fx = go.AddComponent<ExplosionAnimEvents>();
-            SceneKit.Fill(fx);
-            fx.emissionMaps = new Texture[] { new Texture2D(), new Texture2D(), new Texture2D() };
-            pool.objectPool[i] = go;
-        }
-        return pool;
-    }
-
     [Fact]
     public void AFreeExplosionIsPlacedActivatedAndPlaysItsAnimationEvents() {
         GameManager gm = Game();
-        gm.poolExplosion = Pool("Explosion", 3);
-        gm.poolShockwave = Pool("Shockwave", 2);
         gm.poolExplosion.objectPool[0].SetActive(true);
         Engine.Step(1 / 60f);
 
@@ -37,18 +18,16 @@ public class J39_PooledEffects : GameTest {
         gm.GetPoolShockwave(new Vector3(0, 1, 0), Vector3.right);
         Transform wave = gm.poolShockwave.objectPool[0].transform;
         Assert.True(wave.gameObject.activeSelf);
-        Assert.True(Vector3.Distance(Vector3.right, wave.up) < 1e-4f);
+        AssertNear(Vector3.right, wave.up, 1e-4f);
 
         // The explosion's animation calls these by name.
         var fx = boom.GetComponent<ExplosionAnimEvents>();
         Quaternion before = boom.transform.rotation;
         foreach (string e in new[] { "SetRandomRot", "Map2", "PlayParticles", "PlaySFXPositioned" }) boom.SendMessage(e);
         Assert.True(Quaternion.Angle(before, boom.transform.rotation) > 1f);
-        var block = new MaterialPropertyBlock();
-        fx.targetRend.GetPropertyBlock(block);
-        Assert.Same(fx.emissionMaps[1], block.GetTexture("_EmissionTexture"));
+        Assert.Same(fx.emissionMaps[1], Block(fx.targetRend).GetTexture("_EmissionTexture"));
         Assert.True(fx.particles.isPlaying);
-        Assert.Contains(gm.audioManager.positionedSources, s => s.isPlaying && s.clip == fx.clip && s.transform.position == boom.transform.position);
+        Assert.Contains(Playing(gm.audioManager.positionedSources, fx.clip), s => s.transform.position == boom.transform.position);
 
         boom.SendMessage("DisableObject");
         gm.GetPoolExplosion(Vector3.zero, Vector3.one * 2);

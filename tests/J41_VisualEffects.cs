@@ -10,30 +10,8 @@ using UnityEngine.UI;
 using Xunit;
 
 public class J41_VisualEffects : GameTest {
-    // Built inactive so the set-up runs before Awake/OnEnable; extras are engine components on the same object.
-    static T New<T>(Action<T> set = null, params Type[] extras) where T : Component {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        foreach (Type e in extras) go.AddComponent(e);
-        T c = go.AddComponent<T>();
-        SceneKit.Fill(c);
-        set?.Invoke(c);
-        go.SetActive(true);
-        return c;
-    }
-
     static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
-    static bool Near(Vector3 a, Vector3 b, float tol = 0.01f) => Vector3.Distance(a, b) < tol;
-    static bool Near(float a, float b, float tol = 0.01f) => Math.Abs(a - b) < tol;
     static bool Mid(float v) => v > 0.2f && v < 0.8f;
-
-    static MaterialPropertyBlock Block(Renderer r) {
-        var b = new MaterialPropertyBlock();
-        r.GetPropertyBlock(b);
-        return b;
-    }
-
-    static AnimationCurve Linear() => new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
 
     static Gradient BlackToWhite() {
         var g = new Gradient();
@@ -42,7 +20,7 @@ public class J41_VisualEffects : GameTest {
         return g;
     }
 
-    static UIWorldSpaceSpriteComponent Marker(Vector3 pos) => New<UIWorldSpaceSpriteComponent>(x => {
+    static UIWorldSpaceSpriteComponent Marker(Vector3 pos) => Make<UIWorldSpaceSpriteComponent>(x => {
         x.transform.position = pos;
         x.originTransform = x.transform;
         x.radius = 8;
@@ -54,100 +32,100 @@ public class J41_VisualEffects : GameTest {
         Transform cam = Camera.main.transform;
         switch (type.Name) {
         case nameof(FaceCameraMainComponent): {
-            var c = New<FaceCameraMainComponent>(x => { x.targetTransform = x.transform; x.transform.position = V(0, 0, 10); });
+            var c = Make<FaceCameraMainComponent>(x => { x.targetTransform = x.transform; x.transform.position = V(0, 0, 10); });
             return () => c.transform.forward.z < -0.99f && c.transform.localScale.x > 1.4f;
         }
         case nameof(FacePlayer): {
-            var f = New<FacePlayer>(x => x.MyCameraTransform = null);
+            var f = Make<FacePlayer>(x => x.MyCameraTransform = null);
             cam.rotation = Quaternion.Euler(0, 90, 0);
             return () => Near(f.transform.forward, Vector3.right);
         }
         case nameof(FaceMoveDirection): {
-            var f = New<FaceMoveDirection>();
+            var f = Make<FaceMoveDirection>(set: null);
             f.transform.DOLocalMove(V(-3, 0, 0), 1);
             return () => Near(f.transform.forward, Vector3.left);
         }
         case nameof(FollowMainCam): {
-            var f = New<FollowMainCam>(x => x.offset = V(0, 2, 0));
+            var f = Make<FollowMainCam>(x => x.offset = V(0, 2, 0));
             cam.position = V(3, 0, 0);
             return () => Near(f.transform.position, V(3, 2, 0));
         }
         case nameof(StayUpright): {
-            var s = New<StayUpright>(x => { x.forwardObj = null; x.upVector = Vector3.right; });
+            var s = Make<StayUpright>(x => { x.forwardObj = null; x.upVector = Vector3.right; });
             return () => Near(s.transform.up, Vector3.right);
         }
         case nameof(StayUprightBall): {
             Transform target = new GameObject("Forward").transform;
             target.rotation = Quaternion.Euler(20, 90, 30);
-            var s = New<StayUprightBall>(x => x.forwardObj = target);
+            var s = Make<StayUprightBall>(x => x.forwardObj = target);
             return () => Quaternion.Angle(s.transform.rotation, target.rotation) < 0.1f;
         }
         case nameof(RotationMatch): {
-            var r = New<RotationMatch>(x => { x.target = null; x.targetRot = V(0, 90, 0); x.lerpSpeed = 1000; x.transform.localEulerAngles = V(0, 10, 0); });
+            var r = Make<RotationMatch>(x => { x.target = null; x.targetRot = V(0, 90, 0); x.lerpSpeed = 1000; x.transform.localEulerAngles = V(0, 10, 0); });
             return () => Near(r.transform.localEulerAngles, V(0, 90, 0), 0.1f);
         }
         case nameof(UI_LaneRotateUp): {
-            var u = New<UI_LaneRotateUp>(x => x.speed = 10);
+            var u = Make<UI_LaneRotateUp>(x => x.speed = 10);
             Engine.Step(1 / 60f);
             u.transform.localRotation = Quaternion.Euler(0, 0, 90);
             return () => Quaternion.Angle(u.transform.localRotation, Quaternion.identity) < 2;
         }
         case nameof(LightGradientAnimation): {
             var rend = new GameObject("Light").AddComponent<MeshRenderer>();
-            New<LightGradientAnimation>(x => { x.rend = new Renderer[] { rend }; x.gradient = BlackToWhite(); x.curve = Linear(); });
+            Make<LightGradientAnimation>(x => { x.rend = new Renderer[] { rend }; x.gradient = BlackToWhite(); x.curve = Linear(); });
             return () => Mid(Block(rend).GetColor("_MainColor").r);
         }
         case nameof(TexColorAnimationCurve): {
-            var t = New<TexColorAnimationCurve>(x => { x.curve = Linear(); x.gradient = BlackToWhite(); x.gradient2 = BlackToWhite(); x.EmissionColor = true; });
+            var t = Make<TexColorAnimationCurve>(x => { x.curve = Linear(); x.gradient = BlackToWhite(); x.gradient2 = BlackToWhite(); x.EmissionColor = true; });
             return () => Mid(Block(t.rend).GetColor("_MainColor").g) && Mid(Block(t.rend).GetColor("_EmissionColor").g);
         }
         case nameof(MaterialPropBlockOverrides): {
-            var m = New<MaterialPropBlockOverrides>(x => x.scrollSpeed = new Vector2(0.5f, 1));
+            var m = Make<MaterialPropBlockOverrides>(x => x.scrollSpeed = new Vector2(0.5f, 1));
             return () => Block(m.rend1).GetVector("_UVAnimationParameters") == new Vector4(0.5f, 1, 0, 0);
         }
         case nameof(WindventTexturePan): {
             var vent = new GameObject("Vent").AddComponent<WindVentRB>();
             vent.windStrength = 2;
-            var w = New<WindventTexturePan>(x => x.ventScript = vent, typeof(MeshRenderer));
+            var w = Make<WindventTexturePan>(x => x.ventScript = vent, null, null, typeof(MeshRenderer));
             return () => Near(Block(w.GetComponent<Renderer>()).GetVector("_UVAnimationParameters").y, -0.2f, 1e-4f);
         }
         case nameof(BallFaceScript): {
-            var b = New<BallFaceScript>(x => x.expressions = new Texture[] { new Texture2D(), new Texture2D() });
+            var b = Make<BallFaceScript>(x => x.expressions = new Texture[] { new Texture2D(), new Texture2D() });
             b.SetExpression(1);
             return () => Block(b.rend).GetTexture("_MainTex") == b.expressions[1];
         }
         case nameof(FX_Electricity): {
-            var e = New<FX_Electricity>(null, typeof(LineRenderer));
+            var e = Make<FX_Electricity>(null, null, null, typeof(LineRenderer));
             e.pos1.position = V(1, 0, 0);
             e.pos2.position = V(0, 2, 0);
             var line = e.GetComponent<LineRenderer>();
             return () => line.GetPosition(0) == e.pos1.position && line.GetPosition(1) == e.pos2.position;
         }
         case nameof(RingScript): {
-            var r = New<RingScript>(x => { x.numObjects = 4; x.radius = 2; });
+            var r = Make<RingScript>(x => { x.numObjects = 4; x.radius = 2; });
             return () => r.particleSys.particleCount == 4 && r.particleSys.maxParticles == 4 && Near(r.particleSys.emitted[1].position, V(0, 2, 0));
         }
         case nameof(ScaleTween): {
-            var s = New<ScaleTween>(x => { x.target = null; x.initialScale = Vector3.one * 0.5f; x.transform.localScale = Vector3.one * 2; });
+            var s = Make<ScaleTween>(x => { x.target = null; x.initialScale = Vector3.one * 0.5f; x.transform.localScale = Vector3.one * 2; });
             Engine.Step(1 / 60f);
             s.TriggerSpring(0.3f);
             bool jumped = s.transform.localScale == Vector3.one * 0.5f;
             return () => jumped && Near(s.transform.localScale, Vector3.one * 2);
         }
         case nameof(Floater): {
-            var f = New<Floater>(x => { x.floatHeight = 2; x.transform.position = V(0, -1, 0); }, typeof(Rigidbody));
+            var f = Make<Floater>(x => { x.floatHeight = 2; x.transform.position = V(0, -1, 0); }, null, null, typeof(Rigidbody));
             return () => f.GetComponent<Rigidbody>().velocity.y > 1;
         }
         case nameof(Transform_SplinePoint): {
-            var s = New<Transform_SplinePoint>(x => { x.targetSpline.SetPoints(new[] { new SplinePoint(Vector3.zero), new SplinePoint(Vector3.one) }); x.curve = Linear(); x.speed = 1; }, typeof(MeshCollider));
+            var s = Make<Transform_SplinePoint>(x => { x.targetSpline.SetPoints(new[] { new SplinePoint(Vector3.zero), new SplinePoint(Vector3.one) }); x.curve = Linear(); x.speed = 1; }, null, null, typeof(MeshCollider));
             return () => s.GetComponent<MeshCollider>().smoothSphereCollisions;
         }
         case nameof(LensFlareHPSXRP): {
             var sun = new GameObject("Sun");
             sun.transform.position = V(0, 0, 50);
             var flares = new List<GameObject>();
-            for (int i = 0; i < 2; i++) flares.Add(New<FaceCameraMainComponent>(x => x.targetTransform = x.transform, typeof(MeshRenderer)).gameObject);
-            var l = New<LensFlareHPSXRP>(x => { x.source = sun; x.flareList = flares; x.viewCurve = Linear(); x.colorGradient = BlackToWhite(); x.transform.position = Vector3.one; });
+            for (int i = 0; i < 2; i++) flares.Add(Make<FaceCameraMainComponent>(x => x.targetTransform = x.transform, null, null, typeof(MeshRenderer)).gameObject);
+            var l = Make<LensFlareHPSXRP>(x => { x.source = sun; x.flareList = flares; x.viewCurve = Linear(); x.colorGradient = BlackToWhite(); x.transform.position = Vector3.one; });
             l.flareParent.transform.localScale = Vector3.zero;
             return () => Near(flares[1].transform.position, V(0, 0, 35)) && Near(l.transform.position, cam.position)
                 && Near(l.flareParent.transform.localScale, Vector3.one) && Mid(Block(flares[1].GetComponent<Renderer>()).GetColor("_MainColor").r);
@@ -155,7 +133,7 @@ public class J41_VisualEffects : GameTest {
         case nameof(PSX_Skybox): {
             Transform view = new GameObject("View").transform;
             view.rotation = Quaternion.Euler(10, 90, 30);
-            var p = New<PSX_Skybox>(x => { x.objRot = x.objRot_vert = x.objRot_Z = view; x.texCol = Color.red; }, typeof(RectTransform), typeof(RawImage));
+            var p = Make<PSX_Skybox>(x => { x.objRot = x.objRot_vert = x.objRot_Z = view; x.texCol = Color.red; }, null, null, typeof(RectTransform), typeof(RawImage));
             return () => Near(p.img.uvRect.x, 0.2f) && Near(p.img.uvRect.y, 0.4f) && p.img.color == Color.red
                 && Near(p.img.rectTransform.localEulerAngles.z, 330, 0.1f);
         }
@@ -165,7 +143,7 @@ public class J41_VisualEffects : GameTest {
             p.img = sky.AddComponent<RawImage>();
             p.objRot = p.objRot_vert = p.objRot_Z = cam;
             var tex = new Texture2D();
-            New<StageSkybox>(x => { x.enableSkybox = true; x.skyboxTex = tex; x.Voffset = 0.3f; x.skyboxCol = Color.red; });
+            Make<StageSkybox>(x => { x.enableSkybox = true; x.skyboxTex = tex; x.Voffset = 0.3f; x.skyboxCol = Color.red; });
             return () => p.img.texture == tex && p.offset_RotV == 0.3f && p.img.color == Color.red && sky.activeSelf && !gm.uiMenuManager.Skybox2.activeSelf;
         }
         case nameof(RenderTexWobble): {
@@ -175,14 +153,12 @@ public class J41_VisualEffects : GameTest {
             return () => Math.Abs(w.transform.localScale.y - 1) > 0.01f;
         }
         case nameof(RTCanvasScaler): {
-            var r = New<RTCanvasScaler>(x => x.canvasScaler.matchWidthOrHeight = 0.5f);
+            var r = Make<RTCanvasScaler>(x => x.canvasScaler.matchWidthOrHeight = 0.5f);
             return () => r.canvasScaler.matchWidthOrHeight == 1;
         }
         case nameof(ShadowStatic): {
-            var box = new GameObject("Floor") { layer = LaneScene.FloorLayer }.AddComponent<BoxCollider>();
-            box.size = V(20, 1, 20);
-            box.center = V(0, -0.5f, 0);
-            var s = New<ShadowStatic>(x => { x.mask = 1 << LaneScene.FloorLayer; x.rayOrigin = null; x.shadowOffset = V(0, 0.01f, 0); x.transform.position = V(1, 3, 0); x.shadow.up = Vector3.right; });
+            Floor(20);
+            var s = Make<ShadowStatic>(x => { x.mask = 1 << LaneScene.FloorLayer; x.rayOrigin = null; x.shadowOffset = V(0, 0.01f, 0); x.transform.position = V(1, 3, 0); x.shadow.up = Vector3.right; });
             return () => Near(s.shadow.position, V(1, 0.01f, 0)) && Near(s.shadow.up, Vector3.up);
         }
         case nameof(UIWorldSpaceSpriteManager): {
@@ -190,10 +166,10 @@ public class J41_VisualEffects : GameTest {
             var prefab = new GameObject("Marker Sprite");
             prefab.AddComponent<RectTransform>();
             prefab.AddComponent<Image>();
-            SceneKit.Make<TextMeshProUGUI>(prefab.transform, "Name");
+            Make<TextMeshProUGUI>("Name", prefab.transform);
             // One marker is enabled before the manager and one after, so both ways of joining are taken.
             Marker(V(2, 0, 10));
-            var m = New<UIWorldSpaceSpriteManager>(x => x.spritePrefab = prefab);
+            var m = Make<UIWorldSpaceSpriteManager>(x => x.spritePrefab = prefab);
             Marker(V(-2, 0, 10));
             return () => {
                 var xs = Enumerable.Range(0, m.canvasUISpawnRoot.childCount).Select(i => (RectTransform)m.canvasUISpawnRoot.GetChild(i))
@@ -202,7 +178,7 @@ public class J41_VisualEffects : GameTest {
             };
         }
         case nameof(FadeOutStart): {
-            New<FadeOutStart>(x => { x.initialWaitTime = 0.1f; x.time = 1; x.fadeType = FadeType.BlackOut; });
+            Make<FadeOutStart>(x => { x.initialWaitTime = 0.1f; x.time = 1; x.fadeType = FadeType.BlackOut; });
             return () => gm.fadeManager.isFading && Mid(gm.fadeManager.blackFade.color.a);
         }
         case nameof(UI_Fades): {

@@ -3,7 +3,6 @@
 // keeps velocity and mass and AddForce and its kin change velocity by Unity's ForceMode rules.
 // Collision and ContactPoint are built by the host, which sends OnCollisionEnter/OnTriggerEnter itself.
 using System;
-using static UnityEngine.CoreMath;
 
 namespace UnityEngine {
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
@@ -35,8 +34,8 @@ namespace UnityEngine {
                 float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
                 QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
             hitInfo = default;
-            Vector3 dir = Normalize(direction);
-            if (Length(dir) == 0f) return false;
+            Vector3 dir = PhysicsMath.Unit(direction);
+            if (dir == Vector3.zero) return false;
             bool found = false;
             foreach (GameObject go in Engine.s_objects.ToArray()) {
                 if (go.m_destroyed || (layerMask & (1 << go.m_layer)) == 0 || !go.activeInHierarchy) continue;
@@ -47,7 +46,7 @@ namespace UnityEngine {
                     if (dist > maxDistance || (found && dist >= hitInfo.distance)) continue;
                     found = true;
                     hitInfo = new RaycastHit {
-                        collider = col, distance = dist, normal = normal, point = Add(origin, Mul(dir, dist))
+                        collider = col, distance = dist, normal = normal, point = origin + dir * dist
                     };
                 }
             }
@@ -57,8 +56,8 @@ namespace UnityEngine {
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo,
                 int layerMask = DefaultRaycastLayers,
                 QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-            Vector3 d = Sub(end, start);
-            return Raycast(start, d, out hitInfo, Length(d), layerMask, queryTriggerInteraction);
+            Vector3 d = end - start;
+            return Raycast(start, d, out hitInfo, d.magnitude, layerMask, queryTriggerInteraction);
         }
     }
 
@@ -75,14 +74,14 @@ namespace UnityEngine {
 
         // Ray (unit dir, world space) against this collider; a ray starting inside does not hit.
         internal virtual bool HitTest(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal) =>
-            RaycastBox(V(0, 0, 0), V(1, 1, 1), origin, dir, out distance, out normal);
+            RaycastBox(Vector3.zero, Vector3.one, origin, dir, out distance, out normal);
 
         internal bool RaycastBox(Vector3 center, Vector3 size, Vector3 origin, Vector3 dir, out float distance, out Vector3 normal) {
             distance = 0f;
             normal = default;
             Transform t = transform;
             Vector3 o = t.InverseTransformPoint(origin);
-            Vector3 d = Sub(t.InverseTransformPoint(Add(origin, dir)), o);
+            Vector3 d = t.InverseTransformPoint(origin + dir) - o;
             float[] oo = { o.x, o.y, o.z }, dd = { d.x, d.y, d.z };
             float[] lo = { center.x - size.x / 2, center.y - size.y / 2, center.z - size.z / 2 };
             float[] hi = { center.x + size.x / 2, center.y + size.y / 2, center.z + size.z / 2 };
@@ -102,8 +101,8 @@ namespace UnityEngine {
             }
             if (axis < 0 || tNear > tFar || tNear < 0f) return false;
             distance = tNear;
-            Vector3 n = axis == 0 ? V(sign, 0, 0) : axis == 1 ? V(0, sign, 0) : V(0, 0, sign);
-            normal = Normalize(t.TransformDirection(n));
+            Vector3 n = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign);
+            normal = t.TransformDirection(n).normalized;
             return true;
         }
     }
@@ -124,16 +123,17 @@ namespace UnityEngine {
             distance = 0f;
             normal = default;
             Vector3 c = transform.TransformPoint(center);
-            float r = radius * MaxAbs(transform.lossyScale);
-            Vector3 oc = Sub(origin, c);
-            float b = Dot(oc, dir), cc = Dot(oc, oc) - r * r;
+            Vector3 s = transform.lossyScale;
+            float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+            Vector3 oc = origin - c;
+            float b = Vector3.Dot(oc, dir), cc = Vector3.Dot(oc, oc) - r * r;
             if (cc < 0f) return false;
             float disc = b * b - cc;
             if (disc < 0f) return false;
             float t = -b - (float)Math.Sqrt(disc);
             if (t < 0f) return false;
             distance = t;
-            normal = Normalize(Sub(Add(origin, Mul(dir, t)), c));
+            normal = PhysicsMath.Unit(origin + dir * t - c);
             return true;
         }
     }
@@ -158,15 +158,15 @@ namespace UnityEngine {
         Vector3 Change(Vector3 f, ForceMode mode) {
             float m = Math.Max(mass, 1e-7f);
             switch (mode) {
-                case ForceMode.Force: return Mul(f, Time.fixedDeltaTime / m);
-                case ForceMode.Acceleration: return Mul(f, Time.fixedDeltaTime);
-                case ForceMode.Impulse: return Mul(f, 1f / m);
+                case ForceMode.Force: return f * (Time.fixedDeltaTime / m);
+                case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
+                case ForceMode.Impulse: return f * (1f / m);
                 default: return f;
             }
         }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
-            if (!isKinematic) velocity = Add(velocity, Change(force, mode));
+            if (!isKinematic) velocity += Change(force, mode);
         }
 
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
@@ -174,23 +174,23 @@ namespace UnityEngine {
 
         // No inertia tensor: torque changes angular velocity as force changes velocity.
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) {
-            if (!isKinematic) angularVelocity = Add(angularVelocity, Change(torque, mode));
+            if (!isKinematic) angularVelocity += Change(torque, mode);
         }
 
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) {
             AddForce(force, mode);
-            AddTorque(Cross(Sub(position, this.position), force), mode);
+            AddTorque(Vector3.Cross(position - this.position, force), mode);
         }
 
         /// <summary>Pushes away from explosionPosition, falling off linearly to zero at explosionRadius.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius,
                 float upwardsModifier = 0f, ForceMode mode = ForceMode.Force) {
-            Vector3 dir = Sub(position, explosionPosition);
-            float dist = Length(dir);
+            Vector3 dir = position - explosionPosition;
+            float dist = dir.magnitude;
             if (explosionRadius > 0f && dist > explosionRadius) return;
             float falloff = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
-            dir = Normalize(Add(dir, V(0, upwardsModifier, 0)));
-            AddForce(Mul(dir, explosionForce * falloff), mode);
+            dir = PhysicsMath.Unit(dir + new Vector3(0, upwardsModifier, 0));
+            AddForce(dir * (explosionForce * falloff), mode);
         }
     }
 
@@ -230,6 +230,16 @@ namespace UnityEngine {
         public Transform transform {
             get => m_transform ?? gameObject?.transform;
             set => m_transform = value;
+        }
+    }
+
+    // Helper for this file only: unit vector, or zero only for lengths up to 1e-12 (Vector3.normalized
+    // gives zero below 1e-5), so very short ray directions, tiny spheres and near-centre explosions
+    // still get a direction.
+    file static class PhysicsMath {
+        public static Vector3 Unit(Vector3 v) {
+            float l = v.magnitude;
+            return l > 1e-12f ? v * (1f / l) : Vector3.zero;
         }
     }
 }

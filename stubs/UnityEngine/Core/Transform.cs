@@ -2,22 +2,21 @@
 // rotation and scale, and the world values computed through it.
 using System.Collections;
 using System.Collections.Generic;
-using static UnityEngine.CoreMath;
 
 namespace UnityEngine {
     public enum Space { World = 0, Self = 1 }
 
     public class Transform : Component, IEnumerable {
         internal Vector3 m_localPosition;
-        internal Quaternion m_localRotation = new Quaternion(0, 0, 0, 1);
-        internal Vector3 m_localScale = new Vector3(1, 1, 1);
+        internal Quaternion m_localRotation = Quaternion.identity;
+        internal Vector3 m_localScale = Vector3.one;
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
 
         internal Transform() { }
 
         public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
-        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
+        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = KeepUnit(value); }
         public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
 
         public Vector3 position {
@@ -26,28 +25,28 @@ namespace UnityEngine {
         }
 
         public Quaternion rotation {
-            get => m_parent is null ? m_localRotation : QMul(m_parent.rotation, m_localRotation);
-            set => m_localRotation = m_parent is null ? value : QMul(Inverse(m_parent.rotation), value);
+            get => m_parent is null ? m_localRotation : m_parent.rotation * m_localRotation;
+            set => localRotation = m_parent is null ? value : Quaternion.Inverse(m_parent.rotation) * value;
         }
 
-        public Vector3 lossyScale => m_parent is null ? m_localScale : Scale(m_parent.lossyScale, m_localScale);
+        public Vector3 lossyScale => m_parent is null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => m_localRotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 forward {
-            get => CoreMath.Rotate(rotation, V(0, 0, 1));
-            set => rotation = LookRotation(value, V(0, 1, 0));
+            get => rotation * Vector3.forward;
+            set => rotation = Look(value, Vector3.up);
         }
 
         public Vector3 up {
-            get => CoreMath.Rotate(rotation, V(0, 1, 0));
-            set => rotation = FromTo(V(0, 1, 0), value);
+            get => rotation * Vector3.up;
+            set => rotation = Quaternion.FromToRotation(Vector3.up, Unit(value));
         }
 
         public Vector3 right {
-            get => CoreMath.Rotate(rotation, V(1, 0, 0));
-            set => rotation = FromTo(V(1, 0, 0), value);
+            get => rotation * Vector3.right;
+            set => rotation = Quaternion.FromToRotation(Vector3.right, Unit(value));
         }
 
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation) {
@@ -112,47 +111,73 @@ namespace UnityEngine {
         // ---- space conversions ----
 
         public Vector3 TransformPoint(Vector3 p) {
-            Vector3 v = Add(CoreMath.Rotate(m_localRotation, Scale(m_localScale, p)), m_localPosition);
+            Vector3 v = m_localRotation * Vector3.Scale(m_localScale, p) + m_localPosition;
             return m_parent is null ? v : m_parent.TransformPoint(v);
         }
 
         public Vector3 InverseTransformPoint(Vector3 p) {
             Vector3 v = m_parent is null ? p : m_parent.InverseTransformPoint(p);
-            return DivSafe(CoreMath.Rotate(Inverse(m_localRotation), Sub(v, m_localPosition)), m_localScale);
+            return DivSafe(Quaternion.Inverse(m_localRotation) * (v - m_localPosition), m_localScale);
         }
 
-        public Vector3 TransformDirection(Vector3 d) => CoreMath.Rotate(rotation, d);
-        public Vector3 InverseTransformDirection(Vector3 d) => CoreMath.Rotate(Inverse(rotation), d);
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         // ---- motion ----
 
-        public void LookAt(Transform target) => LookAt(target.position, V(0, 1, 0));
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, V(0, 1, 0));
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
-            Vector3 dir = Sub(worldPosition, position);
-            if (Length(dir) > 1e-6f) rotation = LookRotation(dir, worldUp);
+            Vector3 dir = worldPosition - position;
+            if (dir.magnitude > 1e-6f) rotation = Look(dir, worldUp);
         }
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) {
             Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) m_localRotation = QMul(m_localRotation, q);
-            else rotation = QMul(q, rotation);
+            if (relativeTo == Space.Self) localRotation = m_localRotation * q;
+            else rotation = q * rotation;
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) =>
-            Rotate(V(xAngle, yAngle, zAngle), relativeTo);
+            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
 
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
-            Quaternion q = AngleAxis(angle, axis);
-            if (relativeTo == Space.Self) m_localRotation = QMul(m_localRotation, q);
-            else rotation = QMul(q, rotation);
+            Quaternion q = Quaternion.AngleAxis(angle, Unit(axis));
+            if (relativeTo == Space.Self) localRotation = m_localRotation * q;
+            else rotation = q * rotation;
         }
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
-            position = Add(position, relativeTo == Space.Self ? TransformDirection(translation) : translation);
+            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
+
+        // ---- helpers ----
+
+        // Quaternion.Inverse only undoes unit rotations, so stored rotations are kept unit: one more than
+        // 1e-6 off (worn down by many Rotate calls, or not unit to begin with) is normalised, while unit
+        // ones (Euler, LookRotation and their products are off by a few 1e-7) are stored as given.
+        static Quaternion KeepUnit(Quaternion q) => Mathf.Abs(Quaternion.Dot(q, q) - 1f) > 1e-6f ? q.normalized : q;
+
+        // Unit vector, or zero only for lengths up to 1e-12 (Vector3.normalized gives zero below 1e-5),
+        // so the forward/up/right setters, LookAt and Rotate(axis, angle) still act on very short directions.
+        static Vector3 Unit(Vector3 v) {
+            float l = v.magnitude;
+            return l > 1e-12f ? v * (1f / l) : Vector3.zero;
+        }
+
+        // Quaternion.LookRotation with up first made unit and at right angles to forward, so an up
+        // nearly along forward still sets the roll; only a cross product of 1e-12 or less (or a zero
+        // forward) falls back to LookRotation's own handling.
+        static Quaternion Look(Vector3 forward, Vector3 up) {
+            Vector3 f = Unit(forward);
+            return Quaternion.LookRotation(f, Vector3.Cross(f, Unit(Vector3.Cross(up, f))));
+        }
+
+        // Component-wise division; a zero divisor gives 0.
+        static Vector3 DivSafe(Vector3 a, Vector3 b) =>
+            new Vector3(b.x != 0 ? a.x / b.x : 0, b.y != 0 ? a.y / b.y : 0, b.z != 0 ? a.z / b.z : 0);
     }
 
     public sealed class RectTransform : Transform {
