@@ -14,8 +14,7 @@ namespace DG.Tweening {
 
     public enum LoopType {
         Restart,
-        Yoyo,
-        Incremental
+        Yoyo
     }
 
     public enum RotateMode {
@@ -23,14 +22,6 @@ namespace DG.Tweening {
         FastBeyond360,
         WorldAxisAdd,
         LocalAxisAdd
-    }
-
-    public enum AxisConstraint {
-        None = 0,
-        X = 2,
-        Y = 4,
-        Z = 8,
-        W = 16
     }
 }
 

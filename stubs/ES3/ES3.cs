@@ -16,8 +16,6 @@ public static class ES3 {
         WriteIndented = true
     };
 
-    public static void Save<T>(string key, T value) => Save(key, value, DefaultFile);
-
     public static void Save<T>(string key, T value, string filePath) {
         string path = FullPath(filePath);
         JsonObject data = Read(path) ?? new JsonObject();

@@ -1,10 +1,10 @@
-// Stand-in for InControl's Key, Mouse and InputControlType enums: the values the game binds, plus obvious neighbours.
+// Stand-in for InControl's Key, Mouse and InputControlType enums: the values the game binds, plus None.
 namespace InControl {
     public enum Key {
         None,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        A, D, E, I, J, K, L, Q, R, S, W, Z,
         Space, Return, Escape, Backspace, Tab,
-        LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
+        LeftShift,
         UpArrow, DownArrow, LeftArrow, RightArrow
     }
 
@@ -16,11 +16,11 @@ namespace InControl {
 
     public enum InputControlType {
         None,
-        LeftStickUp, LeftStickDown, LeftStickLeft, LeftStickRight, LeftStickButton,
+        LeftStickUp, LeftStickDown, LeftStickLeft, LeftStickRight,
         RightStickUp, RightStickDown, RightStickLeft, RightStickRight, RightStickButton,
         DPadUp, DPadDown, DPadLeft, DPadRight,
-        LeftTrigger, RightTrigger, LeftBumper, RightBumper,
+        LeftTrigger, LeftBumper, RightBumper,
         Action1, Action2, Action3, Action4,
-        Back, Select, Start, Menu, Options, Pause
+        Start, Menu, Options, Pause
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for InControl's PlayerOneAxisAction and PlayerTwoAxisAction (small working replacement): axes made
 // from negative/positive PlayerActions, read after those actions each frame.
-using UnityEngine;
 
 namespace InControl {
     public class PlayerOneAxisAction : OneAxisInputControl {
@@ -28,8 +27,6 @@ namespace InControl {
 
         public float X { get; private set; }
         public float Y { get; private set; }
-        public Vector2 Value => new Vector2(X, Y);
-        public bool IsPressed => X != 0f || Y != 0f;
 
         internal void Update() {
             X = right.Value - left.Value;

@@ -6,9 +6,6 @@ using System;
 namespace Unity.Collections {
     public enum Allocator {
         Invalid = 0,
-        None = 1,
-        Temp = 2,
-        TempJob = 3,
         Persistent = 4,
     }
 
@@ -27,10 +24,6 @@ namespace Unity.Collections {
         public NativeArray(int length, Allocator allocator, NativeArrayOptions options = NativeArrayOptions.ClearMemory) {
             if (length < 0) throw new ArgumentOutOfRangeException(nameof(length), "Length must be >= 0");
             m_Buffer = new Buffer { items = new T[length] };
-        }
-
-        public NativeArray(T[] array, Allocator allocator) {
-            m_Buffer = new Buffer { items = (T[])array.Clone() };
         }
 
         public bool IsCreated => m_Buffer != null;
@@ -57,15 +50,8 @@ namespace Unity.Collections {
             m_Buffer = null;
         }
 
-        public static void Copy(NativeArray<T> src, NativeArray<T> dst) {
-            if (src.Length != dst.Length) throw new ArgumentException("source and destination length must be the same");
-            Array.Copy(src.Items, dst.Items, src.Length);
-        }
-
         public static void Copy(NativeArray<T> src, NativeArray<T> dst, int length) {
             Array.Copy(src.Items, dst.Items, length);
         }
-
-        public T[] ToArray() => (T[])Items.Clone();
     }
 }

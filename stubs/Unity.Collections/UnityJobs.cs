@@ -2,6 +2,5 @@
 // nothing from it, so one job interface is enough for the namespace to exist.
 namespace Unity.Jobs {
     public interface IJob {
-        void Execute();
     }
 }

@@ -1,9 +1,8 @@
 // Stand-in for Unity.Mathematics.float2 (small working replacement: component-wise float maths,
-// conversions to and from UnityEngine.Vector2).
-using System;
+// conversion to UnityEngine.Vector2).
 
 namespace Unity.Mathematics {
-    public struct float2 : IEquatable<float2> {
+    public struct float2 {
         public float x;
         public float y;
 
@@ -14,25 +13,12 @@ namespace Unity.Mathematics {
 
         public static implicit operator float2(float v) => new float2(v);
         public static implicit operator UnityEngine.Vector2(float2 v) => new UnityEngine.Vector2(v.x, v.y);
-        public static implicit operator float2(UnityEngine.Vector2 v) => new float2(v.x, v.y);
 
         public static float2 operator +(float2 a, float2 b) => new float2(a.x + b.x, a.y + b.y);
-        public static float2 operator +(float2 a, float b) => new float2(a.x + b, a.y + b);
-        public static float2 operator +(float a, float2 b) => new float2(a + b.x, a + b.y);
         public static float2 operator -(float2 a, float2 b) => new float2(a.x - b.x, a.y - b.y);
         public static float2 operator -(float2 a, float b) => new float2(a.x - b, a.y - b);
-        public static float2 operator -(float a, float2 b) => new float2(a - b.x, a - b.y);
         public static float2 operator *(float2 a, float2 b) => new float2(a.x * b.x, a.y * b.y);
         public static float2 operator *(float2 a, float b) => new float2(a.x * b, a.y * b);
-        public static float2 operator *(float a, float2 b) => new float2(a * b.x, a * b.y);
         public static float2 operator /(float2 a, float2 b) => new float2(a.x / b.x, a.y / b.y);
-        public static float2 operator /(float2 a, float b) => new float2(a.x / b, a.y / b);
-        public static float2 operator /(float a, float2 b) => new float2(a / b.x, a / b.y);
-        public static float2 operator -(float2 a) => new float2(-a.x, -a.y);
-
-        public bool Equals(float2 other) => x == other.x && y == other.y;
-        public override bool Equals(object o) => o is float2 v && Equals(v);
-        public override int GetHashCode() => HashCode.Combine(x, y);
-        public override string ToString() => $"float2({x}f, {y}f)";
     }
 }

@@ -1,9 +1,8 @@
 // Stand-in for Unity.Mathematics.float3 (small working replacement: component-wise float maths,
 // the xy swizzle, conversions to and from UnityEngine.Vector3).
-using System;
 
 namespace Unity.Mathematics {
-    public struct float3 : IEquatable<float3> {
+    public struct float3 {
         public float x;
         public float y;
         public float z;
@@ -24,21 +23,7 @@ namespace Unity.Mathematics {
         public static implicit operator float3(UnityEngine.Vector3 v) => new float3(v.x, v.y, v.z);
 
         public static float3 operator +(float3 a, float3 b) => new float3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static float3 operator +(float3 a, float b) => new float3(a.x + b, a.y + b, a.z + b);
-        public static float3 operator +(float a, float3 b) => new float3(a + b.x, a + b.y, a + b.z);
-        public static float3 operator -(float3 a, float3 b) => new float3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static float3 operator -(float3 a, float b) => new float3(a.x - b, a.y - b, a.z - b);
-        public static float3 operator -(float a, float3 b) => new float3(a - b.x, a - b.y, a - b.z);
-        public static float3 operator *(float3 a, float3 b) => new float3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static float3 operator *(float3 a, float b) => new float3(a.x * b, a.y * b, a.z * b);
         public static float3 operator *(float a, float3 b) => new float3(a * b.x, a * b.y, a * b.z);
-        public static float3 operator /(float3 a, float3 b) => new float3(a.x / b.x, a.y / b.y, a.z / b.z);
-        public static float3 operator /(float3 a, float b) => new float3(a.x / b, a.y / b, a.z / b);
-        public static float3 operator -(float3 a) => new float3(-a.x, -a.y, -a.z);
-
-        public bool Equals(float3 other) => x == other.x && y == other.y && z == other.z;
-        public override bool Equals(object o) => o is float3 v && Equals(v);
-        public override int GetHashCode() => HashCode.Combine(x, y, z);
-        public override string ToString() => $"float3({x}f, {y}f, {z}f)";
     }
 }

@@ -5,9 +5,5 @@
 namespace Unity.Mathematics {
     public struct quaternion {
         public float4 value;
-
-        public static readonly quaternion identity = new quaternion(0f, 0f, 0f, 1f);
-
-        public quaternion(float x, float y, float z, float w) { value = new float4(x, y, z, w); }
     }
 }

@@ -30,7 +30,6 @@ namespace UnityEngine {
     public class SpaceAttribute : Attribute {
         public readonly float height;
         public SpaceAttribute() { height = 8f; }
-        public SpaceAttribute(float height) { this.height = height; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -13,15 +13,12 @@ namespace UnityEngine {
         public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
         public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
 
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentInParent<T>(includeInactive);
 
         public void SendMessage(string methodName, object value = null) => m_gameObject.SendMessage(methodName, value);
-        public void BroadcastMessage(string methodName, object value = null) => m_gameObject.BroadcastMessage(methodName, value);
     }
 
     public class Behaviour : Component {
@@ -66,14 +63,6 @@ namespace UnityEngine {
         public void StopCoroutine(Coroutine routine) {
             if (routine is not null && ReferenceEquals(routine.m_owner, this)) routine.m_done = true;
         }
-
-        public void StopCoroutine(IEnumerator routine) {
-            foreach (Coroutine c in Engine.s_coroutines) {
-                if (ReferenceEquals(c.m_owner, this) && ReferenceEquals(c.m_routine, routine)) c.m_done = true;
-            }
-        }
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class ScriptableObject : Object {

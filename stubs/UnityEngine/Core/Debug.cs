@@ -4,14 +4,10 @@ using System;
 namespace UnityEngine {
     public static class Debug {
         public static void Log(object message) => Console.WriteLine(Text(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.WriteLine("[Warning] " + Text(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("[Error] " + Text(message));
-        public static void LogError(object message, Object context) => LogError(message);
 
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
 
         static string Text(object message) => message?.ToString() ?? "Null";
     }

@@ -59,7 +59,6 @@ namespace UnityEngine {
             s_behaviours.Clear();
             s_pendingDestroy.Clear();
             s_coroutines.Clear();
-            s_activeScene = "";
             Scenes.Clear();
             Time.ResetTime();
             Input.ResetInput();
@@ -91,7 +90,7 @@ namespace UnityEngine {
         // ---- coroutines ----
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
-            var c = new Coroutine { m_owner = owner, m_routine = routine };
+            var c = new Coroutine { m_owner = owner };
             c.m_stack.Push(routine);
             s_coroutines.Add(c);
             Advance(c);

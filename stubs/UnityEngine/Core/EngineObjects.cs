@@ -240,15 +240,10 @@ namespace UnityEngine {
 
         // ---- scenes ----
 
-        static string s_activeScene = "";
-
-        internal static string ActiveSceneName => s_activeScene;
-
         internal static void LoadScene(string sceneName) {
             foreach (GameObject go in s_objects.ToArray()) {
                 if (!go.m_destroyed && go.m_transform.m_parent is null && !go.m_dontDestroyOnLoad) DestroyGameObject(go);
             }
-            s_activeScene = sceneName;
             if (Scenes.TryGetValue(sceneName, out Action build)) build();
             else Debug.LogWarning("Scene '" + sceneName + "' couldn't be loaded: no builder in Engine.Scenes");
         }

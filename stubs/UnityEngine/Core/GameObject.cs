@@ -17,10 +17,6 @@ namespace UnityEngine {
 
         public GameObject(string name) : this(typeof(Transform), name) { }
 
-        public GameObject(string name, params Type[] components) : this(name) {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(Type transformType, string name) {
             m_name = name;
             m_transform = (Transform)Activator.CreateInstance(transformType, true);

@@ -84,11 +84,6 @@ namespace UnityEngine {
 
         // ---- finding ----
 
-        public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object {
-            T[] all = FindObjectsOfType<T>(includeInactive);
-            return all.Length > 0 ? all[0] : null;
-        }
-
         /// <summary>Live GameObjects or components of type T (active ones unless includeInactive).</summary>
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object {
             var result = new List<T>();

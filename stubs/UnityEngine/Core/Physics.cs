@@ -7,11 +7,10 @@ using System;
 namespace UnityEngine {
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1 }
 
     public struct LayerMask {
         int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
     }
@@ -21,8 +20,6 @@ namespace UnityEngine {
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics {
@@ -63,7 +60,6 @@ namespace UnityEngine {
 
     public class PhysicMaterial : Object {
         public PhysicMaterial() { }
-        public PhysicMaterial(string name) { m_name = name; }
     }
 
     public class Collider : Component {
@@ -146,13 +142,10 @@ namespace UnityEngine {
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 position) => transform.position = position;
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
 
         Vector3 Change(Vector3 f, ForceMode mode) {
@@ -168,9 +161,6 @@ namespace UnityEngine {
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
             if (!isKinematic) velocity += Change(force, mode);
         }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            AddForce(transform.TransformDirection(force), mode);
 
         // No inertia tensor: torque changes angular velocity as force changes velocity.
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) {
@@ -201,8 +191,6 @@ namespace UnityEngine {
     public struct ContactPoint {
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
-        public Collider thisCollider { get; set; }
-        public Collider otherCollider { get; set; }
     }
 
     /// <summary>Collision data; the host builds it and sends it with SendMessage("OnCollisionEnter", collision).</summary>
@@ -214,7 +202,6 @@ namespace UnityEngine {
         public Collider collider { get; set; }
         public Vector3 relativeVelocity { get; set; }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
-        public int contactCount => contacts.Length;
         public ContactPoint GetContact(int index) => contacts[index];
 
         public Rigidbody rigidbody {

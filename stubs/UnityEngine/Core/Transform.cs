@@ -49,16 +49,9 @@ namespace UnityEngine {
             set => rotation = Quaternion.FromToRotation(Vector3.right, Unit(value));
         }
 
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) {
-            this.position = position;
-            this.rotation = rotation;
-        }
-
         // ---- hierarchy ----
 
         public Transform parent { get => m_parent; set => SetParent(value, true); }
-
-        public void SetParent(Transform parent) => SetParent(parent, true);
 
         public void SetParent(Transform parent, bool worldPositionStays) {
             if (ReferenceEquals(parent, m_parent)) return;
@@ -121,13 +114,11 @@ namespace UnityEngine {
         }
 
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         // ---- motion ----
 
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
             Vector3 dir = worldPosition - position;
@@ -142,12 +133,6 @@ namespace UnityEngine {
 
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) =>
             Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
-            Quaternion q = Quaternion.AngleAxis(angle, Unit(axis));
-            if (relativeTo == Space.Self) localRotation = m_localRotation * q;
-            else rotation = q * rotation;
-        }
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;

@@ -5,8 +5,6 @@ using System;
 namespace UnityEngine {
     public enum WrapMode {
         Default = 0,
-        Once = 1,
-        Clamp = 1,
         Loop = 2,
         PingPong = 4,
         ClampForever = 8,
@@ -47,9 +45,6 @@ namespace UnityEngine {
                 m_Keys = sorted;
             }
         }
-
-        public int length => m_Keys.Length;
-        public Keyframe this[int index] => m_Keys[index];
 
         public float Evaluate(float time) {
             int count = m_Keys.Length;

@@ -82,15 +82,6 @@ namespace UnityEngine {
     public class LineRenderer : Renderer {
         Vector3[] _positions = new Vector3[2];
 
-        public int positionCount {
-            get => _positions.Length;
-            set {
-                var p = new Vector3[Mathf.Max(0, value)];
-                System.Array.Copy(_positions, p, Mathf.Min(p.Length, _positions.Length));
-                _positions = p;
-            }
-        }
-
         public void SetPosition(int index, Vector3 position) {
             if (index < 0 || index >= _positions.Length) {
                 Debug.LogError("LineRenderer.SetPosition index " + index + " out of bounds");

@@ -47,21 +47,6 @@ namespace UnityEngine.Rendering {
         public IntParameter(int value, bool overrideState = false) : base(value, overrideState) { }
     }
 
-    public class ClampedIntParameter : IntParameter {
-        public int min;
-        public int max;
-
-        public ClampedIntParameter(int value, int min, int max, bool overrideState = false) : base(value, overrideState) {
-            this.min = min;
-            this.max = max;
-        }
-
-        public override int value {
-            get => m_Value;
-            set => m_Value = Mathf.Clamp(value, min, max);
-        }
-    }
-
     public class MinIntParameter : IntParameter {
         public int min;
 

@@ -12,9 +12,7 @@ namespace UnityEngine.UI {
     public class Image : MaskableGraphic {
         public enum Type {
             Simple,
-            Sliced,
-            Tiled,
-            Filled
+            Sliced
         }
 
         float _fillAmount = 1f;
