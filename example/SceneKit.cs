@@ -9,15 +9,7 @@ namespace Example {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         /// <summary>A child object with one component, its engine-side references filled with blanks.</summary>
-        public static T Make<T>(Transform parent, string name = null) where T : Component {
-            var go = new GameObject(name ?? typeof(T).Name);
-            // A child of a UI object is a UI object too.
-            if (parent is RectTransform) go.AddComponent<RectTransform>();
-            go.transform.SetParent(parent, false);
-            T c = go.GetComponent<T>() ?? go.AddComponent<T>();
-            Fill(c);
-            return c;
-        }
+        public static T Make<T>(Transform parent, string name = null) where T : Component => Make<T>(parent, name, null);
 
         /// <summary>
         /// A child object built as a scene holds it: made inactive with the given engine components first,
@@ -26,6 +18,7 @@ namespace Example {
         public static T Make<T>(Transform parent, string name, Action<T> set, params Type[] with) where T : Component {
             var go = new GameObject(name ?? typeof(T).Name);
             go.SetActive(false);
+            // A child of a UI object is a UI object too.
             if (parent is RectTransform) go.AddComponent<RectTransform>();
             go.transform.SetParent(parent, false);
             foreach (Type t in with) if (go.GetComponent(t) == null) go.AddComponent(t);
