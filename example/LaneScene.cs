@@ -91,7 +91,9 @@ namespace Example {
             gm.uiFramesPrefab = ScoreRow(prefabs.transform, gm).gameObject;
 
             gm.laneManager = Make<LaneManager>(t);
-            gm.laneManager.pinSet = PinRack(prefabs.transform);
+            gm.laneManager.pinSet = PinRack(prefabs.transform, 4);
+            gm.laneManager.pinSet100 = PinRack(prefabs.transform, 14);
+            gm.laneManager.pinSet3 = PinRack(prefabs.transform, 2);
 
             gm.poolExplosion = Pool(t, "Explosion", 3);
             gm.poolShockwave = Pool(t, "Shockwave", 2);
@@ -216,10 +218,10 @@ namespace Example {
             return row;
         }
 
-        static GameObject PinRack(Transform parent) {
+        static GameObject PinRack(Transform parent, int rows) {
             PinSet rack = Make<PinSet>(parent, "Pin Rack");
             rack.pinSet = rack.transform;
-            rack.pinRows = 4;
+            rack.pinRows = rows;
             PinScript pin = Make<PinScript>(parent, "Pin");
             pin.tag = "Pin";
             pin.gameObject.AddComponent<Rigidbody>();

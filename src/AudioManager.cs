@@ -46,9 +46,9 @@ public class AudioManager : MonoBehaviour
         gm = GameManager.Instance;
 
         //Load Audio Prefs
-        var volMain = ES3.Load<float>("mainVol", 0.7f);
-        var sfxVol = ES3.Load<int>("sfxVol", 1);
-        var bgmVol = ES3.Load<float>("bgmVol", 0.3f);
+        var volMain = ES3.Load<float>("o_VolumeMain", gm.saveName, 0.7f);
+        var sfxVol = ES3.Load<float>("o_VolumeSFX", gm.saveName, 1);
+        var bgmVol = ES3.Load<float>("o_VolumeBGM", gm.saveName, 0.3f);
         SetVolumeMain(volMain);
         SetVolumeSFX(sfxVol);
         SetVolumeBGM(bgmVol);
@@ -728,9 +728,9 @@ public class AudioManager : MonoBehaviour
     }
     IEnumerator FadeOut(AudioSource source, float speed)
     {
-        // Unlike the fade-ins, there is no margin here; the loop runs until the value reaches
-        // exactly 0. Stop is called only after that.
-        while (source.volume > 0)
+        // An exponential lerp never reaches 0 exactly. The loop stops below 0.01; the volume is
+        // then snapped to 0 and the source stopped.
+        while (source.volume > 0.01)
         {
             source.volume = Mathf.Lerp(source.volume, 0, speed * Time.deltaTime);
             yield return new WaitForEndOfFrame();

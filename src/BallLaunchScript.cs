@@ -68,7 +68,7 @@ public class BallLaunchScript : MonoBehaviour {
         // visibility.
         if (gm.paused || gm.currentState == GameState.Transition) { return; }
    
-        if (gm.currentState == GameState.Aim) {
+        if (gm.currentState == GameState.Aiming) {
             AimBall();
             RotateBall();
             SwitchCams();
@@ -91,7 +91,7 @@ public class BallLaunchScript : MonoBehaviour {
         }
 
         SpinBall();
-        if(gm.currentState == GameState.Aim || gm.currentState == GameState.BallPower) {
+        if(gm.currentState == GameState.Aiming || gm.currentState == GameState.BallPower) {
             previewBall.SetActive(true);
         } else {
             previewBall.SetActive(false);

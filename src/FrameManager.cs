@@ -60,9 +60,9 @@ public class FrameManager : MonoBehaviour
             isFinalFrame = false;
         }
 
-        // Pin count is re-read on each throw: Regular 10, Super100 105, Mega3 3. Other types keep
+        // Pin count is re-read on each throw: Super10 10, Super100 105, Mega3 3. Other types keep
         // the previous value.
-        if (gm.CurrentGameType == GameType.Regular)
+        if (gm.CurrentGameType == GameType.Super10)
         {
             totalPinsInSet = 10;
         }
@@ -369,7 +369,7 @@ public class FrameManager : MonoBehaviour
     {
         gm = GameManager.Instance;
 
-        if (gm.CurrentGameType == GameType.Regular)
+        if (gm.CurrentGameType == GameType.Super10)
         {
             totalPinsInSet = 10;
         }

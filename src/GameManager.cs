@@ -29,7 +29,6 @@ public enum GameState {
     GameOver,
     Tutorial_Ball,
     Transition,
-    Aim,
     BallPower,
     ResetReady,
     EndReached,
@@ -43,7 +42,6 @@ public enum GameType {
     Super10,
     Mix10,
     Custom,
-    Regular,
     Super100,
     Mega3,
     MAIN_GAME,
@@ -315,6 +313,9 @@ public class GameManager : MonoBehaviour {
 
         characterActions.ResetLane.AddDefaultBinding(Key.R);
         characterActions.ResetLane.AddDefaultBinding(InputControlType.Action2);
+
+        characterActions.SongNext.AddDefaultBinding(Key.PageDown);
+        characterActions.SongPrev.AddDefaultBinding(Key.PageUp);
 
         uiMenuScript = uiMenuManager.GetComponentInChildren<MenuScript>();
 

@@ -61,11 +61,11 @@ public class LaneManager : MonoBehaviour
 
     public void SpawnPins()
     {
-        // Game types other than these three leave currentPinSet as it was, so the line after the
-        // switch would reuse the old rack or hit null.
+        // Super100 and Mega3 have their own racks; every other game type racks the 10-pin set.
         switch(gm.CurrentGameType)
         {
             case GameType.Super10:
+            default:
                 currentPinSet = Instantiate(pinSet, pinLocation.position, pinLocation.rotation);
                 break;
             case GameType.Super100:

@@ -103,9 +103,7 @@ public class MenuScript : MonoBehaviour
 
         CRTRenderToggle(TogCRT);
 
-        // The display always starts at retro resolution; the saved o_EnhancedRes value is not read
-        // here.
-        ResolutionToggle(false);
+        ResolutionToggle(ES3.Load<bool>("o_EnhancedRes", gm.saveName, false));
 
         FullScreenToggle(TogFullScreen);
 

@@ -76,9 +76,9 @@ public class MidiLoadFromGameFolder : MonoBehaviour
 
         foreach (string s in fileNames)
         {
-            // Takes the text after the last backslash as the display name, e.g.
-            // "C:\\Game\\Midi\\song.mid" gives "song.mid".
-            string[] path = s.Split('\\');
+            // Takes the text after the last backslash or slash as the display name, e.g.
+            // "C:\\Game\\Midi\\song.mid" or "/game/Midi/song.mid" gives "song.mid".
+            string[] path = s.Split('\\', '/');
             string file = path[path.Length - 1];
             cleanNames.Add(file);
         }

@@ -35,6 +35,7 @@ public class Transform_SplinePoint : MonoBehaviour
         curveTime += speed * Time.fixedDeltaTime;
 
         Vector3 move = maxMove * curve.Evaluate(curveTime);
+        targetSpline.SetPointPosition(pointIndex, initPos + move, SplineComputer.Space.World);
 
         GetComponent<MeshCollider>().smoothSphereCollisions = true;
     }

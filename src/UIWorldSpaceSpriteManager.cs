@@ -305,6 +305,7 @@ public class UIWorldSpaceSpriteManager : MonoBehaviour
 			// The default prefab sprite is drawn sliced, while an override sprite is drawn simple.
 			spriteImage.type = componentFromIndex[i].spriteOverride == null ? Image.Type.Sliced : Image.Type.Simple;
 			spriteImage.sprite = componentFromIndex[i].spriteOverride == null ? spritePrefabSprite : componentFromIndex[i].spriteOverride;
+			spriteName.text = componentFromIndex[i].spriteName;
 
 		}
 	}

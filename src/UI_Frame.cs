@@ -61,7 +61,7 @@ public class UI_Frame : MonoBehaviour
         {
             // The final frame works out its own marks from raw pin counts, using the previous
             // throw's count kept in previousScore.
-            if (score == 10) // Check for strike
+            if (score == gm.frameManager.totalPinsInSet) // Check for strike
             {
                 if (throwCount == 0) // if first throw is a strike
                 {
@@ -69,7 +69,7 @@ public class UI_Frame : MonoBehaviour
 
                     gm.uiMenuManager.frameResultsDisplay.DisplayStrike();
                 }
-                else if (throwCount == 2 && previousScore != 10 && score + previousScore == 10)
+                else if (throwCount == 2 && previousScore != gm.frameManager.totalPinsInSet && score + previousScore == gm.frameManager.totalPinsInSet)
                 {
                     spare[0].SetActive(true);
 
@@ -82,13 +82,13 @@ public class UI_Frame : MonoBehaviour
                     gm.uiMenuManager.frameResultsDisplay.DisplayStrike();
                 }
             }
-            else if (throwCount == 1 && previousScore != 10 && score + previousScore == 10)
+            else if (throwCount == 1 && previousScore != gm.frameManager.totalPinsInSet && score + previousScore == gm.frameManager.totalPinsInSet)
             {
                 spare[0].SetActive(true);
 
                 gm.uiMenuManager.frameResultsDisplay.DisplaySpare();
             }
-            else if (throwCount > 1 && score > 0 && score + previousScore == 10 && !spare[0].activeSelf)
+            else if (throwCount > 1 && score > 0 && score + previousScore == gm.frameManager.totalPinsInSet && !spare[0].activeSelf)
             {
                 spare[1].SetActive(true);
 

@@ -123,8 +123,8 @@ public class UnlockManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Lookup-by-name variant; unlike the asset overload it never calls UnlockSteamAchievement, so
-    /// unlocks routed here only reach the local save and the queue.
+    /// Lookup-by-name variant of the asset overload: saves, queues and unlocks on Steam the same
+    /// way.
     /// </summary>
     public void AddToQueue(string unlockName)
     {
@@ -149,6 +149,8 @@ public class UnlockManager : MonoBehaviour
         if (unlocked == false)
         {
             Debug.Log("Achievement Unlocked: " + foundUnlock.AchievementName);
+
+            UnlockSteamAchievement(foundUnlock.name); //SteamID
 
             ES3.Save<bool>(foundUnlock.AchievementName, true, gm.saveName);
             unlockQueue.Add(foundUnlock);

@@ -7,7 +7,7 @@ public class J02_InputRumble : GameTest {
     [Fact]
     public void MenuModuleGetsTheGameActionsAndABoundKeyFiresThem() {
         GameManager gm = Game();
-        gm.currentState = GameState.Aim;
+        gm.currentState = GameState.Aiming;
         InControlMenuInput menuInput = Make<InControlMenuInput>();
         Input.PressKey(KeyCode.Space);
         Engine.Step(1 / 60f);

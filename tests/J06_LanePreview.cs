@@ -55,7 +55,7 @@ public class J06_LanePreview : GameTest {
         Assert.Equal("BallReady", LastEvent(gm));
         Run(0.3f);
         Assert.Equal(10, gm.laneManager.pinSetScript.pins.Count);
-        gm.currentState = GameState.Aim;
+        gm.currentState = GameState.Aiming;
         ui.CheckGameState();
         Assert.True(ui.uiGame.activeSelf);
         Assert.False(rig.gameObject.activeSelf);

@@ -8,7 +8,7 @@ public class J07_Aim : GameTest {
     public void AimKeysMoveAndTurnTheLauncherWithinLimitsAndSwitchBalls() {
         GameManager gm = Lane();
         BallLaunchScript launcher = Launcher(gm);
-        gm.currentState = GameState.Aim;
+        gm.currentState = GameState.Aiming;
 
         Input.PressKey(KeyCode.D);
         Run(0.25f);
@@ -52,7 +52,7 @@ public class J07_Aim : GameTest {
     public void AStickPushMovesOnlyPastTheDeadZone(float push, float moved) {
         GameManager gm = Lane();
         BallLaunchScript launcher = Launcher(gm);
-        gm.currentState = GameState.Aim;
+        gm.currentState = GameState.Aiming;
         InputManager.ActiveDevice.SetControl(InputControlType.LeftStickRight, push);
         Run(0.25f);
         Assert.Equal(moved, launcher.transform.localPosition.x, 1);

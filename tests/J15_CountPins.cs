@@ -21,9 +21,12 @@ public class J15_CountPins : GameTest {
     public void ASplitIsMarkedOnlyInLeaguePlayForAKnownPatternWithTheHeadPinDown(GameType type, int[] standing, bool split) {
         GameManager gm = Lane();
         gm.CurrentGameType = type;
+        gm.ResetLane();
+        Run(2.5f);
         gm.LaunchBall();
         Run(0.2f);
         var pins = gm.laneManager.pinSetScript.pins;
+        Assert.Equal(10, pins.Count(p => p));
         for (int i = 0; i < pins.Count; i++)
             if (!standing.Contains(i)) Example.LaneScene.Tip(pins[i]);
         gm.DetectPins();

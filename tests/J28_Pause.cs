@@ -40,7 +40,7 @@ public class J28_Pause : GameTest {
     [Theory]
     [InlineData(GameState.PreGame, true)]
     [InlineData(GameState.BallThrown, true)]
-    [InlineData(GameState.Aim, false)]
+    [InlineData(GameState.Aiming, false)]
     [InlineData(GameState.BallPower, false)]
     [InlineData(GameState.Transition, false)]
     [InlineData(GameState.GameOver, false)]

@@ -11,6 +11,7 @@ public class J29_Options : GameTest {
         menu.v.profile.Add<CathodeRayTubeVolume>();
         menu.renderTexVolume.profile.Add<CameraVolume>();
         menu.renderTexVolume.profile.Add<CathodeRayTubeVolume>();
+        Example.SceneKit.Set(menu, "enhancedResolution", new Vector2(640, 480));
     }, "Menu");
 
     static float Db(GameManager gm, string name) {
@@ -32,9 +33,12 @@ public class J29_Options : GameTest {
         menu.ToggleRumble(false);
         menu.ToggleDarkMode(true);
         menu.FullScreenToggle(false);
+        menu.ResolutionToggle(true);
 
         Engine.Reset(); // a restart: objects, mixer and screen are new, the save folder stays
         GameManager gm = Game();
+        Assert.Equal(20 * Math.Log10(0.5), Db(gm, "VolMain"), 3); // set by the audio manager's own start
+        Assert.Equal(20 * Math.Log10(0.25), Db(gm, "VolSFX"), 3);
         menu = NewMenu();
         Run(0.2f);
 
@@ -47,6 +51,8 @@ public class J29_Options : GameTest {
         menu.renderTexVolume.profile.TryGet(out CameraVolume cam);
         Assert.True(cam.isFrameLimitEnabled.value);
         Assert.Equal(90, cam.frameLimit.value);
+        menu.v.profile.TryGet(out cam);
+        Assert.Equal(480, cam.targetRasterizationResolutionHeight.value);
         Assert.Equal("90", menu.frameLimitText.text);
         Assert.Equal(0, gm.rumbleMult);
         Assert.True(gm.darkMode);

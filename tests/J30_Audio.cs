@@ -33,6 +33,11 @@ public class J30_Audio : GameTest {
         Assert.Contains(music.clip, gm.currentWorld.TrackList);
         Assert.True(music.isPlaying);
         Assert.Equal(1f, music.volume, 3);
+
+        gm.audioManager.BGMFadeOut(5f);
+        Run(2f);
+        Assert.False(music.isPlaying);
+        Assert.Equal(0f, music.volume);
     }
 
     [Fact]

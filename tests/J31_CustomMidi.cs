@@ -12,6 +12,7 @@ public class J31_CustomMidi : GameTest {
         Directory.CreateDirectory(dir);
         for (int i = 0; i < files; i++) File.WriteAllBytes(Path.Combine(dir, "song" + i + ".mid"), new[] { (byte)i });
         File.WriteAllText(Path.Combine(dir, "readme.txt"), "not a song");
+        UnityEngine.Object.Destroy(gm.audioManager.midiScript.gameObject); // the scene's own, on an empty folder
         MidiLoadFromGameFolder midi = Make<MidiLoadFromGameFolder>("MIDI", gm.audioManager.transform);
         midi.filePath = "/" + Path.GetRelativePath(Directory.GetCurrentDirectory(), dir);
         gm.audioManager.midiScript = midi;
@@ -37,17 +38,22 @@ public class J31_CustomMidi : GameTest {
         Assert.Equal(FileOf(midi), player.MidiBytes);
         Assert.True(Make<MIDITransport>(null, "Transport").uiTransport.activeSelf);
         MIDISongName songName = Make<MIDISongName>(null, "Song Name");
-        Assert.Equal("song" + player.MidiBytes[0] + ".mid", Path.GetFileName(songName.text.text));
+        Assert.Equal("song" + player.MidiBytes[0] + ".mid", songName.text.text);
 
-        midi.PlayNext();
+        int first = midi.currentIndex;
+        Hold(KeyCode.PageDown);
+        Assert.Equal((first + 1) % 3, midi.currentIndex);
+        Hold(KeyCode.PageUp);
+        Hold(KeyCode.PageUp);
+        Assert.Equal((first + 2) % 3, midi.currentIndex);
         songName.UpdateName();
         Assert.Equal(FileOf(midi), player.MidiBytes);
-        Assert.Equal("song" + player.MidiBytes[0] + ".mid", Path.GetFileName(songName.text.text));
+        Assert.Equal("song" + player.MidiBytes[0] + ".mid", songName.text.text);
 
         gm.audioManager.ShuffleMidi();
         Assert.Equal(0, midi.currentIndex);
         Assert.Equal(FileOf(midi), player.MidiBytes);
-        Assert.Equal(midi.fileNames.Select(Path.GetFileName), midi.cleanNames.Select(Path.GetFileName));
+        Assert.Equal(midi.fileNames.Select(Path.GetFileName), midi.cleanNames);
 
         menu.ToggleCustomMIDI(false);
         Assert.False(player.MPTK_IsPlaying);
@@ -61,7 +67,7 @@ public class J31_CustomMidi : GameTest {
     [InlineData(3, "n", 1)]
     [InlineData(3, "nnn", 0)]
     [InlineData(3, "p", 2)]
-    [InlineData(3, "pn", 0)]
+    [InlineData(3, "np", 0)]
     public void OnlyMidiFilesAreListedAndNextAndPreviousWrapAround(int files, string moves, int index) {
         GameManager gm = Game();
         MidiLoadFromGameFolder midi = MidiFolder(gm, files);
@@ -77,7 +83,7 @@ public class J31_CustomMidi : GameTest {
             Assert.Equal("MIDI Folder Empty!", midi.GetCurrentSongName());
         } else {
             Assert.All(midi.fileNames, f => Assert.EndsWith(".mid", f));
-            Assert.Equal(Path.GetFileName(midi.fileNames[index]), Path.GetFileName(midi.GetCurrentSongName()));
+            Assert.Equal(Path.GetFileName(midi.fileNames[index]), midi.GetCurrentSongName());
             if (moves != "") Assert.Equal(FileOf(midi), midi.externalPlayer.MidiBytes);
         }
     }

@@ -33,8 +33,9 @@ public class J32_Achievements : GameTest {
         GameManager gm = Game();
         gm.cheatsActive = cheats;
         UnlockScriptableObject spare = Achievement("First Spare", "ACH_SPARE");
+        gm.unlockManager.achievementList.Add(spare);
 
-        gm.unlockManager.AddToQueue(spare);
+        gm.unlockManager.AddToQueue("First Spare"); // by name, as the results screen unlocks
         gm.unlockManager.AddToQueue(spare);
 
         Assert.Equal(queued, gm.unlockManager.unlockQueue.Count);

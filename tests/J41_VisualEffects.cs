@@ -25,6 +25,7 @@ public class J41_VisualEffects : GameTest {
         x.originTransform = x.transform;
         x.radius = 8;
         x.radiusMode = UIWorldSpaceSpriteComponent.RadiusMode.Pixels;
+        x.spriteName = "Pin";
     });
 
     // Builds one effect in the game's scene and returns the check of what it drives.
@@ -117,8 +118,8 @@ public class J41_VisualEffects : GameTest {
             return () => f.GetComponent<Rigidbody>().velocity.y > 1;
         }
         case nameof(Transform_SplinePoint): {
-            var s = Make<Transform_SplinePoint>(x => { x.targetSpline.SetPoints(new[] { new SplinePoint(Vector3.zero), new SplinePoint(Vector3.one) }); x.curve = Linear(); x.speed = 1; }, null, null, typeof(MeshCollider));
-            return () => s.GetComponent<MeshCollider>().smoothSphereCollisions;
+            var s = Make<Transform_SplinePoint>(x => { x.targetSpline.SetPoints(new[] { new SplinePoint(Vector3.zero), new SplinePoint(Vector3.one) }); x.curve = Linear(); x.speed = 1; x.pointIndex = 1; x.maxMove = V(0, 2, 0); }, null, null, typeof(MeshCollider));
+            return () => s.GetComponent<MeshCollider>().smoothSphereCollisions && s.targetSpline.GetPoint(1).position.y > 1.5f;
         }
         case nameof(LensFlareHPSXRP): {
             var sun = new GameObject("Sun");
@@ -173,7 +174,8 @@ public class J41_VisualEffects : GameTest {
             Marker(V(-2, 0, 10));
             return () => {
                 var xs = Enumerable.Range(0, m.canvasUISpawnRoot.childCount).Select(i => (RectTransform)m.canvasUISpawnRoot.GetChild(i))
-                    .Where(r => r.gameObject.activeSelf && r.sizeDelta == new Vector2(16, 16)).Select(r => r.localPosition.x).OrderBy(x => x).ToArray();
+                    .Where(r => r.gameObject.activeSelf && r.sizeDelta == new Vector2(16, 16) && r.GetComponentInChildren<TextMeshProUGUI>().text == "Pin")
+                    .Select(r => r.localPosition.x).OrderBy(x => x).ToArray();
                 return xs.Length == 2 && Near(xs[0], -62.35f, 0.5f) && Near(xs[1], 62.35f, 0.5f);
             };
         }

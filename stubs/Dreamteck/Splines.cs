@@ -43,6 +43,11 @@ namespace Dreamteck.Splines {
             }
         }
 
+        /// <summary>Moves one point; a World position is stored relative to this transform.</summary>
+        public void SetPointPosition(int index, Vector3 position, Space space = Space.World) {
+            points[index].position = space == Space.World ? transform.InverseTransformPoint(position) : position;
+        }
+
         public SplinePoint GetPoint(int index, Space space = Space.World) {
             SplinePoint point = points[index];
             if (space == Space.World) {

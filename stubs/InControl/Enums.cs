@@ -5,7 +5,7 @@ namespace InControl {
         A, D, E, I, J, K, L, Q, R, S, W, Z,
         Space, Return, Escape, Backspace, Tab,
         LeftShift,
-        UpArrow, DownArrow, LeftArrow, RightArrow
+        UpArrow, DownArrow, LeftArrow, RightArrow, PageUp, PageDown
     }
 
     public enum Mouse {

@@ -46,7 +46,7 @@ namespace UnityEngine {
         Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
         Alpha1 = 49, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8,
         A = 97, D = 100, E, I = 105, J, K, L, Q = 113, R, S, W = 119, Z = 122,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, PageUp = 280, PageDown = 281,
         LeftShift = 304,
         Mouse0 = 323, Mouse1, Mouse2,
     }
