@@ -45,8 +45,8 @@ namespace Example {
             gm.audioManager = Make<AudioManager>(t);
             gm.audioManager.sources = Sources(gm.audioManager.transform, 4);
             gm.audioManager.positionedSources = Sources(gm.audioManager.transform, 4);
-            gm.audioManager.snapshots = new[] { new UnityEngine.Audio.AudioMixerSnapshot(gm.audioManager.mixer, "Normal"),
-                new UnityEngine.Audio.AudioMixerSnapshot(gm.audioManager.mixer, "Underwater") };
+            gm.audioManager.snapshots = new[] { new UnityEngine.Audio.AudioMixerSnapshot { name = "Normal" },
+                new UnityEngine.Audio.AudioMixerSnapshot { name = "Underwater" } };
             // Custom MIDI songs are read from a folder under the working directory (the game's own folder).
             gm.audioManager.midiScript = Make<MidiLoadFromGameFolder>(gm.audioManager.transform, "MIDI");
             gm.fadeManager = Make<UI_Fades>(t);

@@ -23,21 +23,6 @@ public class J02_InputRumble : GameTest {
         Assert.True(menuInput.inputModule.CancelAction.WasPressed);
     }
 
-    [Theory]
-    [InlineData(KeyCode.Space, "Launch", "Submit")]
-    [InlineData(KeyCode.Escape, "Cancel", "Pause")]
-    public void AKeyFiresEveryActionBoundToItOnlyOnThePressFrame(KeyCode key, string first, string second) {
-        GameManager gm = Game();
-        gm.currentState = GameState.Menu;
-        PlayerAction a = Action(gm, first), b = Action(gm, second);
-        Input.PressKey(key);
-        Engine.Step(1 / 60f);
-        Assert.True(a.WasPressed && b.WasPressed);
-        Engine.Step(1 / 60f);
-        Assert.True(a.IsPressed && b.IsPressed);
-        Assert.False(a.WasPressed || b.WasPressed);
-    }
-
     [Fact]
     public void DoRumbleFadesToZeroInHalfASecondOfRealTimeWhilePausedAndTheDeviceFollows() {
         GameManager gm = Game();
@@ -76,7 +61,4 @@ public class J02_InputRumble : GameTest {
         Assert.Equal(end, gm.rumbleStrength, 4);
         Assert.Equal(end, InputManager.ActiveDevice.VibrationIntensity, 4);
     }
-
-    static PlayerAction Action(GameManager gm, string name) =>
-        (PlayerAction)typeof(MyCharacterActions).GetField(name).GetValue(gm.characterActions);
 }

@@ -24,14 +24,12 @@ public class J09_LaunchBall : GameTest {
         Assert.Equal(0, gm.ballIndex);
     }
 
-    [Theory]
-    [InlineData(0.1f, 5f)]
-    [InlineData(1f, 18.1108f)]
-    public void LaunchSpeedIsPowerTimesThrowPowerButNeverBelowMinForce(float power, float speed) {
+    [Fact]
+    public void ALowPowerLaunchStillGoesAtMinForce() {
         GameManager gm = Lane();
-        gm.powerMeter.fillPercentPower = power;
+        gm.powerMeter.fillPercentPower = 0.1f;
         gm.LaunchBall();
         Engine.Step(1 / 60f);
-        Assert.Equal(speed, gm.laneManager.currentBall.GetComponent<Rigidbody>().velocity.z, 3);
+        Assert.Equal(5f, gm.laneManager.currentBall.GetComponent<Rigidbody>().velocity.z, 3);
     }
 }

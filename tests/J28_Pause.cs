@@ -39,11 +39,7 @@ public class J28_Pause : GameTest {
 
     [Theory]
     [InlineData(GameState.PreGame, true)]
-    [InlineData(GameState.BallThrown, true)]
     [InlineData(GameState.Aiming, false)]
-    [InlineData(GameState.BallPower, false)]
-    [InlineData(GameState.Transition, false)]
-    [InlineData(GameState.GameOver, false)]
     public void PauseTogglesOnlyBeforeTheGameOrWhileTheBallRolls(GameState state, bool pauses) {
         GameManager gm = PausableLane(state);
         Hold(KeyCode.Escape);

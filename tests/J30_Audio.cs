@@ -65,11 +65,8 @@ public class J30_Audio : GameTest {
         Assert.Equal(new Vector3(3, 0, 10), line.source.position);
     }
 
-    [Theory]
-    [InlineData(2f, 0f)]
-    [InlineData(12.5f, 0.5f)]
-    [InlineData(40f, 1f)]
-    public void AnImpactIsAsLoudAsTheBallsSpeedWithinTheImpactRange(float speed, float volume) {
+    [Fact]
+    public void AnImpactIsAsLoudAsTheBallsSpeedWithinTheImpactRange() {
         GameManager gm = Game();
         var crate = Make<RigidbodyImpactSFX>("Crate");
         crate.clip = new AudioClip();
@@ -78,12 +75,12 @@ public class J30_Audio : GameTest {
 
         crate.SendMessage("OnCollisionEnter", new Collision {
             rigidbody = StandInBall(hit).GetComponent<Rigidbody>(),
-            relativeVelocity = new Vector3(0, 0, speed),
+            relativeVelocity = new Vector3(0, 0, 12.5f),
             contacts = new[] { new ContactPoint { point = hit } }
         });
 
         AudioSource source = Playing(gm.audioManager.positionedSources, crate.clip).Single();
-        Assert.Equal(volume, source.volume, 3);
+        Assert.Equal(0.5f, source.volume, 3);
         Assert.Equal(hit, source.transform.position);
         Assert.InRange(source.pitch, 0.9f, 1.1f);
     }

@@ -92,7 +92,7 @@ namespace Cinemachine {
             m_Targets = targets;
         }
 
-        public int FindMember(Transform t) {
+        private int FindMember(Transform t) {
             for (int i = 0; i < m_Targets.Length; i++) {
                 if (m_Targets[i].target == t) {
                     return i;

@@ -19,8 +19,6 @@ namespace DG.Tweening {
 
     public enum RotateMode {
         Fast,
-        FastBeyond360,
-        WorldAxisAdd,
         LocalAxisAdd
     }
 }

@@ -38,12 +38,12 @@ namespace DG.Tweening {
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
-            return new Tweener(target, duration, Rotation(() => target.rotation, () => target.eulerAngles,
+            return new Tweener(target, duration, Rotation(() => target.rotation,
                 q => target.rotation = q, endValue, mode));
         }
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
-            return new Tweener(target, duration, Rotation(() => target.localRotation, () => target.localEulerAngles,
+            return new Tweener(target, duration, Rotation(() => target.localRotation,
                 q => target.localRotation = q, endValue, mode));
         }
 
@@ -110,7 +110,7 @@ namespace DG.Tweening {
         }
 
         public static Tweener DORotate(this Rigidbody target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
-            return new Tweener(target, duration, Rotation(() => target.transform.rotation, () => target.transform.eulerAngles,
+            return new Tweener(target, duration, Rotation(() => target.transform.rotation,
                 q => target.MoveRotation(q), endValue, mode));
         }
 
@@ -161,22 +161,15 @@ namespace DG.Tweening {
             return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
         }
 
-        // Fast turns the short way from the start rotation to the end one; FastBeyond360 turns each
-        // Euler axis by the full difference of angles; the AxisAdd modes add endValue as a rotation
-        // in world or local axes.
-        static Func<Action<float>> Rotation(Func<Quaternion> get, Func<Vector3> getEuler, Action<Quaternion> set,
+        // Fast turns the short way from the start rotation to the end one; LocalAxisAdd adds endValue
+        // as a rotation in local axes.
+        static Func<Action<float>> Rotation(Func<Quaternion> get, Action<Quaternion> set,
                 Vector3 endValue, RotateMode mode) {
             return () => {
                 Quaternion s = get();
                 switch (mode) {
-                    case RotateMode.WorldAxisAdd:
-                        return e => set(Quaternion.Euler(endValue.x * e, endValue.y * e, endValue.z * e) * s);
                     case RotateMode.LocalAxisAdd:
                         return e => set(s * Quaternion.Euler(endValue.x * e, endValue.y * e, endValue.z * e));
-                    case RotateMode.FastBeyond360: {
-                        Vector3 from = getEuler();
-                        return e => set(Quaternion.Euler(Lerp(from.x, endValue.x, e), Lerp(from.y, endValue.y, e), Lerp(from.z, endValue.z, e)));
-                    }
                     default: {
                         Quaternion end = Quaternion.Euler(endValue);
                         return e => set(Quaternion.SlerpUnclamped(s, end, e));

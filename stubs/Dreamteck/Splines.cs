@@ -1,6 +1,7 @@
 // Small working replacement for Dreamteck Splines: a SplineComputer holds its points (in its own
-// local space); the spline is taken as the polyline through them. GetPoint reads a point and
-// Project finds the nearest point of the polyline with its direction.
+// local space); the spline is taken as the polyline through them. GetPoint reads a point,
+// SetPointPosition moves one and Project finds the nearest point of the polyline with its
+// direction.
 using UnityEngine;
 
 namespace Dreamteck.Splines {
@@ -15,15 +16,13 @@ namespace Dreamteck.Splines {
     public class SplineSample {
         public Vector3 position;
         public Vector3 forward;
-        public double percent;
 
         public SplineSample() {
         }
 
-        public SplineSample(Vector3 position, Vector3 forward, double percent) {
+        public SplineSample(Vector3 position, Vector3 forward) {
             this.position = position;
             this.forward = forward;
-            this.percent = percent;
         }
     }
 
@@ -63,10 +62,10 @@ namespace Dreamteck.Splines {
         public SplineSample Project(Vector3 point, double from = 0.0, double to = 1.0) {
             int n = points.Length;
             if (n == 0) {
-                return new SplineSample(transform.position, transform.forward, 0.0);
+                return new SplineSample(transform.position, transform.forward);
             }
             if (n == 1) {
-                return new SplineSample(GetPoint(0).position, transform.forward, 0.0);
+                return new SplineSample(GetPoint(0).position, transform.forward);
             }
             from = System.Math.Clamp(from, 0.0, 1.0);
             to = System.Math.Clamp(to, 0.0, 1.0);
@@ -97,7 +96,7 @@ namespace Dreamteck.Splines {
                 if (distance < bestDistance) {
                     bestDistance = distance;
                     Vector3 forward = lengthSquared > 0f ? ab.normalized : transform.forward;
-                    best = new SplineSample(onSegment, forward, (i + t) / segments);
+                    best = new SplineSample(onSegment, forward);
                 }
             }
 

@@ -8,14 +8,6 @@ namespace InControl {
     public class PlayerAction : OneAxisInputControl {
         readonly List<Func<float>> bindings = new List<Func<float>>();
 
-        public string Name { get; }
-        public PlayerActionSet Owner { get; }
-
-        internal PlayerAction(string name, PlayerActionSet owner) {
-            Name = name;
-            Owner = owner;
-        }
-
         public void AddDefaultBinding(Key key) {
             // Key and KeyCode share names (Key.Return -> KeyCode.Return); a key KeyCode lacks never reads pressed.
             if (Enum.TryParse(key.ToString(), out KeyCode code)) {

@@ -18,7 +18,7 @@ namespace InControl {
         }
 
         protected PlayerAction CreatePlayerAction(string name) {
-            var action = new PlayerAction(name, this);
+            var action = new PlayerAction();
             actions.Add(action);
             return action;
         }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace HutongGames.PlayMaker {
     public abstract class NamedVariable {
-        public string Name { get; internal set; }
     }
 
     public class FsmBool : NamedVariable {
@@ -29,7 +28,7 @@ namespace HutongGames.PlayMaker {
         private T Get<T>(string name) where T : NamedVariable, new() {
             string key = typeof(T).Name + ":" + name;
             if (!variables.TryGetValue(key, out NamedVariable variable)) {
-                variable = new T { Name = name };
+                variable = new T();
                 variables[key] = variable;
             }
             return (T)variable;

@@ -1,9 +1,7 @@
 // Stand-in for Unity.Mathematics.float4 (small working replacement: fields and the xy and zw
 // swizzles).
-using System;
-
 namespace Unity.Mathematics {
-    public struct float4 : IEquatable<float4> {
+    public struct float4 {
         public float x;
         public float y;
         public float z;
@@ -22,10 +20,5 @@ namespace Unity.Mathematics {
             get => new float2(z, w);
             set { z = value.x; w = value.y; }
         }
-
-        public bool Equals(float4 other) => x == other.x && y == other.y && z == other.z && w == other.w;
-        public override bool Equals(object o) => o is float4 v && Equals(v);
-        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-        public override string ToString() => $"float4({x}f, {y}f, {z}f, {w}f)";
     }
 }

@@ -1,9 +1,8 @@
 // Stand-in for Unity.Mathematics.quaternion. The game only names it in a using alias, so this
-// holds the value and nothing more.
+// type is empty.
 #pragma warning disable CS8981 // lower-case type names, as in Unity.Mathematics
 
 namespace Unity.Mathematics {
     public struct quaternion {
-        public float4 value;
     }
 }

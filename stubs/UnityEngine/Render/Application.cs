@@ -6,10 +6,6 @@ namespace UnityEngine {
     public static class Application {
         static string _persistentDataPath;
 
-        static Application() {
-            Engine.OnReset += () => lastOpenedURL = null;
-        }
-
         public static bool isPlaying => true;
         public static bool IsPlaying(Object obj) => true;
         public static string version => "1.0";
@@ -27,11 +23,8 @@ namespace UnityEngine {
             set => _persistentDataPath = value;
         }
 
-        // Host-facing: the last URL given to OpenURL (nothing is opened).
-        public static string lastOpenedURL { get; private set; }
-
+        // Nothing is opened.
         public static void OpenURL(string url) {
-            lastOpenedURL = url;
         }
     }
 

@@ -14,9 +14,6 @@ namespace UnityEngine.UI {
     }
 
     public class Button : Selectable {
-        public class ButtonClickedEvent : UnityEvent { }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     public class Slider : Selectable {
