@@ -1,6 +1,6 @@
-// Host-side stand-in for the game's scenes: the persistent game objects that the title scene holds, and
-// one lane scene with a 10-pin rack on a lane floor. Built in code, since scenes and prefabs are not in
-// the project; everything they do is the game's own code.
+// Host-side stand-in for the game's scenes: the persistent game objects that the title scene holds (with
+// the pin racks for each game type), and one lane scene, a lane floor. Built in code, since scenes and
+// prefabs are not in the project; everything they do is the game's own code.
 using System.Collections.Generic;
 using InControl;
 using TMPro;
@@ -118,6 +118,39 @@ namespace Example {
             id.pinLocation.position = new Vector3(0, 0, 18);
             id.pinCamTrigger = Make<PinCamTrigger>(id.transform);
             id.pinCamTrigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        }
+
+        /// <summary>The game on its lane, as the turn flow leaves it before the first throw: lineup set, pins racked.</summary>
+        public static GameManager Open() {
+            GameManager gm = Build();
+            Engine.Step(1 / 60f);
+            gm.LoadLane();
+            Run(2.5f);
+            gm.SetBallLoadout();
+            gm.ResetLane();
+            Run(0.5f);
+            return gm;
+        }
+
+        /// <summary>One throw as the turn flow runs it: a new rack after a finished frame, launch, the host knocks pins,
+        /// detect, clean up.</summary>
+        public static void Throw(GameManager gm, int pins) {
+            if (LastEvent(gm) == "FrameAdvance") {
+                gm.ResetLane();
+                Run(0.5f);
+            }
+            gm.LaunchBall();
+            Run(0.2f);
+            KnockPins(gm, pins);
+            gm.DetectPins();
+            gm.CleanupPins();
+            Run(2.5f);
+        }
+
+        /// <summary>The event the turn-flow graph was sent last, or null.</summary>
+        public static string LastEvent(GameManager gm) {
+            var events = gm.turnFlowFSM.SentEvents;
+            return events.Count == 0 ? null : events[events.Count - 1];
         }
 
         /// <summary>Knocks over (lays on its side) up to count standing pins, as the physics would.</summary>

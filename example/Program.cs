@@ -3,7 +3,6 @@
 // the host's "physics" knocking over the given number of standing pins.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Example {
     public static class Program {
@@ -18,28 +17,11 @@ namespace Example {
                 throws.Add(n);
             }
 
-            GameManager gm = LaneScene.Build();
-            Engine.Step(1 / 60f);
-            gm.LoadLane();
-            LaneScene.Run(2.5f);
-            gm.SetBallLoadout();
-            PlayMakerFSM flow = gm.turnFlowFSM;
-            bool newRack = true;
+            GameManager gm = LaneScene.Open();
             foreach (int pins in throws) {
                 if (gm.frameManager.isGameFinished) break;
-                if (newRack) {
-                    gm.ResetLane();
-                    LaneScene.Run(0.5f);
-                }
-                gm.LaunchBall();
-                LaneScene.Run(0.5f);
-                LaneScene.KnockPins(gm, pins);
-                gm.DetectPins();
-                gm.CleanupPins();
-                LaneScene.Run(2.5f);
-                string last = flow.SentEvents[flow.SentEvents.Count - 1];
-                newRack = last == "FrameAdvance";
-                if (last != "NextThrow") Console.WriteLine(LaneScene.RowText(gm.uiFrames));
+                LaneScene.Throw(gm, pins);
+                if (LaneScene.LastEvent(gm) != "NextThrow") Console.WriteLine(LaneScene.RowText(gm.uiFrames));
             }
 
             if (gm.frameManager.isGameFinished) {

@@ -61,7 +61,8 @@ public class UI_Frame : MonoBehaviour
         {
             // The final frame works out its own marks from raw pin counts, using the previous
             // throw's count kept in previousScore.
-            if (score == gm.frameManager.totalPinsInSet) // Check for strike
+            int fullRack = gm.frameManager.totalPinsInSet;
+            if (score == fullRack) // Check for strike
             {
                 if (throwCount == 0) // if first throw is a strike
                 {
@@ -69,7 +70,7 @@ public class UI_Frame : MonoBehaviour
 
                     gm.uiMenuManager.frameResultsDisplay.DisplayStrike();
                 }
-                else if (throwCount == 2 && previousScore != gm.frameManager.totalPinsInSet && score + previousScore == gm.frameManager.totalPinsInSet)
+                else if (throwCount == 2 && previousScore != fullRack && score + previousScore == fullRack)
                 {
                     spare[0].SetActive(true);
 
@@ -82,13 +83,13 @@ public class UI_Frame : MonoBehaviour
                     gm.uiMenuManager.frameResultsDisplay.DisplayStrike();
                 }
             }
-            else if (throwCount == 1 && previousScore != gm.frameManager.totalPinsInSet && score + previousScore == gm.frameManager.totalPinsInSet)
+            else if (throwCount == 1 && previousScore != fullRack && score + previousScore == fullRack)
             {
                 spare[0].SetActive(true);
 
                 gm.uiMenuManager.frameResultsDisplay.DisplaySpare();
             }
-            else if (throwCount > 1 && score > 0 && score + previousScore == gm.frameManager.totalPinsInSet && !spare[0].activeSelf)
+            else if (throwCount > 1 && score > 0 && score + previousScore == fullRack && !spare[0].activeSelf)
             {
                 spare[1].SetActive(true);
 

@@ -123,43 +123,11 @@ public class UnlockManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Lookup-by-name variant of the asset overload: saves, queues and unlocks on Steam the same
-    /// way.
+    /// Lookup-by-name variant: the asset found by FindAchievement goes through the asset overload.
     /// </summary>
     public void AddToQueue(string unlockName)
     {
-        UnlockScriptableObject foundUnlock = null;
-
-        foundUnlock = FindAchievement(unlockName);
-
-        if (foundUnlock == null)
-        {
-            Debug.Log("Unlock is Null");
-            return;
-        }
-
-        if (gm.cheatsActive)
-        {
-            Debug.Log("Achievements Disabled Cheats Active");
-            return;
-        }
-
-        var unlocked = ES3.Load<bool>(foundUnlock.AchievementName, gm.saveName, false);
-
-        if (unlocked == false)
-        {
-            Debug.Log("Achievement Unlocked: " + foundUnlock.AchievementName);
-
-            UnlockSteamAchievement(foundUnlock.name); //SteamID
-
-            ES3.Save<bool>(foundUnlock.AchievementName, true, gm.saveName);
-            unlockQueue.Add(foundUnlock);
-            unlockWaiting = true;
-        }
-        else
-        {
-            Debug.Log("Achievement Already Unlocked: " + foundUnlock.AchievementName);
-        }
+        AddToQueue(FindAchievement(unlockName));
     }
 
     /// <summary>

@@ -31,35 +31,11 @@ public abstract class GameTest : IDisposable {
         return gm;
     }
 
-    /// <summary>The game on its lane, as the turn flow leaves it before the first throw: lineup set, pins racked.</summary>
-    protected static GameManager Lane() {
-        GameManager gm = Game();
-        gm.LoadLane();
-        Run(2.5f);
-        gm.SetBallLoadout();
-        gm.ResetLane();
-        Run(0.5f);
-        return gm;
-    }
+    protected static GameManager Lane() => LaneScene.Open();
 
-    /// <summary>One throw as the turn flow runs it: launch, the host knocks pins, detect, clean up.</summary>
-    protected static void Throw(GameManager gm, int pins) {
-        if (LastEvent(gm) == "FrameAdvance") {
-            gm.ResetLane();
-            Run(0.5f);
-        }
-        gm.LaunchBall();
-        Run(0.2f);
-        LaneScene.KnockPins(gm, pins);
-        gm.DetectPins();
-        gm.CleanupPins();
-        Run(2.5f);
-    }
+    protected static void Throw(GameManager gm, int pins) => LaneScene.Throw(gm, pins);
 
-    protected static string LastEvent(GameManager gm) {
-        var events = gm.turnFlowFSM.SentEvents;
-        return events.Count == 0 ? null : events[events.Count - 1];
-    }
+    protected static string LastEvent(GameManager gm) => LaneScene.LastEvent(gm);
 
     protected static void Run(float seconds) => LaneScene.Run(seconds);
 

@@ -46,31 +46,21 @@ namespace UnityEngine {
         }
 
         public Color Evaluate(float time) {
-            Color c = Color.white;
-            var ck = m_ColorKeys;
-            if (ck.Length > 0) {
-                if (time <= ck[0].time) c = ck[0].color;
-                else if (time >= ck[ck.Length - 1].time) c = ck[ck.Length - 1].color;
-                else {
-                    int i = 0;
-                    while (time > ck[i + 1].time) i++;
-                    float t = Mathf.InverseLerp(ck[i].time, ck[i + 1].time, time);
-                    c = Color.LerpUnclamped(ck[i].color, ck[i + 1].color, t);
-                }
-            }
-            float alpha = 1f;
-            var ak = m_AlphaKeys;
-            if (ak.Length > 0) {
-                if (time <= ak[0].time) alpha = ak[0].alpha;
-                else if (time >= ak[ak.Length - 1].time) alpha = ak[ak.Length - 1].alpha;
-                else {
-                    int i = 0;
-                    while (time > ak[i + 1].time) i++;
-                    float t = Mathf.InverseLerp(ak[i].time, ak[i + 1].time, time);
-                    alpha = Mathf.LerpUnclamped(ak[i].alpha, ak[i + 1].alpha, t);
-                }
-            }
+            Color c = Sample(m_ColorKeys, time, k => k.time, k => k.color, Color.LerpUnclamped, Color.white);
+            float alpha = Sample(m_AlphaKeys, time, k => k.time, k => k.alpha, Mathf.LerpUnclamped, 1f);
             return new Color(c.r, c.g, c.b, alpha);
+        }
+
+        // The keys' value at time: the first or last key's outside them, else blended between the two
+        // keys around it; none gives the default.
+        static V Sample<K, V>(K[] keys, float time, Func<K, float> timeOf, Func<K, V> valueOf, Func<V, V, float, V> lerp, V none) {
+            if (keys.Length == 0) return none;
+            if (time <= timeOf(keys[0])) return valueOf(keys[0]);
+            if (time >= timeOf(keys[keys.Length - 1])) return valueOf(keys[keys.Length - 1]);
+            int i = 0;
+            while (time > timeOf(keys[i + 1])) i++;
+            float t = Mathf.InverseLerp(timeOf(keys[i]), timeOf(keys[i + 1]), time);
+            return lerp(valueOf(keys[i]), valueOf(keys[i + 1]), t);
         }
     }
 }
