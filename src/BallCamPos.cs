@@ -12,6 +12,6 @@ public class BallCamPos : MonoBehaviour {
 	/// recomputed every frame so it follows both targets.
 	/// </summary>
 	void Update(){
-		transform.localPosition = new Vector3(0,transform.InverseTransformPoint(yObj.position).y,zObj.localPosition.z);
+		transform.localPosition = new Vector3(0,transform.parent.InverseTransformPoint(yObj.position).y,zObj.localPosition.z);
 	}
 }

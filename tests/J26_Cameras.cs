@@ -26,6 +26,7 @@ public class J26_Cameras : GameTest {
         watcher.t = watcher.target = null;
         watcher.transform.position = ball.transform.position + new Vector3(5, 0, -5);
         BallCamPos anchor = Make<BallCamPos>("Anchor", ball.transform);
+        anchor.yObj.SetParent(ball.transform, false);
         anchor.yObj.localPosition = new Vector3(0, 2, 0);
         anchor.zObj.localPosition = new Vector3(0, 0, -5);
         Camera_Cinematic cinematic = Make<Camera_Cinematic>(c => {
@@ -62,6 +63,7 @@ public class J26_Cameras : GameTest {
         Assert.InRange(Vector3.Distance(point.position, ballPos + new Vector3(0, 0, 4)), 0f, 2.3f);
         ball.transform.position += new Vector3(0, 0, 20);
         Engine.Step(1 / 60f);
+        Assert.Equal(new Vector3(0, 2, -5), anchor.transform.localPosition);
         Assert.InRange(Vector3.Distance(point.position, ball.transform.position + new Vector3(0, 0, 4)), 0f, 2.3f);
     }
 }
