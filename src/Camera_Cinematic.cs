@@ -22,7 +22,7 @@ public class Camera_Cinematic : MonoBehaviour
         transposer = vCam.GetCinemachineComponent<CinemachineTransposer>();
         GameObject point = new GameObject("CinematicCamPoint");
         // pointObj is the follow target that vCam tracks, and OnDestroy removes it.
-        pointObj = Instantiate(point);
+        pointObj = point;
     }
 
     // Start is called before the first frame update
@@ -43,7 +43,7 @@ public class Camera_Cinematic : MonoBehaviour
            SetCamPosition();
         }
 
-        if (Physics.Raycast(pointObj.transform.position, gm.laneManager.currentBall.transform.position, out RaycastHit hit))
+        if (Physics.Raycast(pointObj.transform.position, gm.laneManager.currentBall.transform.position - pointObj.transform.position, out RaycastHit hit))
         {
             hit.collider.CompareTag("Ball");
         }
@@ -65,7 +65,7 @@ public class Camera_Cinematic : MonoBehaviour
         velocityDir = new Vector3(velocityDir.x, 0, velocityDir.z);
 
         pointObj.transform.position = randomOffsetVec + rb.position + (velocityDir * distanceOffset);
-        pointObj.transform.eulerAngles = gm.laneManager.currentBall.transform.up;
+        pointObj.transform.up = gm.laneManager.currentBall.transform.up;
         vCam.Follow = pointObj.transform;
     }
 

@@ -26,10 +26,11 @@ public class DebugCanvasManager : MonoBehaviour
     void Update()
     {
         // The launcher may appear after Start. It is picked up the first time it exists, and that
-        // frame skips the readout.
-        if (!ballLauncher && gm.ballLauncher)
+        // frame and those before it skip the readout.
+        if (!ballLauncher)
         {
-            ballLauncher = gm.ballLauncher.transform;
+            if (gm.ballLauncher)
+                ballLauncher = gm.ballLauncher.transform;
             return;
         }
 
@@ -44,6 +45,10 @@ public class DebugCanvasManager : MonoBehaviour
             BowlingBallScriptableObject next = gm.GetBallNoRemove();
             currentBall.text = next.BallName;
             ability.text = next.AbilityType.ToString();
+        }
+        else
+        {
+            currentBall.enabled = false;
         }
     }
 

@@ -31,7 +31,7 @@ public static class NativeArrayUtils
             return;
 
         var newArray = new NativeArray<T>(capacityRequested, allocator, NativeArrayOptions.UninitializedMemory);
-        if (data.IsCreated && data.Length > 0)
+        if (data.IsCreated)
         {
             NativeArray<T>.Copy(data, newArray, data.Length);
             data.Dispose();
@@ -51,7 +51,7 @@ public static class NativeArrayUtils
         
         var newArray = new NativeArray<T>(capacityRequested, allocator, NativeArrayOptions.UninitializedMemory);
         int currentLength = 0;
-        if (data.IsCreated && data.Length > 0)
+        if (data.IsCreated)
         {
             NativeArray<T>.Copy(data, newArray, data.Length);
             currentLength = data.Length;

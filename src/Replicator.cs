@@ -92,8 +92,10 @@ public class Replicator : MonoBehaviour {
             DestroyImmediate(obj.GetComponent<Replicator>());
             childList.Add(obj);
 
-            // Copies appear one per delay, which is seconds of game time.
-            yield return new WaitForSeconds(delay);
+            // In play mode copies appear one per delay, which is seconds of game time. Edit mode
+            // never resumes a timed wait, so there all copies are made at once.
+            if (Application.isPlaying)
+                yield return new WaitForSeconds(delay);
         }
 
         yield return null;

@@ -30,9 +30,9 @@ public class Transform_SplinePoint : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This uses the fixed step inside Update, so curveTime grows by the same amount every
-        // rendered frame, whatever its length.
-        curveTime += speed * Time.fixedDeltaTime;
+        // curveTime grows by the frame's length, so the curve runs at the same pace at any frame
+        // rate.
+        curveTime += speed * Time.deltaTime;
 
         Vector3 move = maxMove * curve.Evaluate(curveTime);
         targetSpline.SetPointPosition(pointIndex, initPos + move, SplineComputer.Space.World);

@@ -55,8 +55,8 @@ public class UIWorldSpaceSpriteComponent : MonoBehaviour
 		// radius is scaled by the largest absolute axis of lossyScale. For example, radius 1 with
 		// scale (2, -3, 1) gives 3.
 		result.radius = radius * Mathf.Max(Mathf.Max(Mathf.Abs(originTransform.lossyScale.x), Mathf.Abs(originTransform.lossyScale.y)), Mathf.Abs(originTransform.lossyScale.z));
-		// The offset is added along world axes, without the origin's rotation or scale.
-		result.positionWS = (float3)originTransform.position + originOffsetOS;
+		// The offset is in the origin's object space, so its rotation and scale apply.
+		result.positionWS = originTransform.TransformPoint(originOffsetOS);
 		return result;
 	}
 

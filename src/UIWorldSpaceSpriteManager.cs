@@ -168,6 +168,7 @@ public class UIWorldSpaceSpriteManager : MonoBehaviour
 		spritePoolNextIndex = 0;
 		spritePoolRectTransforms.Clear();
 		spritePoolImages.Clear();
+		spriteNames.Clear();
 		spritePrefabSprite = null;
 
 	}

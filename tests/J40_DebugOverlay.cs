@@ -9,6 +9,11 @@ public class J40_DebugOverlay : GameTest {
         DebugCanvasManager overlay = Make<DebugCanvasManager>("Debug Canvas");
         overlay.debugPositions = new[] { Make<TextMeshProUGUI>("X"), Make<TextMeshProUGUI>("Y"), Make<TextMeshProUGUI>("Z") };
         overlay.debugRotations = new[] { Make<TextMeshProUGUI>("Yaw") };
+        BallLaunchScript launcher = gm.ballLauncher;
+        gm.ballLauncher = null;
+        Engine.Step(1 / 60f);
+        gm.ballLauncher = launcher;
+        Engine.Step(1 / 60f);
         gm.currentState = GameState.Positioning;
         gm.BallNext();
         gm.ballLauncher.transform.position = new Vector3(1.25f, 0.5f, -2f);
