@@ -181,27 +181,28 @@ public class Menu_LaneDisplay : MonoBehaviour
         scoreBest.text = s.ToString();
 
         // Medals appear one after another, e.g. with 0.5 s delays, bronze at 1.0 s, silver at 1.5
-        // s and gold at 2.0 s.
+        // s and gold at 2.0 s. Medals still pending from an earlier lane are dropped first.
+        DOTween.Kill(this);
         float increase = 1;
 
         if (s >= gm.currentLane.ScoreBronze)
         {
-            DOVirtual.DelayedCall(initialDelay + displayDelay, () => medalBronze.SetActive(true));
+            DOVirtual.DelayedCall(initialDelay + displayDelay, () => medalBronze.SetActive(true)).SetTarget(this);
             increase++;
         }
         if (s >= gm.currentLane.ScoreSilver)
         {
-            DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalSilver.SetActive(true));
+            DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalSilver.SetActive(true)).SetTarget(this);
             increase++;
         }
         if (s >= gm.currentLane.ScoreGold)
         {
-            DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalGold.SetActive(true));
+            DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalGold.SetActive(true)).SetTarget(this);
             increase++;
         }
         if (b)
         {
-            DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalStar.SetActive(true));
+            DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalStar.SetActive(true)).SetTarget(this);
         }
     }
 

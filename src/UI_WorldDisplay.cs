@@ -49,6 +49,8 @@ public class UI_WorldDisplay : MonoBehaviour
 
         foreach (RectTransform rt in worldButtons)
         {
+            // A move still running is finished first, so a quick second press steps from the slot.
+            rt.DOKill(true);
             Vector3 newPos = rt.localPosition - posOffset;
             // Z is forced non-negative so repeated offsets can't push cards behind the canvas
             // plane.
@@ -90,6 +92,8 @@ public class UI_WorldDisplay : MonoBehaviour
 
         foreach (RectTransform rt in worldButtons)
         {
+            // A move still running is finished first, so a quick second press steps from the slot.
+            rt.DOKill(true);
             Vector3 newPos = rt.localPosition + posOffset;
             newPos = new Vector3(newPos.x, newPos.y, Mathf.Abs(newPos.z));
 
@@ -109,15 +113,15 @@ public class UI_WorldDisplay : MonoBehaviour
     }
 
     /// <summary>
-    /// Lays cards out from index 0. The first card lands at defaultPos + defaultPos (pos starts at
-    /// defaultPos), e.g. defaultPos x=100, offset x=300 gives x = 200, 500, 800.
+    /// Lays cards out from index 0. The first card lands at defaultPos, as the selected card does in
+    /// SetButtonPositionsEnd, e.g. defaultPos x=100, offset x=300 gives x = 100, 400, 700.
     /// </summary>
     public void SetButtonPositions()
     {
         worldIndex = 0;
         currentWorld = worldButtons[worldIndex].GetComponent<UI_WorldSelectButton>();
 
-        Vector3 pos = defaultPos;
+        Vector3 pos = Vector3.zero;
 
         for (int index = 0; index < worldButtons.Length; index++)
         {

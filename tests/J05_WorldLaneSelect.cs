@@ -30,6 +30,19 @@ public class J05_WorldLaneSelect : GameTest {
         Assert.Equal("LOCKED", Text(locked, "text"));
         Assert.False(Get<TextMeshProUGUI>(locked, "medalText").gameObject.activeInHierarchy);
 
+        // A second press mid-move and a wrap both leave the selected card in the same slot.
+        Vector3 slot = open.transform.localPosition;
+        display.IncrementButtonPosition();
+        Run(0.1f);
+        display.DeccrementButtonPosition();
+        Run(0.3f);
+        Assert.Equal(slot, open.transform.localPosition);
+        display.DeccrementButtonPosition();
+        Run(0.3f);
+        Assert.Equal(slot, locked.transform.localPosition);
+        display.IncrementButtonPosition();
+        Run(0.3f);
+
         display.IncrementButtonPosition();
         Run(0.3f);
         Assert.Same(locked, display.currentWorld);
@@ -54,6 +67,11 @@ public class J05_WorldLaneSelect : GameTest {
 
         menu.SelectNextLane();
         menu.DisplayNewLane();
+        Run(0.1f);
+        menu.SelectPreviousLane();
+        menu.DisplayNewLane();
+        menu.SelectNextLane();
+        menu.DisplayNewLane(); // the first lane's pending medals must not show on this one
         Run(2.5f);
         Assert.Equal("Second", lanes.textName.text);
         Assert.Equal("0", lanes.scoreBest.text);

@@ -21,6 +21,12 @@ namespace DG.Tweening {
             return t;
         }
 
+        // The object DOTween.Kill(target) and IsTweening look tweens up by.
+        public static T SetTarget<T>(this T t, object target) where T : Tween {
+            if (t != null) t.target = target;
+            return t;
+        }
+
         public static Sequence Append(this Sequence s, Tween t) {
             if (s != null && s.active && !s.started) s.AppendTween(t);
             return s;
