@@ -262,7 +262,11 @@ public class MenuScript : MonoBehaviour
         camVolume.isFrameLimitEnabled.value = !toggle;
 
         // Uses every second vblank above 60 Hz, e.g. 60 fps on a 120 Hz display.
-        if (Screen.currentResolution.refreshRate > 60)
+        if (!toggle)
+        {
+            QualitySettings.vSyncCount = 0;
+        }
+        else if (Screen.currentResolution.refreshRate > 60)
         {
             QualitySettings.vSyncCount = 2;
         }

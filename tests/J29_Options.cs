@@ -34,6 +34,8 @@ public class J29_Options : GameTest {
         menu.ToggleDarkMode(true);
         menu.FullScreenToggle(false);
         menu.ResolutionToggle(true);
+        menu.VSyncToggle(false);
+        Assert.Equal(0, QualitySettings.vSyncCount);
 
         Engine.Reset(); // a restart: objects, mixer and screen are new, the save folder stays
         GameManager gm = Game();
