@@ -76,24 +76,24 @@ public class UI_WorldSelectButton : MonoBehaviour
             {
                 previewImage.texture = worldData.PreviewTexture;
                 text.text = worldData.WorldName;
-                medalText.transform.parent.gameObject.SetActive(true);
-                starText.transform.parent.gameObject.SetActive(true);
+                if (medalText) medalText.transform.parent.gameObject.SetActive(true);
+                if (starText) starText.transform.parent.gameObject.SetActive(true);
 
             }
             else
             {
                 previewImage.texture = lockedImage;
                 text.text = "LOCKED";
-                medalText.transform.parent.gameObject.SetActive(false); 
-                starText.transform.parent.gameObject.SetActive(false); 
+                if (medalText) medalText.transform.parent.gameObject.SetActive(false); 
+                if (starText) starText.transform.parent.gameObject.SetActive(false); 
             }
         }
         else
         {
             previewImage.texture = worldData.PreviewTexture;
             text.text = worldData.WorldName;
-            medalText.transform.parent.gameObject.SetActive(true);
-            starText.transform.parent.gameObject.SetActive(true);
+            if (medalText) medalText.transform.parent.gameObject.SetActive(true);
+            if (starText) starText.transform.parent.gameObject.SetActive(true);
         }
     }
 
