@@ -230,7 +230,7 @@ public class UnlockManager : MonoBehaviour
     /// The wheel's local rotation is kept here instead of read back, so tweens build on each other;
     /// Next then Previous returns exactly to the start.
     /// </summary>
-    Vector3 currentWheelRot = new Vector3(0,6.293f,0); //start rot
+    Vector3 currentWheelRot = new Vector3(0,6.923f,0); //start rot
 
     public void TextNext()
     {
@@ -277,8 +277,6 @@ public class UnlockManager : MonoBehaviour
     public void ResetAllText()
     {
         wheelIndex = 0;
-        // This reset angle differs from the field's starting value, so the wheel may sit slightly
-        // differently after a reset than at launch.
         var resetRot = new Vector3(0,6.923f,0);
         textWheel.transform.DOLocalRotate(resetRot, 0.25f);
         currentWheelRot = resetRot;
