@@ -23,7 +23,7 @@ public class BowlingBall : MonoBehaviour
     //GRAVITY
     public Transform ballGravityRot;
     public ConstantForce gravityForce;
-    public float gravityMult = -9.81f;
+    public float gravityMult = 9.81f;
     private float gravityMultAbility;
     private bool abilityToggle;
 
@@ -143,8 +143,8 @@ public class BowlingBall : MonoBehaviour
         // overwrites gravityForce.force, so this only matters if they are different components.
         GetComponent<ConstantForce>().force *= rb.mass;
         gm.currentBallGravityVec = Vector3.down;
-        // gravityMult is negative, so Vector3.down * -9.81 * mass points up unless the inspector
-        // value is changed; SetGravity uses the same sign convention with t.up.
+        // gravityMult is positive, so the force points along the stored gravity direction;
+        // SetGravity uses the same sign convention with t.up.
         gravityForce.force = Vector3.down * gravityMult * rb.mass;
         lastCameraRot = Vector3.up;
         // Cinemachine takes its world up from ballGravityRot, which is why rotating that transform
@@ -224,9 +224,8 @@ public class BowlingBall : MonoBehaviour
         }
         else
         {
-            // Fades volume by 0.1 per physics step; multiplying by rollVolMult first means any
-            // value other than 1 also rescales the volume each step.
-            rollSFX.volume = Mathf.MoveTowards(rollSFX.volume*rollVolMult, 0, 0.1f);
+            // Fades volume by 0.1 per physics step.
+            rollSFX.volume = Mathf.MoveTowards(rollSFX.volume, 0, 0.1f);
             grounded = false;
         }
 
@@ -322,7 +321,7 @@ public class BowlingBall : MonoBehaviour
                 float velocity = rb.velocity.magnitude;
                 // On hover lanes the velocity is flattened onto the lane plane at the same speed
                 // plus 1%, so the ball neither climbs off nor loses pace on entry.
-                rb.velocity = Vector3.ProjectOnPlane(rb.velocity.normalized, upVec) * velocity * 1.01f;
+                rb.velocity = Vector3.ProjectOnPlane(rb.velocity, upVec).normalized * velocity * 1.01f;
                 
             }
         }
@@ -908,7 +907,7 @@ public class BowlingBall : MonoBehaviour
 
             // Height is clamped to plus or minus 1, so with floatHeight 1 the lift runs from 0 to
             // 200 divided by BallWeight; heavier balls float lower.
-            float floatForce = (1 - height / floatHeight) * 100 / ballData.BallWeight;
+            float floatForce = (1 + height / floatHeight) * 100 / ballData.BallWeight;
             if (floatForce > 0f)
             {
                 // Pushes opposite current gravity; bounceDamp reduces the lift while the ball is

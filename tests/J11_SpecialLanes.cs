@@ -34,6 +34,7 @@ public class J11_SpecialLanes : GameTest {
     public void AGravitySwitchTurnsGravityToItsUpAxis() {
         GameManager gm = Lane();
         BowlingBall ball = Thrown(gm);
+        Assert.True(ball.gravityForce.force.y < 0);
         var gravitySwitch = Make<GravitySwitch>("Gravity Switch");
         gravitySwitch.transform.rotation = Quaternion.Euler(0, 0, 90);
         Engine.Step(1 / 60f);
@@ -42,7 +43,7 @@ public class J11_SpecialLanes : GameTest {
         Run(0.6f);
         Vector3 up = gravitySwitch.transform.up;
         AssertNear(up, gm.currentBallGravityVec);
-        AssertNear(up * ball.gravityMult * ball.GetComponent<Rigidbody>().mass, ball.gravityForce.force);
+        AssertNear(up * 9.81f * ball.GetComponent<Rigidbody>().mass, ball.gravityForce.force);
         AssertNear(-up, ball.ballGravityRot.up);
     }
 
@@ -71,5 +72,24 @@ public class J11_SpecialLanes : GameTest {
         Assert.False(gm.camUnderwater);
         Assert.False(gm.renderTexImage.GetComponent<RenderTexWobble>().startWobble);
         Assert.False(gm.audioManager.underwaterLoop.isPlaying);
+    }
+
+    [Fact]
+    public void WaterLiftsTheBallMoreTheDeeperItSinks() {
+        GameManager gm = Lane();
+        BowlingBall ball = Thrown(gm);
+        Rigidbody rb = ball.GetComponent<Rigidbody>();
+        var water = Make<WaterVolume>("Water");
+        water.transform.position = new Vector3(0, 1, 0);
+        Engine.Step(1 / 60f);
+        water.SendMessage("OnTriggerEnter", ball.GetComponent<SphereCollider>());
+        float Lift(float y) {
+            ball.transform.position = new Vector3(0, y, 0);
+            rb.velocity = Vector3.zero;
+            Run(0.1f);
+            return rb.velocity.y;
+        }
+        float deep = Lift(0.2f), shallow = Lift(0.8f), above = Lift(1.5f);
+        Assert.True(deep > shallow && shallow > above && above > 0, $"{deep} {shallow} {above}");
     }
 }
