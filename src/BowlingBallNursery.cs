@@ -19,8 +19,8 @@ public class BowlingBallNursery : MonoBehaviour
     }
     public GameObject SelectToy()
     {
-        // The upper bound excludes the last entry, and a single-toy array always returns index 0.
-        int r = UnityEngine.Random.Range(0, gm.nurseryManager.toys.Length - 1);
+        // Int Range excludes the upper bound, so every toy can be picked.
+        int r = UnityEngine.Random.Range(0, gm.nurseryManager.toys.Length);
         return gm.nurseryManager.toys[r];
     }
 }

@@ -43,6 +43,9 @@ public class J38_Nursery : GameTest {
             return skins.Single(s => s.BallTexture == shown);
         });
         Assert.Equal(2, used.Distinct().Count());
+
+        nursery.toys = new[] { new GameObject("Duck"), new GameObject("Block") };
+        Assert.Equal(2, Enumerable.Range(0, 20).Select(_ => nursery.balls[0].SelectToy()).Distinct().Count());
     }
 
     [Fact]
