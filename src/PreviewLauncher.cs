@@ -87,6 +87,10 @@ public class PreviewLauncher : MonoBehaviour
     private void OnEnable()
     {
         gm = GameManager.Instance;
+        if (!launchPos)
+        {
+            launchPos = transform;
+        }
         LaunchBall();
     }
 }

@@ -61,4 +61,16 @@ public class J35_BallSkins : GameTest {
         Assert.Equal(selected, gm.defaultSkin.name);
         Assert.Equal(selected, ES3.Load("selectedSkinName", gm.saveName, ""));
     }
+
+    [Fact]
+    public void APreviewLauncherWithNoLaunchPointThrowsFromItselfWhenFirstEnabled() {
+        GameManager gm = Game();
+        PreviewLauncher preview = Make<PreviewLauncher>(p => {
+            p.ball = gm.ballLauncher.ball;
+            p.ballData = gm.defaultBall;
+            p.launchPos = null;
+            p.transform.position = new Vector3(0, 1, 2);
+        }, "Preview Launcher");
+        Assert.Equal(new Vector3(0, 1, 2), preview.targetGroup.m_Targets[0].target.position);
+    }
 }
