@@ -143,7 +143,8 @@ public class WaterVolume : MonoBehaviour
             ballScript.antiGrav = false;
             ballScript.ToggleGravity(true);
 
-            StopCoroutine(waterRingsCo);
+            if (waterRingsCo != null)
+                StopCoroutine(waterRingsCo);
         }
     }
 
