@@ -70,13 +70,16 @@ public class LaneMessageManager : MonoBehaviour
 
     /// <summary>
     /// Acts only on messagesNoEx. Showing a name leaves the other messages as they are; an empty
-    /// name plays the last message's closing sound, so lastActive must be set by then.
+    /// name plays the last message's closing sound, if one is still set, and hides them all.
     /// </summary>
     public void DisplayLaneMessageOverride(string name)
     {
         if (name == "")
         {
-            gm.audioManager.PlayLocal(lastActive.clip2, lastActive.vol2, lastActive.pitch2);
+            if (lastActive)
+            {
+                gm.audioManager.PlayLocal(lastActive.clip2, lastActive.vol2, lastActive.pitch2);
+            }
             foreach (UI_ButtonMove message in messagesNoEx)
             {
                 message.DeactivateMove(time);

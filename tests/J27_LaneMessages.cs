@@ -26,6 +26,20 @@ public class J27_LaneMessages : GameTest {
     }
 
     [Fact]
+    public void AnOverrideMessageSlidesOutAfterAnEmptyNameClearedTheLastMessage() {
+        GameManager gm = Game();
+        UI_ButtonMove pip = Make<UI_ButtonMove>("Pin PIP", gm.laneMessageManager.transform);
+        gm.laneMessageManager.messages = new UI_ButtonMove[0];
+        gm.laneMessageManager.messagesNoEx = new[] { pip };
+
+        gm.laneMessageManager.DisplayLaneMessageOverride("Pin PIP");
+        gm.DisplayLaneMessage("");
+        gm.laneMessageManager.DisplayLaneMessageOverride("");
+        Run(0.6f);
+        Assert.False(pip.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void DisplayTextMessageShowsOnlyTheNamedTextMessage() {
         GameManager gm = Game();
         GameObject gutter = Make<RectTransform>("Gutter", gm.laneMessageManager.transform).gameObject;
