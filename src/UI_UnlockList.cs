@@ -69,6 +69,8 @@ public class UI_UnlockList : MonoBehaviour
         {
             gm = GameManager.Instance;
         }      
+        // A cooldown cut short by a disable ends here, as its coroutine was stopped.
+        onCooldown = false;
         SetSlots(currentIndex);
     }
 

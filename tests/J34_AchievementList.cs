@@ -37,6 +37,14 @@ public class J34_AchievementList : GameTest {
         Assert.Equal("First Spare", list.slots[3].nameText.text);
         Assert.True(list.unlockImages[1].activeSelf);
         Assert.Equal("", list.unlockText.text);
+
+        // Switched off and on again within the scroll cooldown, the list still scrolls.
+        Hold(KeyCode.UpArrow);
+        list.gameObject.SetActive(false);
+        list.gameObject.SetActive(true);
+        Run(0.5f);
+        Hold(KeyCode.DownArrow);
+        Assert.Equal(1, list.currentIndex);
     }
 
     [Fact]
