@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Queues every unlock in the array on Start. Only element 0 is null-checked, so an empty array
-/// throws.
+/// Queues every unlock in the array on Start, unless it is empty or its first element is null.
 /// </summary>
 public class UnlockAchievementOnAwake : MonoBehaviour
 {
@@ -16,7 +15,7 @@ public class UnlockAchievementOnAwake : MonoBehaviour
         gm = GameManager.Instance;
 
         
-        if(unlockData[0] != null)
+        if(unlockData.Length > 0 && unlockData[0] != null)
         {
             foreach(UnlockScriptableObject unlock in unlockData)
             {

@@ -14,6 +14,7 @@ public class J32_Achievements : GameTest {
         GameManager gm = Game();
         UnlockScriptableObject strike = Achievement("First Strike", "ACH_STRIKE");
         Make<UnlockAchievementOnAwake>("Unlock").unlockData = new[] { strike };
+        Make<UnlockAchievementOnAwake>("Unlock None").unlockData = new UnlockScriptableObject[0]; // an empty inspector array
         Engine.Step(1 / 60f);
 
         var check = Make<GamemodeAchievementCheck>(c => c.achName = "First Strike", "Mode");
