@@ -22,6 +22,7 @@ public class UnlockDisplayManager : MonoBehaviour
     private List<WorldDataScriptableObject> unlockedWorlds = new List<WorldDataScriptableObject>();
 
     private GameObject skinPrefab;
+    private Tween showModel;
 
     void Start()
     {
@@ -72,12 +73,14 @@ public class UnlockDisplayManager : MonoBehaviour
         lightShaft.SetActive(false);
         textModular.UpdateText("");
         PlayMakerFSM fsm = textModular.GetComponent<PlayMakerFSM>();
+        // A model still waiting to appear for the previous item must not reappear over this one.
+        showModel?.Kill();
 
         if (unlockedWorlds.Count > 0)
         {
             WorldDataScriptableObject world = unlockedWorlds[unlockedWorlds.Count - 1];
             // The model appears 0.5 s after the light shaft and text.
-            DOVirtual.DelayedCall(0.5f, () => worldDisplayObject.SetActive(true));
+            showModel = DOVirtual.DelayedCall(0.5f, () => worldDisplayObject.SetActive(true));
             lightShaft.SetActive(true);
             unlockedWorlds.RemoveAt(unlockedWorlds.Count - 1);
             gm.unlockManager.SetUnlockText("New World Unlocked");
@@ -93,7 +96,7 @@ public class UnlockDisplayManager : MonoBehaviour
         else if (unlockedSkins.Count > 0)
         {
             SkinScriptableObject skin = unlockedSkins[unlockedSkins.Count - 1];
-            DOVirtual.DelayedCall(0.5f, () => skinDisplayObject.SetActive(true));
+            showModel = DOVirtual.DelayedCall(0.5f, () => skinDisplayObject.SetActive(true));
             lightShaft.SetActive(true);
             unlockedSkins.RemoveAt(unlockedSkins.Count - 1);
             gm.unlockManager.SetUnlockText("New Skin Unlocked");
@@ -117,7 +120,7 @@ public class UnlockDisplayManager : MonoBehaviour
     {
         MaterialPropertyBlock _propBlock = new MaterialPropertyBlock();
 
-        Renderer _renderer = worldDisplayObject.GetComponentInChildren<Renderer>();
+        Renderer _renderer = worldDisplayObject.GetComponentInChildren<Renderer>(true);
 
         // Reads the existing block for material 0 so its other overrides are kept; only _MainTex
         // changes.
@@ -132,7 +135,7 @@ public class UnlockDisplayManager : MonoBehaviour
     {
         MaterialPropertyBlock _propBlock = new MaterialPropertyBlock();
 
-        Renderer _renderer = skinDisplayObject.GetComponentInChildren<Renderer>();
+        Renderer _renderer = skinDisplayObject.GetComponentInChildren<Renderer>(true);
         // Re-enabled every call because an earlier prefab skin may have hidden it.
         _renderer.enabled = true;
 
@@ -151,7 +154,7 @@ public class UnlockDisplayManager : MonoBehaviour
         }
 
         _renderer.materials = new Material[1] { data.BallMaterial };
-        skinDisplayObject.GetComponentInChildren<MeshFilter>().mesh = data.BallModel;
+        skinDisplayObject.GetComponentInChildren<MeshFilter>(true).mesh = data.BallModel;
         _renderer.GetPropertyBlock(_propBlock);
         _propBlock.SetTexture("_MainTex", data.BallTexture);
         _propBlock.SetColor("_MainColor", data.MainColor);
