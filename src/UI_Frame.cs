@@ -70,9 +70,9 @@ public class UI_Frame : MonoBehaviour
 
                     gm.uiMenuManager.frameResultsDisplay.DisplayStrike();
                 }
-                else if (throwCount == 2 && previousScore != fullRack && score + previousScore == fullRack)
+                else if (throwCount > 0 && previousScore != fullRack && score + previousScore == fullRack)
                 {
-                    spare[0].SetActive(true);
+                    spare[throwCount - 1].SetActive(true);
 
                     gm.uiMenuManager.frameResultsDisplay.DisplaySpare();
                 }
