@@ -15,24 +15,44 @@ public class AudioManager_PlaymakerInterface : MonoBehaviour
 
     public void PlayPositioned(AudioClip clip, float volume, float pitch)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         // Uses this object's position at the moment of the call.
         gm.audioManager.PlayPositioned(clip, transform.position, volume, pitch);
     }
     public void PlayPositioned(AudioClip clip, GameObject positionObj, float volume, float pitch)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         Vector3 pos = positionObj.transform.position;
         gm.audioManager.PlayPositioned(clip, pos, volume, pitch);
     }
     public void PlayPositioned(AudioClip clip, Vector3 position, float volume, float pitch)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         gm.audioManager.PlayPositioned(clip, position, volume, pitch);
     }
     public void PlayPositioned(AudioClip clip, Vector3 position, float volume, float pitch, bool singleClipInstance)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         gm.audioManager.PlayPositioned(clip, position, volume, pitch, singleClipInstance);
     }
     public void PlayPositioned(AudioClip clip, GameObject objPos, float volume, float pitch, bool singleClipInstance)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         gm.audioManager.PlayPositioned(clip, objPos, volume, pitch, singleClipInstance);
     }
 
@@ -68,15 +88,27 @@ public class AudioManager_PlaymakerInterface : MonoBehaviour
 
     public void DoRumbleUp(float endIntensity, float time)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         gm.DoRumbleUp(endIntensity, time);
     }
 
     public void PlayExplosion(GameObject obj)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         gm.GetPoolExplosion(obj.transform.position);
     }
     public void PlayExplosion(GameObject obj, float scale)
     {
+        if (!gm)
+        {
+            gm = GameManager.Instance;
+        }
         // The scale is applied uniformly on all three axes.
         gm.GetPoolExplosion(obj.transform.position, new Vector3(scale, scale, scale));
     }

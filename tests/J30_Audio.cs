@@ -12,6 +12,9 @@ public class J30_Audio : GameTest {
         var fsmAudio = Make<AudioManager_PlaymakerInterface>("FSM Audio");
         var clip = new AudioClip();
 
+        // A PlayMaker action may call before the interface's Start has run.
+        fsmAudio.PlayPositioned(clip, Vector3.one, 0.5f, 1.2f);
+        Assert.Equal(Vector3.one, Playing(gm.audioManager.positionedSources, clip).Single().transform.position);
         fsmAudio.PlayLocal(clip, 0.5f, 1.2f);
         fsmAudio.PlayLocal(clip, 0.5f, 1.2f);
 
