@@ -642,7 +642,8 @@ public class AudioManager : MonoBehaviour
 
     /// <summary>
     /// Crossfades the ambience source to a new clip. Asking for the clip recorded last returns
-    /// early, so repeated calls don't restart it. Only this method writes lastAmbiClip.
+    /// early, so repeated calls don't restart it. The other fades on the ambience source record
+    /// their clip too (none after a fade-out or stop), so a clip they replaced can come back.
     /// </summary>
     public void AmbienceTransitionClip(AudioClip clip, float fadeTime, float volume, float pitch)
     {
@@ -668,6 +669,7 @@ public class AudioManager : MonoBehaviour
         if (ambiCo_fadein != null) StopCoroutine(ambiCo_fadein);
         ambiCo_fadein = StartCoroutine(FadeInZero(ambienceSource, fadeTime, volume));
         ambienceSource.clip = clip;
+        lastAmbiClip = clip;
     }
 
     /// <summary>
@@ -678,6 +680,7 @@ public class AudioManager : MonoBehaviour
     {
         if (ambiCo_fadein != null) StopCoroutine(ambiCo_fadein);
         ambiCo_fadein = StartCoroutine(FadeOut(ambienceSource, fadeTime));
+        lastAmbiClip = null;
     }
 
     /// <summary>
@@ -768,10 +771,12 @@ public class AudioManager : MonoBehaviour
         ambienceSource.volume = 0;
         ambienceSource.DOFade(vol, time).SetEase(Ease.InExpo);
         ambienceSource.Play();
+        lastAmbiClip = clip;
     }
     public void BGMTweenFadeOut(float time)
     {
         ambienceSource.DOFade(0, time);
+        lastAmbiClip = null;
     }
     #endregion
 
@@ -816,6 +821,7 @@ public class AudioManager : MonoBehaviour
     public void StartCustomMidi()
     {
         ambienceSource.Stop();
+        lastAmbiClip = null;
         midiScript.UpdateMidiFolder();
         gm.laneManager.currentBGMScript.StartBGM();
     }

@@ -43,6 +43,25 @@ public class J30_Audio : GameTest {
         Assert.Equal(0f, music.volume);
     }
 
+    [Theory]
+    [InlineData("FadeOut")]
+    [InlineData("FadeIn")]
+    [InlineData("TweenFadeIn")]
+    public void AmbienceTransitionsBackToItsClipAfterAnotherFadeSilencedOrReplacedIt(string other) {
+        AudioManager audio = Game().audioManager;
+        var clip = new AudioClip();
+        audio.AmbienceTransitionClip(clip, 5f, 1f, 1f);
+        Run(2f);
+        if (other == "FadeOut") audio.BGMFadeOut(5f);
+        else if (other == "FadeIn") audio.BGMFadeIn(new AudioClip(), 5f, 1f);
+        else audio.BGMTweenFadeIn(new AudioClip(), 1f, 1f);
+        Run(2f);
+        audio.AmbienceTransitionClip(clip, 5f, 1f, 1f);
+        Run(2f);
+        Assert.Same(clip, audio.ambienceSource.clip);
+        Assert.True(audio.ambienceSource.isPlaying);
+    }
+
     [Fact]
     public void LaneSoundsPlayWhereTheBallOrTheirEmitterIs() {
         GameManager gm = Game();
