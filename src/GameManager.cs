@@ -396,8 +396,8 @@ public class GameManager : MonoBehaviour {
 
                 audioManager.underwaterLoop.DOFade(0f, 0.2f);
                 // The true argument makes the delay ignore time scale, so the loop still stops
-                // after 0.2 s when Time.timeScale is 0.
-                DOVirtual.DelayedCall(0.2f, () => { audioManager.underwaterLoop.Stop(); }, true);
+                // after 0.2 s when Time.timeScale is 0, unless the camera is underwater again by then.
+                DOVirtual.DelayedCall(0.2f, () => { if (!camUnderwater) audioManager.underwaterLoop.Stop(); }, true);
                 
                 
 
@@ -413,7 +413,7 @@ public class GameManager : MonoBehaviour {
         inputDevice = InputManager.ActiveDevice;
         // Vibrate is called every frame, so tweens that change rumbleStrength take effect the next
         // frame without any other call.
-        inputDevice.Vibrate(rumbleStrength * rumbleMult);
+        inputDevice.Vibrate(rumbleStrength);
 
 
     }
@@ -1149,16 +1149,16 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public void DoRumble(float startIntensity, float time) {
         rumbleStrength = startIntensity * rumbleMult;
-        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, 0, time).SetUpdate(true);
+        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, 0, time).SetUpdate(true).SetTarget(this);
         
     }
     /// <summary>
-    /// Like DoRumble, but it settles at baseIntensity instead of 0, so some rumble remains until it
-    /// is changed again.
+    /// Like DoRumble, but it settles at baseIntensity (scaled by rumbleMult too) instead of 0, so
+    /// some rumble remains until it is changed again.
     /// </summary>
     public void DoRumbleConstant(float startIntensity, float baseIntensity, float time) {
         rumbleStrength = startIntensity * rumbleMult;
-        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, baseIntensity, time).SetUpdate(true);
+        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, baseIntensity * rumbleMult, time).SetUpdate(true).SetTarget(this);
         
     }
     public void DoRumbleSet(float intensity) {
@@ -1170,13 +1170,13 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public void DoRumbleUp(float endIntensity, float time) {
         rumbleStrength = 0;
-        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, endIntensity * rumbleMult, time).SetUpdate(true);
+        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, endIntensity * rumbleMult, time).SetUpdate(true).SetTarget(this);
         
     }
     public void DoRumbleCurve(float startIntensity, float time, Ease easeType) {
-        DOTween.Kill(rumbleStrength);
+        DOTween.Kill(this);
         rumbleStrength = startIntensity * rumbleMult;
-        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, 0, time).SetEase(easeType).SetUpdate(true);        
+        DOTween.To(() => rumbleStrength, x => rumbleStrength = x, 0, time).SetEase(easeType).SetUpdate(true).SetTarget(this);        
     }
 
     public void ResetGameType() {
