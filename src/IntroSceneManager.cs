@@ -13,9 +13,9 @@ public class IntroSceneManager : MonoBehaviour
 
     private void Update()
     {
-        // Read every frame, so holding submit or cancel sends the advance event again on each
-        // frame it stays pressed.
-        if (gm.characterActions.Submit || gm.characterActions.Cancel)
+        // Only the frame submit or cancel goes down sends the advance event, so holding it skips
+        // one step.
+        if (gm.characterActions.Submit.WasPressed || gm.characterActions.Cancel.WasPressed)
         {
             fsm.SendEvent("_InputAdvance");
         }
