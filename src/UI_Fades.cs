@@ -41,13 +41,15 @@ public class UI_Fades : MonoBehaviour
         // same colour.
         DOTween.Kill(whiteFade);
         DOTween.Kill(blackFade);
+        // An earlier fade's pending reset is killed too, so it can't clear isFading during this one.
+        DOTween.Kill(this);
         isFading = true;
         // isFading is cleared one second after the fade time, e.g. 2.5 s for a 1.5 s fade,
         // regardless of fade type.
         DOVirtual.DelayedCall(time + 1, () =>
         {
             isFading = false;
-        });
+        }).SetTarget(this);
 
         switch (fadeType)
         {
@@ -101,6 +103,7 @@ public class UI_Fades : MonoBehaviour
                 // The time argument is used as the animator's playback speed here, not as a
                 // duration.
                 tileFadeAnim.speed = time;
+                tileFadeDark.speed = time;
 
                 if (!gm.darkMode)
                 {
@@ -116,6 +119,7 @@ public class UI_Fades : MonoBehaviour
 
             case FadeType.TileOut:
                 tileFadeAnim.speed = time;
+                tileFadeDark.speed = time;
 
                 if (!gm.darkMode)
                 {
