@@ -107,8 +107,9 @@ namespace UnityEngine {
             return list.ToArray();
         }
 
-        // The object itself is always searched; below it, inactive objects are skipped unless includeInactive.
+        // Inactive objects, this one too, are skipped unless includeInactive.
         public Component GetComponentInChildren(Type type, bool includeInactive = false) {
+            if (!includeInactive && !activeInHierarchy) return null;
             Component c = GetComponent(type);
             if (c is not null) return c;
             foreach (Transform child in m_transform.m_children.ToArray()) {
