@@ -68,7 +68,7 @@ public class BallSelect : MonoBehaviour
         var skinNameCurrent = ES3.Load("selectedSkinName", gm.saveName,"");
         // No saved choice, or a name not among unlocked skins, falls back to index 0. If no skin
         // loads as unlocked, skins is empty and the next line throws.
-        index = GetSkinIndex((string)skinNameCurrent);
+        index = GetSkinIndex(skinNameCurrent);
         gm.defaultSkin = skins[index];
         SetName();
         // Kept so SetSkinInitial can return to the skin that was chosen when the menu opened.

@@ -28,7 +28,7 @@ public class FaceCameraMainComponent : MonoBehaviour
 
         if (fixedSizeOnScreenEnabled)
         {
-            float3 targetCentreWorld = (float3)targetTransform.position;
+            float3 targetCentreWorld = targetTransform.position;
             // This point lies sourceRadiusMeters above the centre along the camera's up. Its
             // screen distance from the centre is the current on-screen radius.
             float3 targetToNormeWorld = (float3)camera.transform.up * sourceRadiusMeters + targetCentreWorld;
@@ -50,7 +50,7 @@ public class FaceCameraMainComponent : MonoBehaviour
         }
 
         // Compute look-at rotation matrix wotr.
-        float3 newLocalForward = (float3)(camera.transform.position - targetTransform.position);
+        float3 newLocalForward = camera.transform.position - targetTransform.position;
         // constrainUp flattens the direction so the object only turns about the vertical.
         newLocalForward.y = constrainUp ? 0f : newLocalForward.y;
         newLocalForward = normalize(newLocalForward);

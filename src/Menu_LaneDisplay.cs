@@ -66,18 +66,18 @@ public class Menu_LaneDisplay : MonoBehaviour
     {
         // The right stick rotates the preview; the rotation speed scales with how far the stick is
         // pushed.
-        if ((OneAxisInputControl)gm.characterActions.MoveX2)
+        if (gm.characterActions.MoveX2)
         {
-            laneRotateControl.localEulerAngles += (float)(OneAxisInputControl)gm.characterActions.MoveX2 * rotateSpeed * Time.deltaTime * Vector3.up;
+            laneRotateControl.localEulerAngles += (float)gm.characterActions.MoveX2 * rotateSpeed * Time.deltaTime * Vector3.up;
         }
-        if ((OneAxisInputControl)gm.characterActions.MoveY2)
+        if (gm.characterActions.MoveY2)
         {
-            laneRotateControl.localEulerAngles += (float)(OneAxisInputControl)gm.characterActions.MoveY2 * rotateSpeed * Time.deltaTime * Vector3.left;
+            laneRotateControl.localEulerAngles += (float)gm.characterActions.MoveY2 * rotateSpeed * Time.deltaTime * Vector3.left;
         }
 
         // The rotate sound runs while either stick axis is held and stops as soon as both are
         // released.
-        if ((OneAxisInputControl)gm.characterActions.MoveY2 || (OneAxisInputControl)gm.characterActions.MoveX2)
+        if (gm.characterActions.MoveY2 || gm.characterActions.MoveX2)
         {
             if (!rotateSource.isPlaying)
             {

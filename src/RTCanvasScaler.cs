@@ -14,7 +14,7 @@ public class RTCanvasScaler : MonoBehaviour
     void Update()
     {
         // With cutoff 1.5, 4:3 (1.33) matches width and 16:9 (1.78) matches height.
-        if (((float)Screen.width / (float)Screen.height) < ratioCutoff)
+        if (((float)Screen.width / Screen.height) < ratioCutoff)
         {
             canvasScaler.matchWidthOrHeight = 0;
         }

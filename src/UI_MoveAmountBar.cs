@@ -20,7 +20,7 @@ public class UI_MoveAmountBar : MonoBehaviour
 	private void Update()
 	{
 		if (gm.currentState == GameState.BallThrown &&
-			(bool)gm.laneManager.currentBall)
+			gm.laneManager.currentBall)
 		{
 			// The BowlingBall script is fetched once and kept, even after the current ball
 			// changes.
