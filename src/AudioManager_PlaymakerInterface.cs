@@ -28,8 +28,7 @@ public class AudioManager_PlaymakerInterface : MonoBehaviour
         {
             gm = GameManager.Instance;
         }
-        Vector3 pos = positionObj.transform.position;
-        gm.audioManager.PlayPositioned(clip, pos, volume, pitch);
+        gm.audioManager.PlayPositioned(clip, positionObj.transform.position, volume, pitch);
     }
     public void PlayPositioned(AudioClip clip, Vector3 position, float volume, float pitch)
     {

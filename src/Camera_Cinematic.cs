@@ -20,9 +20,8 @@ public class Camera_Cinematic : MonoBehaviour
     {
         gm = GameManager.Instance;
         transposer = vCam.GetCinemachineComponent<CinemachineTransposer>();
-        GameObject point = new GameObject("CinematicCamPoint");
         // pointObj is the follow target that vCam tracks, and OnDestroy removes it.
-        pointObj = point;
+        pointObj = new GameObject("CinematicCamPoint");
     }
 
     // Start is called before the first frame update

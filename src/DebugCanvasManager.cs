@@ -61,20 +61,17 @@ public class DebugCanvasManager : MonoBehaviour
         {
             if (i == 0)
             {
-                string x = target.position.x.ToString("N2");
-                debugPositions[i].text = x;
+                debugPositions[i].text = target.position.x.ToString("N2");
             }
             
             if (i == 1)
             {
-                string y = target.position.y.ToString("N2");
-                debugPositions[i].text = y;
+                debugPositions[i].text = target.position.y.ToString("N2");
             }
             
             if (i == 2)
             {
-                string z = target.position.z.ToString("N2");
-                debugPositions[i].text = z;
+                debugPositions[i].text = target.position.z.ToString("N2");
             }
 
 
@@ -83,10 +80,7 @@ public class DebugCanvasManager : MonoBehaviour
 
     private void GetRot(Transform target)
     {
-        string rot;
-
         // Only the local yaw is shown, in debugRotations[0].
-        rot = target.localEulerAngles.y.ToString("N2");
-        debugRotations[0].text = rot;
+        debugRotations[0].text = target.localEulerAngles.y.ToString("N2");
     }
 }

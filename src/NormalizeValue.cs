@@ -29,9 +29,7 @@ public class NormalizeValue : MonoBehaviour
     //input would be a normalized value 0-1 FOR a specific set of max and min, f(0.3f,70f,90f)
     public static float DeNormalize(float normalVal, float min, float max)
     {
-        float x;
         // Opposite of Normalize without clamping, e.g. 0.3 in 70..90 gives 76.
-        x = normalVal * (max - min) + min;
-        return x;
+        return normalVal * (max - min) + min;
     }
 }

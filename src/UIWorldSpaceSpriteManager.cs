@@ -67,8 +67,8 @@ public class UIWorldSpaceSpriteManager : MonoBehaviour
 
 	private void UnsubscribeUIWorldSpaceSpriteComponentAddRemove()
 	{
-		UIWorldSpaceSpriteComponent.OnAdd -= OnUIWorldSpaceSpriteComponentAdd; ;
-		UIWorldSpaceSpriteComponent.OnRemove -= OnUIWorldSpaceSpriteComponentRemove; ;
+		UIWorldSpaceSpriteComponent.OnAdd -= OnUIWorldSpaceSpriteComponentAdd;
+		UIWorldSpaceSpriteComponent.OnRemove -= OnUIWorldSpaceSpriteComponentRemove;
 	}
 
 	private void OnUIWorldSpaceSpriteComponentAdd(UIWorldSpaceSpriteComponent instance)

@@ -15,8 +15,7 @@ public class UI_StatsScreen : MonoBehaviour
         // never saved shows 0.
         for (int i = 0; i < statText.Length; i++)
         {
-            string data = ES3.Load(gm.unlockManager.statList[i], gm.saveName, 0).ToString();
-            statText[i].text = data;
+            statText[i].text = ES3.Load(gm.unlockManager.statList[i], gm.saveName, 0).ToString();
         }
     }
 }

@@ -203,7 +203,7 @@ public class UI_UnlockList : MonoBehaviour
             }
             else if (skinText == "" && worldText != "")
             {
-                totalText = totalText = "WORLD" + worldText;
+                totalText = "WORLD" + worldText;
             }
             else if (worldText == "" && skinText != "")
             {

@@ -121,9 +121,7 @@ public class WaterVolume : MonoBehaviour
                 // physics step, replacing the entry direction.
                 if (overrideSpline != null)
                 {
-                    SplineSample sample = new SplineSample();
-
-                    sample = overrideSpline.Project(ball.position, 0, 1);
+                    SplineSample sample = overrideSpline.Project(ball.position, 0, 1);
 
                     flowOverride = sample.forward;
 
