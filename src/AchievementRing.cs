@@ -23,13 +23,13 @@ public class AchievementRing : MonoBehaviour
         parentObj.localPosition = new Vector3(0,0,radius);
         for (int _i = 0; _i < numObjects; _i++)
         {
-            var gameObject = Instantiate(boxPrefab, parentObj);
+            var box = Instantiate(boxPrefab, parentObj);
             float radians = 2 * Mathf.PI / numObjects * _i;
             var vertical = Mathf.Sin(radians) * radius;
             var horizontal = Mathf.Cos(radians) * radius;
-            gameObject.transform.localPosition = new Vector3(0, vertical, horizontal);
+            box.transform.localPosition = new Vector3(0, vertical, horizontal);
             // Each box receives the achievement at the same index.
-            gameObject.SendMessage("SetName",gm.unlockManager.achievementList[_i]);
+            box.SendMessage("SetName",gm.unlockManager.achievementList[_i]);
         }
     }
 }

@@ -1043,8 +1043,8 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public void SetWorld() {
         laneList.Clear();
-        foreach (LaneDataScriptableObject LaneData in currentWorld.Lanes) {
-            laneList.Add(LaneData);
+        foreach (LaneDataScriptableObject laneData in currentWorld.Lanes) {
+            laneList.Add(laneData);
         }
 
 

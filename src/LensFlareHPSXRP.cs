@@ -119,18 +119,18 @@ public class LensFlareHPSXRP : MonoBehaviour
                     float stepSize = dist / flareList.Count;
 
                     // View Angle Dot
-                    float giveDot = 1;
+                    float viewDot = 1;
                     if (viewAngleToAlpha)
                     {
                         Vector3 delta = this.source.transform.position - mainCam.transform.position;
-                        giveDot = Vector3.Dot(mainCam.transform.forward, delta.normalized);
+                        viewDot = Vector3.Dot(mainCam.transform.forward, delta.normalized);
                         // The dot is 1 when looking straight at the source; minAngle to 1 is
                         // remapped through viewCurve to fade the flares as the view turns away.
-                        giveDot = viewCurve.Evaluate(NormalizeValue.Normalize(giveDot, minAngle, 1));
+                        viewDot = viewCurve.Evaluate(NormalizeValue.Normalize(viewDot, minAngle, 1));
 
                         if (viewPrecision > -1)
                         {
-                            giveDot = HelperMethods.RoundFloat(giveDot, viewPrecision);
+                            viewDot = HelperMethods.RoundFloat(viewDot, viewPrecision);
                         }
                     }
 
@@ -141,7 +141,7 @@ public class LensFlareHPSXRP : MonoBehaviour
 
                         if (sizeColorEveryFrame)
                         {
-                            SetSizeColor(i, giveDot);
+                            SetSizeColor(i, viewDot);
                         }
                     }
                 }

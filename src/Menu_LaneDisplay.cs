@@ -91,29 +91,29 @@ public class Menu_LaneDisplay : MonoBehaviour
 
         if (gm.characterActions.RotateLeft.IsPressed || gm.characterActions.RotateRight.IsPressed)
         {
-            float b = 0;
+            float zoomDelta = 0;
             if (gm.characterActions.RotateRight.IsPressed)
             {
-                b -= zoomSpeed * Time.deltaTime;
+                zoomDelta -= zoomSpeed * Time.deltaTime;
             }
             if (gm.characterActions.RotateLeft.IsPressed)
             {
-                b += zoomSpeed * Time.deltaTime;
+                zoomDelta += zoomSpeed * Time.deltaTime;
             }
 
-            float f = previewCam.fieldOfView;
+            float fov = previewCam.fieldOfView;
 
             zoomSource.loop = true;
             // The pitch ranges from 3 at the widest FOV to 4 at the narrowest, so the sound rises
             // as the view zooms in.
-            zoomSource.pitch = 3 + (1 - NormalizeValue.Normalize(f, minMaxFOV.x, minMaxFOV.y));
+            zoomSource.pitch = 3 + (1 - NormalizeValue.Normalize(fov, minMaxFOV.x, minMaxFOV.y));
             if (!zoomSource.isPlaying)
             {
                 zoomSource.Play();
             }
 
             // The new FOV is clamped to minMaxFOV, so holding zoom past a limit stops there.
-            previewCam.fieldOfView = Mathf.Clamp(f + b, minMaxFOV.x, minMaxFOV.y);
+            previewCam.fieldOfView = Mathf.Clamp(fov + zoomDelta, minMaxFOV.x, minMaxFOV.y);
         }
         else
         {
@@ -175,32 +175,32 @@ public class Menu_LaneDisplay : MonoBehaviour
 
         // The best score and star are read by lane asset name; missing entries count as 0 and
         // false.
-        int s = ES3.Load(gm.currentLane.name + "_score", gm.saveName, 0);
-        bool b = ES3.Load(gm.currentLane.name + "_star", gm.saveName, false);
+        int bestScore = ES3.Load(gm.currentLane.name + "_score", gm.saveName, 0);
+        bool hasStar = ES3.Load(gm.currentLane.name + "_star", gm.saveName, false);
 
-        scoreBest.text = s.ToString();
+        scoreBest.text = bestScore.ToString();
 
         // Medals appear one after another, e.g. with 0.5 s delays, bronze at 1.0 s, silver at 1.5
         // s and gold at 2.0 s. Medals still pending from an earlier lane are dropped first.
         DOTween.Kill(this);
         float increase = 1;
 
-        if (s >= gm.currentLane.ScoreBronze)
+        if (bestScore >= gm.currentLane.ScoreBronze)
         {
             DOVirtual.DelayedCall(initialDelay + displayDelay, () => medalBronze.SetActive(true)).SetTarget(this);
             increase++;
         }
-        if (s >= gm.currentLane.ScoreSilver)
+        if (bestScore >= gm.currentLane.ScoreSilver)
         {
             DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalSilver.SetActive(true)).SetTarget(this);
             increase++;
         }
-        if (s >= gm.currentLane.ScoreGold)
+        if (bestScore >= gm.currentLane.ScoreGold)
         {
             DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalGold.SetActive(true)).SetTarget(this);
             increase++;
         }
-        if (b)
+        if (hasStar)
         {
             DOVirtual.DelayedCall(initialDelay + (displayDelay * increase), () => medalStar.SetActive(true)).SetTarget(this);
         }

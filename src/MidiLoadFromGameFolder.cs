@@ -106,10 +106,10 @@ public class MidiLoadFromGameFolder : MonoBehaviour
     /// </summary>
     public void PlayNext()
     {
-        var count = currentIndex + 1;
-        if (count < fileNames.Count)
+        var nextIndex = currentIndex + 1;
+        if (nextIndex < fileNames.Count)
         {
-            currentIndex = count;
+            currentIndex = nextIndex;
             PlayFromData(fileNames[currentIndex]);
         }
         else
@@ -123,10 +123,10 @@ public class MidiLoadFromGameFolder : MonoBehaviour
     /// </summary>
     public void PlayPrevious()
     {
-        var count = currentIndex - 1;
-        if (count > -1)
+        var previousIndex = currentIndex - 1;
+        if (previousIndex > -1)
         {
-            currentIndex = count;
+            currentIndex = previousIndex;
             PlayFromData(fileNames[currentIndex]);
         }
         else

@@ -42,8 +42,8 @@ public class PinScript : MonoBehaviour
     public void PlayPinSFX(float hitVelocity)
     {
         // Impact speeds of 0 to 30 map to 0 to 1, then clamp into volRange.
-        float softness = NormalizeValue.Normalize(hitVelocity, 0, 30);
-        source.volume = Mathf.Clamp(softness, volRange.x, volRange.y);
+        float hitStrength = NormalizeValue.Normalize(hitVelocity, 0, 30);
+        source.volume = Mathf.Clamp(hitStrength, volRange.x, volRange.y);
         source.clip = clips[Random.Range(0, clips.Length)];
         source.Play();
     }

@@ -20,12 +20,12 @@ public class PlayerScoreboardEnding : MonoBehaviour
 
         for (int i = 0; i < gm.frameManagerList.Count; i++)
         {
-            int temp = gm.frameManagerList[i].finalScore;
+            int playerScore = gm.frameManagerList[i].finalScore;
 
             // Strictly greater, so the earlier player wins a tie.
-            if (temp > score)
+            if (playerScore > score)
             {
-                score = temp;
+                score = playerScore;
                 winnerIndex = i + 1;
             }
         }

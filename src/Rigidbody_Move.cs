@@ -93,7 +93,7 @@ public class Rigidbody_Move : MonoBehaviour {
         //Needs to have a length
         if (points.Length > 0) {
 
-            Vector3 first = Vector3.zero;
+            Vector3 previousPosition = Vector3.zero;
 
             //Draw my points
             foreach (var point in points) {
@@ -105,12 +105,12 @@ public class Rigidbody_Move : MonoBehaviour {
 
                 // The zero vector marks the first point, so a point placed exactly at the world
                 // origin does not connect to the point before it.
-                if (first != Vector3.zero) {
+                if (previousPosition != Vector3.zero) {
                     Gizmos.color = gizmoColor;
-                    Gizmos.DrawLine(currentPosition, first);
+                    Gizmos.DrawLine(currentPosition, previousPosition);
                 }
 
-                first = point.position;
+                previousPosition = point.position;
             }
         }
     }

@@ -158,13 +158,13 @@ public class UI_UnlockList : MonoBehaviour
 
         // Unlock state is read from the save under the achievement's name, after the medal and
         // star checks have had a chance to set it.
-        bool b = ES3.Load(gm.unlockManager.achievementList[index].AchievementName, gm.saveName, false);
+        bool unlocked = ES3.Load(gm.unlockManager.achievementList[index].AchievementName, gm.saveName, false);
             
         unlockImageButtonMove.ActivateMove(moveTime);
 
         UnlockScriptableObject data = gm.unlockManager.achievementList[currentIndex];
             
-        if (b)
+        if (unlocked)
         {
             // Viewing an achievement already unlocked in the save reports it to Steam again and
             // marks its skins as unlocked.
