@@ -1,5 +1,5 @@
 // Host-side scene building: what a Unity scene or asset file would hold, made in code. Scenes, prefabs
-// and art are not in the project, so the host builds the objects a job needs and blank placeholders.
+// and art are not in the project, so the host builds the objects it needs and blank placeholders.
 using System;
 using System.Reflection;
 using UnityEngine;

@@ -768,7 +768,6 @@ public class BowlingBall : MonoBehaviour
         gm.laneManager.pinSetScript.ExplodePins(500, transform.position, ballData.AbilityPower);
         gm.audioManager.PlayPositioned(ballData.SFXAbility, transform.position, ballData.AbilityVol, ballData.AbilityPitch);
         gm.GetPoolExplosion(transform.position);
-        // An exploded ball ends the turn as if it reached the end, so post-turn cameras take over.
         gm.turnFlowFSM.SendEvent("EndReached"); //If a ball explodes, it counts as an End Reach and switches to post-turn cameras
         // Freezes the ball and hides its gravity rig and shadow so nothing else reacts to it after
         // the blast.

@@ -368,7 +368,7 @@ public class MenuScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Index 0 is off, 1 to 4 map to 30, 60, 90 and 144 fps; other values save but change nothing.
+    /// Index 0 is off, 1 to 4 map to 30, 60, 90 and 144 fps; any other value is saved and turns the limit on, keeping the last rate.
     /// </summary>
     public void SetFrameLimit(int index)
     {

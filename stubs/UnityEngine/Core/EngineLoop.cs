@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop (second partial file of Engine): Step runs one frame in Unity's
+// Stand-in for Unity's player loop (a partial file of Engine): Step runs one frame in Unity's
 // order, Reset drops every object and all static engine state (for tests).
 using System;
 using System.Collections;

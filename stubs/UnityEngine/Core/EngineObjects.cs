@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's object bookkeeping (second partial file of Engine): the live objects,
+// Stand-in for the Unity engine's object bookkeeping (a partial file of Engine): the live objects,
 // the lifecycle messages found by name through reflection, activation, destruction, scene loading and
 // Instantiate's cloning of a hierarchy.
 using System;

@@ -146,7 +146,7 @@ namespace UnityEngine {
         static Quaternion KeepUnit(Quaternion q) => Mathf.Abs(Quaternion.Dot(q, q) - 1f) > 1e-6f ? q.normalized : q;
 
         // Unit vector, or zero only for lengths up to 1e-12 (Vector3.normalized gives zero below 1e-5),
-        // so the forward/up/right setters, LookAt and Rotate(axis, angle) still act on very short directions.
+        // so the forward/up/right setters and LookAt still act on very short directions.
         static Vector3 Unit(Vector3 v) {
             float l = v.magnitude;
             return l > 1e-12f ? v * (1f / l) : Vector3.zero;
